@@ -1,0 +1,16 @@
+#pragma warning disable CS0169, CS0649, CS1573, CS0105, CA1416, CS8981, IDE0008
+namespace ABI.Windows.Devices.Geolocation
+{
+    [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+    internal sealed class CivicAddressRcwFactoryAttribute : global::WinRT.WinRTImplementationTypeRcwFactoryAttribute
+    {
+        /// <summary>
+        /// Wraps the existing native CivicAddress in its projected type over the same object
+        /// reference, with no new native instance.
+        /// </summary>
+        public override object CreateInstance(global::WinRT.IInspectable inspectable)
+        {
+            return new global::Windows.Devices.Geolocation.CivicAddress(inspectable.ObjRef);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Intel.DSA.CommonCore.Rules.Enums
+{
+    /// <summary>
+    /// Kinds of message a rule set can report; None is the default value of the enum.
+    /// </summary>
+    public enum MessageTypes
+    {
+        None,
+        Error,
+        Warning,
+        Success
+    }
+}
