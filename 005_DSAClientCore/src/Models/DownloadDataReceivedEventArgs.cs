@@ -19,4 +19,9 @@ namespace DSAClientCore.Models
         internal long BytesReceived { get; set; }
         internal long TotalSize { get; set; }
     }
+
+    /// <summary>
+    /// Signature for the DownloadProgress event raised by download jobs.
+    /// </summary>
+    internal delegate void DownloadDataReceivedEvent(object sender, DownloadDataReceivedEventArgs e);
 }

@@ -21,4 +21,9 @@ namespace DSAClientCore.Models
         internal int UpdateId { get; set; }
         internal DownloadState Status { get; set; }
     }
+
+    /// <summary>
+    /// Signature for the DownloadStopped event raised by download jobs.
+    /// </summary>
+    internal delegate void DownloadStoppedEvent(object sender, DownloadStoppedEventArgs e);
 }

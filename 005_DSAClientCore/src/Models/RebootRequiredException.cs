@@ -15,33 +15,4 @@ namespace DSAClientCore.Models
         public RebootRequiredException(string message, Exception inner, SessionState state)
             : base(message, inner) { }
     }
-
-    /// <summary>
-    /// Public, unlike the signature exception below, so callers outside this assembly can catch it
-    /// by type.
-    /// </summary>
-    public class RulesEngineFailedToLoadException : Exception
-    {
-        public RulesEngineFailedToLoadException() { }
-
-        public RulesEngineFailedToLoadException (string message)
-            : base(message) { }
-
-        public RulesEngineFailedToLoadException (string message, Exception inner)
-            : base(message, inner) { }
-    }
-
-    /// <summary>
-    /// Internal, so only this assembly can catch it by type. Code outside sees only Exception.
-    /// </summary>
-    internal class RulesSignatureValidationException : Exception
-    {
-        internal RulesSignatureValidationException() { }
-
-        internal RulesSignatureValidationException (string message)
-            : base(message) { }
-
-        internal RulesSignatureValidationException (string message, Exception inner)
-            : base(message, inner) { }
-    }
 }

@@ -1,7 +1,0 @@
-namespace DSAClientCore.Models
-{
-	/// <summary>
-	/// Signature for the DownloadProgress event raised by download jobs.
-	/// </summary>
-	internal delegate void DownloadDataReceivedEvent(object sender, DownloadDataReceivedEventArgs e);
-}
