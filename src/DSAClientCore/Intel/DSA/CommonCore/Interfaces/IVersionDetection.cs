@@ -1,0 +1,12 @@
+using DSAClientCore.Models;
+
+namespace Intel.DSA.CommonCore.Interfaces
+{
+    /// <summary>
+    /// Finds the installed version of a program from its detection value.
+    /// </summary>
+    public interface IVersionDetection
+    {
+        string GetVersion(DetectionType detectionType, string detectionValue);
+    }
+}
