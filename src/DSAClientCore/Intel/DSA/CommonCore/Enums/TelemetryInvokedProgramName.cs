@@ -1,0 +1,10 @@
+namespace Intel.DSA.CommonCore.Enums
+{
+    /// <summary>
+    /// The program that invoked the DSA, passed on to the DSA that does the installation follow
+    /// ups (InstallationTelemetryDetails). No code names a member yet.
+    /// </summary>
+    public enum TelemetryInvokedProgramName
+    {
+    }
+}
