@@ -28,7 +28,7 @@ namespace Intel.DSA.CommonCore
         /// <summary>
         /// Language and culture mapping.
         /// </summary>
-        public static ILocalization Localization { get; set; }
+        public static ILocalization Localization { get; set; } = new LocalizationController();
 
         /// <summary>
         /// Registry access.
