@@ -5,7 +5,7 @@ namespace Intel.DSA.CommonCore.Interfaces
     /// <summary>
     /// Records exceptions and snapshots as telemetry events.
     /// </summary>
-    public interface ITelemetry
+    public partial interface ITelemetry
     {
         /// <summary>
         /// Records an exception raised in <paramref name="type"/>.
@@ -27,6 +27,5 @@ namespace Intel.DSA.CommonCore.Interfaces
         /// Sets the DSA operating-system id sent with later events.
         /// </summary>
         void SetOsId(int osId);
-
     }
 }

@@ -96,7 +96,7 @@ namespace Intel.DSA.CommonCore.Models.Telemetry
             try
             {
                 value = registry.GetStringValue(RegistryHive.LocalMachine,
-                    @"Software\Intel\Driver and Support Assistant", Common.IDSA_OS_ID_REGISTRY_NAME);
+                    @"Software\Intel\Driver and Support Assistant", Helpers.Common.IDSA_OS_ID_REGISTRY_NAME);
             }
             catch
             {

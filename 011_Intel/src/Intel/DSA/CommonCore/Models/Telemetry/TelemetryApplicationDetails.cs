@@ -50,8 +50,8 @@ namespace Intel.DSA.CommonCore.Models.Telemetry {
         public string InstallDate {
             // The date is stored as DateTime? and exposed as an invariant-culture string so it
             // serializes the same way on every locale.
-            get => _installDate.HasValue ? Common.GetInvariantDateString(_installDate.Value) : null;
-            set => _installDate = value != null ? Common.GetInvariantDate(value) : default(DateTime?);
+            get => _installDate.HasValue ? Helpers.Common.GetInvariantDateString(_installDate.Value) : null;
+            set => _installDate = value != null ? Helpers.Common.GetInvariantDate(value) : default(DateTime?);
             }
 
         public List<TelemetryProperty> Properties { get; set; }

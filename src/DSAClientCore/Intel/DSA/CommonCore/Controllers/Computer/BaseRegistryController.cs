@@ -1,3 +1,4 @@
+using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Models.Exceptions;
 using Microsoft.Win32;
 
@@ -6,7 +7,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
     /// <summary>
     /// Opens, reads and writes registry keys and values.
     /// </summary>
-    public class BaseRegistryController
+    public class BaseRegistryController : IBaseRegistry
     {
         /// <summary>
         /// Opens the root key of a hive in the default view.
