@@ -291,9 +291,9 @@ namespace DSACommunicationService
         {
             try{
                 IFileSystemSafety fileSystem = new Intel.DSA.CommonCore.Controllers.Computer.FileSystemSafetyController(new Intel.DSA.CommonCore.Controllers.Computer.FileSystemController());
-                // The whole move is abandoned unless the old directory reports SAFE.
+                // The whole move is abandoned unless the old directory reports SafeDirectory.
                 Intel.DSA.CommonCore.Enums.PathSafetyEnum canMove = fileSystem.IsDirectorySafe(oldDirectory, false);
-                if (canMove != Intel.DSA.CommonCore.Enums.PathSafetyEnum.SAFE)
+                if (canMove != Intel.DSA.CommonCore.Enums.PathSafetyEnum.SafeDirectory)
                 {
                     Logging.TraceInformation($"Aborting file move, directory is not safe {canMove}", GetType(), nameof(MoveFilesToNewFolder));
                     return;

@@ -89,6 +89,10 @@ namespace DSAClientCore.Models
         UpToDate = 1,
         NeedsUpdate = 2,
         NeedsUpdateBlocked = 3,
+        // The names an earlier caller gives the members above.
+        NoUpdate = NotApplicable,
+        Update = NeedsUpdate,
+        Blocked = NeedsUpdateBlocked,
     }
 
     public enum PayloadUpdateType
@@ -173,7 +177,11 @@ namespace DSAClientCore.Models
         Default = 0,
         [Description("Installer GUID")]
         Guid = 1,
-        Custom = 2
+        Custom = 2,
+        // The name an earlier caller gives Default.
+        [Description("Default - By Hardware Id")]
+        HardwareID = Default,
+        File = 3
     }
 
     public enum SystemReportCategory

@@ -19,6 +19,9 @@ namespace Intel.DSA.Common.Enums
         [Description(".reg")]
         Reg,
         [Description(".drg")]
-        Drg
+        Drg,
+        // The name an earlier caller gives Drg.
+        [Description(".drg")]
+        DRG = Drg
     }
 }

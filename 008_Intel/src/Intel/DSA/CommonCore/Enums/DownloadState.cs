@@ -14,6 +14,14 @@ namespace Intel.DSA.CommonCore.Enums
         Unavailable = 10, // refers to the remote update storage location, not to file availability in the download cache
         Timeout = 11,
         WriteError = 12,
-        OutOfDiskSpace = 13
+        OutOfDiskSpace = 13,
+        COMPLETED = 14,
+        FAILED = 15,
+        HTTP_REQUEST_ERROR = 16,
+        INSUFFICIENT_DISK_SPACE = 17,
+        IO_ERROR = 18,
+        PAUSED = 19,
+        SUSPENDED = 20,
+        UPDATE_ID_ERROR = 21
     }
 }

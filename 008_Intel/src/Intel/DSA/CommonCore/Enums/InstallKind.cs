@@ -10,5 +10,7 @@ namespace Intel.DSA.CommonCore.Enums
         Bios,
         Firmware,
         Reg,
+        // The name an earlier caller gives programs.
+        Application = Software,
     }
 }

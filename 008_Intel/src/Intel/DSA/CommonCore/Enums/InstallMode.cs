@@ -9,5 +9,9 @@ namespace Intel.DSA.CommonCore.Enums
         Clean,
         Express,
         Custom,
+        Silent,
+        Unattended,
+        AutoWithPreDownload,
+        NotRefreshed,
     }
 }

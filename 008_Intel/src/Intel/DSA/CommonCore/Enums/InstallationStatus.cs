@@ -17,6 +17,8 @@ namespace Intel.DSA.CommonCore.Enums
 		PendingResult = 7,
 		SystemCanceled = 8,
 		// Unknown should be below any other values so any other values are equivalent
-		Unknown = 9
+		Unknown = 9,
+		NotApplicable = 10,
+		Processing = 11
 		};
 }

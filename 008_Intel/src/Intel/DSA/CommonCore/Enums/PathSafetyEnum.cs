@@ -14,6 +14,12 @@ namespace Intel.DSA.CommonCore.Enums
         FileHardLink = 7,
         FileReparsePoint = 8,
         FileIsDirectory = 9,
-        Exception = 10
+        Exception = 10,
+        // Names earlier callers give the safe results: Safe for a directory, the others for a
+        // file (a file that does not exist yet is safe when its directory is).
+        Safe = SafeDirectory,
+        SAFE = SafeFile,
+        SafeOrDoesNotExist = SafeFile,
+        PATHISVALID_FILEISDSA = SafeFile
     }
 }

@@ -22,7 +22,18 @@ namespace Intel.DSA.CommonCore.Rules.Enums
         [Description("Other Drivers")]
         OtherDrivers = 12,
         [Description("Other Downloads")]
-        OtherDownloads = 13
+        OtherDownloads = 13,
+        Driver = 14,
+        Computer = 15,
+        Network = 16,
+        Memory = 17,
+        PcbotherThanCpu = 18,
+        Security = 19,
+        Storage = 20,
+        UCM = 21,
+        UsbControllerPcieBus = 22,
+        UsbControllerPcieBusPcieSlot = 23,
+        UsbDevices = 24
     }
 
 }

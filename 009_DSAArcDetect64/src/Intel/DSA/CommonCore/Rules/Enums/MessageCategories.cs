@@ -9,6 +9,14 @@ namespace Intel.DSA.CommonCore.Rules.Enums
         ArcGraphicsCheck,
         ConfigurationDataError,
         StaleConfigurationData,
-        ScanFailure
+        ScanFailure,
+        // The name an earlier caller gives None: a message that replaces no other.
+        Zero = None,
+        Thirty = 5,
+        Sixty = 6,
+        Ninety = 7,
+        Info = 8,
+        Update = 9,
+        Device = 10
     }
 }

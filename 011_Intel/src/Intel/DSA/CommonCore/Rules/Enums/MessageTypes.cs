@@ -8,6 +8,9 @@ namespace Intel.DSA.CommonCore.Rules.Enums
         None,
         Error,
         Warning,
-        Success
+        Success,
+        // The names an earlier caller gives Error and Warning.
+        ERROR = Error,
+        WARNING = Warning
     }
 }

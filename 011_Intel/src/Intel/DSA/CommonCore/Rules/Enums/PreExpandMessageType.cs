@@ -7,6 +7,7 @@ namespace Intel.DSA.CommonCore.Rules.Enums
     {
         None,
         WithoutOptIn,
-        WithOptIn
+        WithOptIn,
+        DisableUpdate
     }
 }
