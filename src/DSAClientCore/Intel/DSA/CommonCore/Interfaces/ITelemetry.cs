@@ -26,6 +26,6 @@ namespace Intel.DSA.CommonCore.Interfaces
         /// <summary>
         /// Sets the DSA operating-system id sent with later events.
         /// </summary>
-        void SetOsId(int osId);
+        void SetOsId(string osId);
     }
 }

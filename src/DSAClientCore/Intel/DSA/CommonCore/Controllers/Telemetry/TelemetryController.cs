@@ -20,7 +20,7 @@ namespace Intel.DSA.CommonCore.Controllers.Telemetry
 
         private readonly DcaTelemetry _dcaTelemetry;
         private readonly string _version;
-        private int? _osId;
+        private string _osId;
 
         /// <summary>
         /// Creates a controller whose events go to <paramref name="dcaTelemetry"/> and carry the
@@ -77,7 +77,7 @@ namespace Intel.DSA.CommonCore.Controllers.Telemetry
         }
 
         /// <inheritdoc />
-        public void SetOsId(int osId)
+        public void SetOsId(string osId)
         {
             _osId = osId;
         }
