@@ -1,5 +1,5 @@
 using Intel.DSA.CommonCore.Controllers;
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
 using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Interop;
 using System;

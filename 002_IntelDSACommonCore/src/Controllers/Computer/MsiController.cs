@@ -44,7 +44,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
             {
                 string version = GetVersionFromProductCode(productCode, registry);
                 // The first product's version is taken as is, even when null.
-                if (result == null || Common.CompareVersionStrings(version, result, _logging) > 0)
+                if (result == null || Helpers.Common.CompareVersionStrings(version, result, _logging) > 0)
                 {
                     result = version;
                 }

@@ -14,7 +14,6 @@ using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Enums;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Controllers;
-using Intel.DSA.CommonCore.Controllers.Computer.WindowsServices;
 
 namespace Intel.DSA.CommonCore.Helpers
 {

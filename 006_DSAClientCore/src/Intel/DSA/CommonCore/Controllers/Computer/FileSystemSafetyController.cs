@@ -339,7 +339,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                                                  "Installs",
                                                  isFallback,
                                                  true,
-                                                 CreateAllAccessDirectory,
+                                                 CreateSafeDirectory,
                                                  AreAllAccessPermissionsValid,
                                                  silentMode);
             return valid;
