@@ -1,4 +1,5 @@
 using Intel.DSA.CommonCore.Controllers;
+using Intel.DSA.CommonCore.Helpers;
 using Xunit;
 
 namespace DSA.Tests.Versions
@@ -20,6 +21,24 @@ namespace DSA.Tests.Versions
         {
             Assert.Equal(display, MaskController.ApplyDisplayMask(version, mask, null));
             Assert.Equal(comparison, MaskController.ApplyComparisonMask(version, mask, null));
+        }
+
+        [Theory]
+        // The masked fields alone decide; the shorter version counts as padded with zeros.
+        [InlineData("31.0.101.4502", "30.0.101.5000", "x.x.#.#", -1)]
+        [InlineData("31.0.101.4502", "30.0.101.5000", null, 1)]
+        [InlineData("31.0.101.4502", "27.20.101.4502", "x.x.#.#", 0)]
+        [InlineData("1.2", "1.2.0.0", null, 0)]
+        // An installed version with no comparable field is older than any update; an update with
+        // none is never offered.
+        [InlineData("beta", "1.0", "#", -1)]
+        [InlineData("1.0", "beta", "#", 1)]
+        public void MaskedVersionsCompare(string installed, string update, string? mask, int expected)
+        {
+            int[] installedFields = MaskController.ApplyComparisonMask(installed, mask, null);
+            int[] updateFields = MaskController.ApplyComparisonMask(update, mask, null);
+
+            Assert.Equal(expected, Math.Sign(Common.CompareVersions(installedFields, updateFields, null)));
         }
     }
 }
