@@ -2,7 +2,7 @@ using DSAClientCore.Controllers.Computer;
 using DSAClientCore.Controllers.CustomDetection;
 using DSAClientCore.Controllers.Configuration;
 using DSAClientCore.Controllers.Flow;
-using DSAClientCore.Controllers.Rules;
+using DSAClientCore.Controllers.Execution.RulesEngines;
 using DSAClientCore.Helpers;
 using DSAClientCore.Interfaces;
 using DSAClientCore.Models;

@@ -122,6 +122,15 @@ namespace Intel.DSA.CommonCore.Controllers
             Write(TraceLevel.Error, exception.Message, null, exception, type, memberName);
         }
 
+        /// <summary>
+        /// Traces an exception with its data (e.g. the address of a failed download) on the lines
+        /// after it.
+        /// </summary>
+        public void TraceError(Exception exception, string data, Type type, [CallerMemberName] string memberName = "")
+        {
+            Write(TraceLevel.Error, exception.Message, data, exception, type, memberName);
+        }
+
         #endregion
 
         #region Event log

@@ -21,6 +21,7 @@ namespace Intel.DSA.CommonCore.Controllers
         public void TraceError(string message, Type type, [CallerMemberName] string memberName = "") { }
         public void TraceError(string message, Exception exception, Type type, [CallerMemberName] string memberName = "") { }
         public void TraceError(Exception exception, Type type, [CallerMemberName] string memberName = "") { }
+        public void TraceError(Exception exception, string data, Type type, [CallerMemberName] string memberName = "") { }
         public void WriteErrorToEventLog(string message, Type type, [CallerMemberName] string memberName = "") { }
         public void WriteInfoToEventLog(string message, Type type, [CallerMemberName] string memberName = "") { }
         public void SaveLogFile(string contents, string fileName) { }

@@ -29,6 +29,7 @@ namespace Intel.DSA.CommonCore.Interfaces
         void TraceError(string message, Type type, [CallerMemberName] string memberName = "");
         void TraceError(string message, Exception exception, Type type, [CallerMemberName] string memberName = "");
         void TraceError(Exception exception, Type type, [CallerMemberName] string memberName = "");
+        void TraceError(Exception exception, string data, Type type, [CallerMemberName] string memberName = "");
 
         void WriteErrorToEventLog(string message, Type type, [CallerMemberName] string memberName = "");
         void WriteInfoToEventLog(string message, Type type, [CallerMemberName] string memberName = "");
