@@ -102,6 +102,12 @@ namespace DSAClientCore.Models
         Full = 1,
         Patch = 2,
         Invalid = 3,
+        // The names an earlier caller gives the members above.
+        NoUpdate = None,
+        FullUpdate = Full,
+        PartialUpdate = Patch,
+        InvalidUpdate = Invalid,
+        UnknownUpdate = Error,
     }
 
     public enum UpdateType

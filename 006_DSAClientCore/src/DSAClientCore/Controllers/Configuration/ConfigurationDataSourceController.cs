@@ -16,7 +16,7 @@ namespace DSAClientCore.Controllers.Configuration
     /// Reads configuration metadata and version files through an IDataFileSource and builds the
     /// cloud URIs for data and installer versions.
     /// </summary>
-    public class ConfigurationDataSourceController : IConfigurationDataSource
+    public partial class ConfigurationDataSourceController : IConfigurationDataSource
     {
         private readonly IDataFileSource _dataFileSource;
         private readonly string _clientSupportedDataVersion = "1.0";

@@ -2,7 +2,7 @@ using DSAClientCore.Models;
 using Intel.DSA.CommonCore.Constants;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Enums;
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
 using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Models.Telemetry;
@@ -123,7 +123,7 @@ public class DownloadCacheController
                 if (string.IsNullOrEmpty(fileContent))
                 {
                     CrossSolutionCommon.SafeLogError($"{_cacheFileName} is empty", GetType());
-                    Telemetry.RecordException(new DownloadCacheEmptyException(), GetType(), causedReboot: false);
+                    Telemetry.RecordException(new DownloadCacheEmptyException(), GetType(), false);
                     persistentDownloadCacheInfos = [];
                 }
                 else
