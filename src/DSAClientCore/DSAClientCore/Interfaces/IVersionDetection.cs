@@ -1,6 +1,6 @@
 using DSAClientCore.Models;
 
-namespace Intel.DSA.CommonCore.Interfaces
+namespace DSAClientCore.Interfaces
 {
     /// <summary>
     /// Finds the installed version of a program from its detection value.
