@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DSAClientCore.HookControl;
 using DSAClientCore.Interfaces;
 using DSAClientCore.Models;
 using DSACoreInterop;

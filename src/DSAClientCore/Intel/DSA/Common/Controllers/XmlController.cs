@@ -24,11 +24,12 @@ namespace Intel.DSA.Common.Controllers
         }
 
         /// <summary>
-        /// An element <paramref name="name"/> holding "true" or "false".
+        /// An element <paramref name="name"/> holding "true" or "false"; empty for null (not
+        /// known).
         /// </summary>
-        public XmlNode BoolValueAsXmlNode(XmlDocument document, string name, bool value)
+        public XmlNode BoolValueAsXmlNode(XmlDocument document, string name, bool? value)
         {
-            return StringValueAsXmlNode(document, name, XmlConvert.ToString(value));
+            return StringValueAsXmlNode(document, name, value.HasValue ? XmlConvert.ToString(value.Value) : null);
         }
 
         /// <summary>
