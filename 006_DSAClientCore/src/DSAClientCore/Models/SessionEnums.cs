@@ -200,7 +200,8 @@ namespace DSAClientCore.Models
         NetworkingAndIo,
         Memory,
         Storage,
-        Other
+        Other,
+        Unspecified
     }
 
     public enum SystemGatherQueryType
@@ -215,7 +216,13 @@ namespace DSAClientCore.Models
         RegistryDotNetFrameworkVersions,
         RegistryInstalledInternetBrowsers,
         ThunderboltControllerProperty,
-        ThunderboltDeviceProperties
+        ThunderboltDeviceProperties,
+        Resource,
+        WmiPropertyValue,
+        WmiPropertyDriverProperty,
+        WmiPropertyMultiple,
+        ThunderboltDeviceMultiple,
+        InstanceManufacturerAndModel
     }
 
     public enum SystemGatherQueryValueConversionType
@@ -236,7 +243,19 @@ namespace DSAClientCore.Models
         ChipsetName,
         IntelBios,
         Revision,
-        ProcessorId
+        ProcessorId,
+        CultureFromHexLcid,
+        GigabytesRoundupFromBytes,
+        MegabytesRoundupFromBytes,
+        GigabytesRoundupFromKilobytes,
+        GigabytesRoundupFromMegabytes,
+        DateTime,
+        OnOffBoolean,
+        DeviceProblems,
+        DeviceId,
+        ChipsetString,
+        IntelBiosFamilyVersion,
+        AudioRevision
     }
 
     public enum SystemGatherNodeType
@@ -245,13 +264,20 @@ namespace DSAClientCore.Models
         WmiClassCollapse,
         WmiClassInstances,
         ThunderboltControllers,
-        ThunderboltDevices
+        ThunderboltDevices,
+        None,
+        RootNode,
+        WmiForceSingleNode,
+        WmiChildSameClass,
+        ThunderboltParent,
+        ThunderboltChild
     }
 
     public enum SystemGatherNodeWmiFilterType
     {
         None,
-        LogicalDisk
+        LogicalDisk,
+        GrandparentLogicalDisk
     }
 
     public enum SystemReportOutputType
