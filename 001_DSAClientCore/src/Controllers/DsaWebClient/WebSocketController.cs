@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using DSAClientCore.DsaApp;
+using static DSAClientCore.DsaApp;
 using DSAClientCore.Models;
 using Newtonsoft.Json;
 

@@ -9,6 +9,8 @@ namespace DSAClientCore.Controllers.Session
 		SessionStarted,
 		SessionStartedFailState,
 		PersistentSessionNotStarted,
-		FailedNoInternet
+		FailedNoInternet,
+		// The name an earlier caller gives FailedNoInternet.
+		NoInternet = FailedNoInternet
 	}
 }

@@ -33,12 +33,17 @@ namespace DSAClientCore.Models
         Test,
         OpenDialogFolderResult,
         IcipDialogResult,
+        // The names an earlier caller gives the members above.
+        OpenDialogFileFolder = OpenDialogFolderResult,
+        OpenICIPDialog = IcipDialogResult,
     }
 
     public enum ScanningSessionStateDetail
     {
         Populating,
         Updating,
+        None,
+        GetNewConfigurationData,
     }
 
     public enum SessionRequestKind
@@ -62,6 +67,16 @@ namespace DSAClientCore.Models
         UpdateOverrideIntelDetection,
         GetResultsWrongBetaOptIn,
         GetResultsWrongGraphicsDriverType,
+        ReportInstallStatus,
+        GetComponentConfiguration,
+        GetResultsRefreshAfterUpgrade,
+        // The names an earlier caller gives the members above.
+        GetResultsBecauseOfLangChange = GetResultsWrongLanguage,
+        GetResultsBecauseOfEnvChange = GetResultsWrongSourceEnvironment,
+        GetResultsBecauseOfOverrideChange = GetResultsWrongOverrideIntelDetection,
+        GetResultsBecauseOfBetaOptInChange = GetResultsWrongBetaOptIn,
+        GetResultsAfterInstallBecauseOfLangChange = GetResultsAfterInstallWrongLanguage,
+        ReportDownloadStatus = GetDownloadProgress,
     }
 
     public enum SessionRequestProcessingResult
@@ -71,6 +86,11 @@ namespace DSAClientCore.Models
         Skip,
         Blocked,
         ProcessingError,
+        // The names an earlier caller gives the members above.
+        RunImmediately = ReadyToRun,
+        DoNotRun = Skip,
+        Retry = Blocked,
+        Error = ProcessingError,
     }
 
     /// <summary>
@@ -81,6 +101,10 @@ namespace DSAClientCore.Models
         Error = -1,
         Repopulate = 0,
         RefreshAndRepopulate = 1,
+        // The names an earlier caller gives the members above.
+        Failure = Error,
+        Unknown = Repopulate,
+        Completed = RefreshAndRepopulate,
     }
 
     public enum UpdateStatus
@@ -123,6 +147,9 @@ namespace DSAClientCore.Models
         ErrorDialogOpen = 2,
         ErrorServiceHelper = 3,
         InvalidFolderSelected = 4,
+        // The names an earlier caller gives the members above.
+        UnexecutedByTray = ErrorDialogOpen,
+        FailedToCallTray = ErrorServiceHelper,
     }
 
     public enum OpenFolderErrorCodes
@@ -153,6 +180,12 @@ namespace DSAClientCore.Models
         OpenFolderDialog_UserCancelled,
         OpenFolderDialog_ErrorOpeningDialog,
         OpenIcipDialog_ErrorGettingResult,
+        // The names an earlier caller gives the members above.
+        InvalidFolderSelected = OpenFolderDialog_InvalidDirectoryChosen,
+        NewFolderNotSavedToRegistry = OpenFolderDialog_ErrorSavingSetting,
+        UserCancelledFolderDialog = OpenFolderDialog_UserCancelled,
+        FailedToExecuteByTray = OpenFolderDialog_ErrorOpeningDialog,
+        WebsocketSendFailed = OpenIcipDialog_ErrorGettingResult,
     }
 
     public enum InvalidSessionReason
@@ -164,7 +197,15 @@ namespace DSAClientCore.Models
         OverrideIntelDetectionChanged,
         InvalidSessionState,
         BetaOptInChanged,
-        GraphicsDriverTypeChanged
+        GraphicsDriverTypeChanged,
+        // The names an earlier caller gives the members above.
+        WrongSessionFileVersion = WrongVersion,
+        DifferentDetectedOS = OsChanged,
+        WrongLanguage = UserLanguageChanged,
+        WrongSourceEnvironment = SourceEnvironmentChanged,
+        WrongOverrideIntelDetection = OverrideIntelDetectionChanged,
+        BadState = InvalidSessionState,
+        WrongBetaOptIn = BetaOptInChanged
     }
 
     /// <summary>
@@ -257,13 +298,18 @@ namespace DSAClientCore.Models
     public enum SystemReportOutputType
     {
         Unknown = 0,
-        Html = 1
+        Html = 1,
+        // The name an earlier caller gives Html.
+        Tray = Html
     }
 
     public enum EventNotificationTypes
     {
         None = 0,
         UnableToCheckForUpdates = 1,
-        AutomaticUpdateFailed = 2
+        AutomaticUpdateFailed = 2,
+        // The names an earlier caller gives the members above.
+        CheckForUpdatesFailed = UnableToCheckForUpdates,
+        AutoUpdateFailed = AutomaticUpdateFailed
     }
 }
