@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using DSAClientCore.Models;
+using Intel.DSA.CommonCore.Rules.Models;
 
 namespace DSAExternalService
 {
