@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Collections.Generic;
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
 using Intel.DSA.CommonCore.Models.Telemetry;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Enums;
@@ -14,6 +14,7 @@ using DSAClientCore.Controllers.Session;
 using DSAClientCore.Converters;
 using Intel.DSA.CommonCore.Models.RestModel;
 using AvailableUpdate = DSAExternalService.ClientModels.AvailableUpdate;
+using Device = DSAExternalService.ClientModels.Device;
 using Intel.DSA.CommonCore.Rules.Enums;
 
 namespace DSAExternalService
