@@ -145,7 +145,7 @@ namespace DSAClientCore.Controllers.Session
             _invoked = true;
             // Scanning state is always reset to ready in the finally block, even when a step
             // throws.
-            _sessionController.SetStateScanning();
+            _sessionController.SetStateScanning(ScanningSessionStateDetail.Populating);
 
             try
             {
@@ -240,7 +240,7 @@ namespace DSAClientCore.Controllers.Session
             }
             finally
             {
-                _sessionController.SetStateReadyOverwriteFlags();
+                _sessionController.SetStateReadyOverwriteFlags(ReadySessionStateDetail.None);
             }
         }
 

@@ -26,7 +26,7 @@ using DSAClientCore.Controllers.Network;
 using DSAClientCore.Controllers.Flow;
 using DSAClientCore.Embedded;
 using DSAClientCore.Interfaces;
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
 using DSAClientCore.Controllers.Execution.RulesEngines;
 using DSAClientCore.Controllers.Execution.Plugins;
 using Intel.DSA.CommonCore.Enums;
