@@ -1,4 +1,4 @@
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
 using Intel.DSA.CommonCore.Helpers;
 using System;
 using System.Runtime.CompilerServices;
