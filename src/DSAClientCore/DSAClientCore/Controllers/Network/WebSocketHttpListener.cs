@@ -5,13 +5,14 @@ using System.Text;
 using DSAClientCore.Interfaces;
 using Intel.DSA.CommonCore.Controllers;
 
-namespace DSAClientCore.Controllers.DsaWebClient
+namespace DSAClientCore.Controllers.Network
 {
     /// <summary>
     /// Pushes the service's messages to the pages: listens on 127.0.0.1, on a port that is free
     /// at start (the pages learn it from the REST route "websocket"), upgrades each request to a
     /// WebSocket and keeps the connection until the page closes it. The pages send nothing the
-    /// service acts on.
+    /// service acts on. (Not in the WebSocket controller's namespace: there its DsaApp property
+    /// of this name must stand for the listener.)
     /// </summary>
     public class WebSocketHttpListener : LoggingBaseClass, IWebSocketListener
     {

@@ -4,7 +4,7 @@ using System.Net.WebSockets;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace DSAClientCore.Controllers.DsaWebClient
+namespace DSAClientCore.Controllers.Network
 {
     /// <summary>
     /// The WebSocket listener for Windows 7 and older, whose HTTP listener cannot upgrade to
