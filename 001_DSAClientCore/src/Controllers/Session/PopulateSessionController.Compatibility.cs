@@ -1,8 +1,8 @@
 using DSAClientCore.Controllers.Computer;
-using DSAClientCore.Controllers.CustomDetection;
 using DSAClientCore.Controllers.Configuration;
 using DSAClientCore.Controllers.Flow;
 using DSAClientCore.Controllers.Execution.RulesEngines;
+using DSAClientCore.Controllers.Programs;
 using DSAClientCore.Helpers;
 using DSAClientCore.Interfaces;
 using DSAClientCore.Models;
@@ -12,12 +12,10 @@ using Intel.DSA.Common.Rules.Enums;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Controllers.Network;
-using Intel.DSA.CommonCore.Controllers.Validation;
 using Intel.DSA.CommonCore.Enums;
 using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Models.Telemetry;
 using Intel.DSA.CommonCore.Rules;
-using Intel.DSA.CommonCore.Rules.Attributes;
 using Intel.DSA.CommonCore.Rules.Controllers.Configuration;
 using Intel.DSA.CommonCore.Rules.Enums;
 using Intel.DSA.CommonCore.Rules.Models;
@@ -29,7 +27,6 @@ using System.Linq;
 using System.Xml;
 using System.Threading.Tasks;
 using System.IO;
-using Intel.DSA.CommonCore.Controllers.Notifications;
 using System.Collections.ObjectModel;
 using Intel.DSA.CommonCore;
 
@@ -145,7 +142,7 @@ namespace DSAClientCore.Controllers.Session
             _invoked = true;
             // Scanning state is always reset to ready in the finally block, even when a step
             // throws.
-            _sessionController.SetStateScanning();
+            _sessionController.SetStateScanning(ScanningSessionStateDetail.Populating);
 
             try
             {
@@ -240,7 +237,7 @@ namespace DSAClientCore.Controllers.Session
             }
             finally
             {
-                _sessionController.SetStateReadyOverwriteFlags();
+                _sessionController.SetStateReadyOverwriteFlags(ReadySessionStateDetail.None);
             }
         }
 
