@@ -1,13 +1,14 @@
 using DSAClientCore.Controllers.Computer;
 using DSAClientCore.Controllers.DsaWebClient;
-using DSAClientCore.DsaApp;
+using static DSAClientCore.DsaApp;
 using DSAClientCore.Interfaces;
 using DSAClientCore.Models;
 using DSARestService.Resources;
 using Intel.DSA.Common.Rules.Enums;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Enums;
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
+using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Models.Telemetry;

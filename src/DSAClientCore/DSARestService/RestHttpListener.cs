@@ -7,7 +7,8 @@ namespace DSARestService
 {
     /// <summary>
     /// The service's local REST API: answers http://127.0.0.1:&lt;port&gt;/intel/&lt;version&gt;/&lt;route&gt;
-    /// on the first free port of <see cref="HttpBindingPorts"/>, through the Dispatcher.
+    /// on the first free port of <see cref="HttpBindingPorts"/>, each request through a Dispatcher
+    /// of its own (which reads the settings once, when it is made).
     /// </summary>
     public class RestHttpListener
     {
@@ -21,18 +22,12 @@ namespace DSARestService
         private const string IdentityHeader = "X-Dsa-Identity";
         private const string IntegrationBridgeIdentity = "DsaIntegrationBridge";
 
-        private readonly IDispatcher _dispatcher;
         private HttpListener _listener;
 
         /// <summary>
         /// The port the API listens on; 0 until it listens.
         /// </summary>
         public int HttpPort { get; private set; }
-
-        public RestHttpListener()
-        {
-            _dispatcher = new Dispatcher();
-        }
 
         /// <summary>
         /// Listens on the first port of the list that is free; false when none is.
@@ -97,7 +92,8 @@ namespace DSARestService
         {
             try
             {
-                ApiResponse response = await _dispatcher.Dispatch(ToApiMethod(context.Request));
+                IDispatcher dispatcher = new Dispatcher();
+                ApiResponse response = await dispatcher.Dispatch(ToApiMethod(context.Request));
                 object body = response.Data ?? (response.Message == null ? null : new { response.Message });
                 byte[] bytes = Encoding.UTF8.GetBytes(body == null ? "" : JsonConvert.SerializeObject(body));
                 context.Response.StatusCode = response.StatusCode;

@@ -158,6 +158,22 @@ namespace DSAClientCore.Controllers.Session
             return GetSessionController().GetUpdates();
         }
 
+        /// <summary>
+        /// The session the REST API's requests work on.
+        /// </summary>
+        /// <exception cref="InvalidOperationException">The service has not started the session.</exception>
+        internal SessionController SessionController => GetSessionController();
+
+        /// <summary>
+        /// The settings the session was started with.
+        /// </summary>
+        internal ISettings Settings => _settings;
+
+        /// <summary>
+        /// True when the session could not start; its results then report that.
+        /// </summary>
+        internal bool OnStartFailed => _onStartFailed;
+
         private SessionController GetSessionController()
         {
             return _sessionController ?? throw new InvalidOperationException("The session has not been started");
