@@ -36,8 +36,16 @@ namespace System.ServiceProcess
         /// Runs the service until it is asked to stop (SIGTERM or Ctrl+C): OnStart with the
         /// program's arguments, then OnStop. Returns when OnStop has returned.
         /// </summary>
+        /// <exception cref="InvalidOperationException">The service already runs in another
+        /// process; as with the service control manager, a service runs once.</exception>
         public static void Run(ServiceBase service)
         {
+            ServiceRegistration running = ServiceRegistration.Find(service.ServiceName);
+            if (running != null && running.CurrentStatus() != ServiceControllerStatus.Stopped)
+            {
+                throw new InvalidOperationException($"An instance of the service {service.ServiceName} is already running (process {running.ProcessId}).");
+            }
+
             ServiceRegistration registration = ServiceRegistration.OfThisProcess();
             registration.Save(service.ServiceName, ServiceControllerStatus.StartPending);
 

@@ -33,6 +33,8 @@ using Microsoft.Win32;
 
 namespace Intel.DSA.Service
 {
+    using Common = Intel.DSA.CommonCore.Helpers.Common;
+
     /// <summary>
     /// Lazily caches the executing assembly's version and its string form; both are computed once
     /// and reused for the process lifetime.

@@ -11,9 +11,11 @@ namespace Intel.DSA.CommonCore
     public static class Global
     {
         /// <summary>
-        /// The main log.
+        /// The main log. It logs nothing until the program sets its own: what is made before then
+        /// (the service's settings controllers, which keep the log they are made with) has a log
+        /// to write to.
         /// </summary>
-        public static ILogging Logging { get; set; }
+        public static ILogging Logging { get; set; } = new NoLogging();
 
         /// <summary>
         /// The log of network requests and responses.
