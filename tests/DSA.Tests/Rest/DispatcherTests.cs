@@ -39,7 +39,7 @@ namespace DSA.Tests.Rest
         [InlineData("GET", "ping", "", 400, null)]
         [InlineData("GET", "ping", "id=twenty", 400, null)]
         [InlineData("POST", "ping", "id=21", 405, null)]
-        public void PingAnswersTwiceItsId(string verb, string route, string query, int status, string body)
+        public void PingAnswersTwiceItsId(string verb, string route, string query, int status, string? body)
         {
             ApiResponse response = Dispatch(new Dispatcher(), verb, route, query);
 
@@ -67,7 +67,7 @@ namespace DSA.Tests.Rest
         [InlineData("AutoDownload", "True", 0, "True")]
         [InlineData("AutoDownload", "yes", 2, "False")]
         [InlineData("Colour", "Blue", 1, null)]
-        public void SettingsSetChangesWhatSettingsGetLists(string name, string value, int errorCode, string listed)
+        public void SettingsSetChangesWhatSettingsGetLists(string name, string value, int errorCode, string? listed)
         {
             ApiResponse set = Dispatch(new Dispatcher(), "POST", "settings/set", body: JsonConvert.SerializeObject(new { Name = name, Value = value }));
             // Each request has a dispatcher of its own, as the listener gives it.
