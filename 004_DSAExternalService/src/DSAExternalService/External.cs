@@ -11,8 +11,6 @@ using Intel.DSA.Common.Rules.Enums;
 using DSAClientCore.Models;
 using DSAExternalService.ClientModels;
 using DSAClientCore.Controllers.Session;
-using DSAClientCore.Converters;
-using Intel.DSA.CommonCore.Models.RestModel;
 using AvailableUpdate = DSAExternalService.ClientModels.AvailableUpdate;
 using Device = DSAExternalService.ClientModels.Device;
 using Intel.DSA.CommonCore.Rules.Enums;
