@@ -5,7 +5,7 @@ using System.Linq;
 using DSABridge.Managed.Models;
 using DSAClientCore.Models;
 using Intel.DSA.CommonCore.Enums;
-using Intel.DSA.CommonCore.Global;
+using static Intel.DSA.CommonCore.Global;
 using Result = DSABridge.Managed.Models.Result;
 
 namespace DSABridge.Managed
