@@ -32,7 +32,7 @@ namespace DSA.Tests.Session
     [Collection("Registry")]
     public class PopulateTests : IDisposable
     {
-        private const string SettingsKey = @"HKEY_LOCAL_MACHINE\Software\Intel\Driver and Support Assistant";
+        private const string SettingsKey = @"HKEY_LOCAL_MACHINE\" + Intel.DSA.CommonCore.Helpers.CommonConstants.IDSA_SETTINGS_KEY;
 
         private const string Machine = """
             {
