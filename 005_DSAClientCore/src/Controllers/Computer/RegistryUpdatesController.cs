@@ -229,15 +229,13 @@ namespace DSAClientCore.Controllers.Computer
             {
                 case RegistryValueKind.DWord:
                 case RegistryValueKind.QWord:
-                    // The value group allows decimal digits only, yet it is parsed as hex, so "10"
-                    // becomes 16. Hex letters a to f are never captured.
-                    Regex regexSplitNameValue = new Regex("\"(?<name>.*)\",(?<value>\\d+)");
+                    // The value is hex digits, so "10" becomes 16.
+                    Regex regexSplitNameValue = new Regex("\"(?<name>.*)\",(?<value>[0-9A-Fa-f]+)$");
                     match = regexSplitNameValue.Match(remainingParameters);
                     name = match.Groups["name"].Value;
                     if (kind == RegistryValueKind.DWord)
                     {
-                        // Hex parsing accepts the full 32-bit pattern, so "ffffffff" would map to
-                        // -1, though the regex above never lets letters through.
+                        // Hex parsing accepts the full 32-bit pattern, so "ffffffff" maps to -1.
                         if (int.TryParse(match.Groups["value"].Value,
                             NumberStyles.HexNumber, null, out int dwordValue))
                         {
