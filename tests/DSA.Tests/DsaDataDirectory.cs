@@ -2,6 +2,7 @@ using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Controllers.Telemetry;
+using Intel.DSA.CommonCore.Interfaces;
 
 namespace DSA.Tests
 {
@@ -10,12 +11,14 @@ namespace DSA.Tests
     /// (DSA_REGISTRY), choose the fallback DSA directory, under the Windows Temp folder of a
     /// %SystemRoot% of its own, and its Data folder is made as the service makes it at its start.
     /// Both variables are the process's: the tests that use this are in the "Registry" collection,
-    /// which runs one test at a time.
+    /// which runs one test at a time. The global logging and telemetry are restored at the end.
     /// </summary>
     public sealed class DsaDataDirectory : IDisposable
     {
         private readonly string _root = Directory.CreateTempSubdirectory("dsa-data-").FullName;
         private readonly string? _systemRoot = Environment.GetEnvironmentVariable("SystemRoot");
+        private readonly ILogging _savedLogging = Global.Logging;
+        private readonly ITelemetry _savedTelemetry = Global.Telemetry;
 
         public DsaDataDirectory()
         {
@@ -43,6 +46,8 @@ namespace DSA.Tests
         {
             Environment.SetEnvironmentVariable("DSA_REGISTRY", null);
             Environment.SetEnvironmentVariable("SystemRoot", _systemRoot);
+            Global.Logging = _savedLogging;
+            Global.Telemetry = _savedTelemetry;
             Directory.Delete(_root, true);
         }
     }

@@ -13,8 +13,6 @@ using Intel.DSA.Common.Rules.Enums;
 using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Controllers.Computer;
-using Intel.DSA.CommonCore.Controllers.Telemetry;
-using Intel.DSA.CommonCore.Interfaces;
 using Xunit;
 
 namespace DSA.Tests.Session
@@ -32,8 +30,6 @@ namespace DSA.Tests.Session
     [Collection("Registry")]
     public class PopulateTests : IDisposable
     {
-        private const string SettingsKey = @"HKEY_LOCAL_MACHINE\" + Intel.DSA.CommonCore.Helpers.CommonConstants.IDSA_SETTINGS_KEY;
-
         private const string Machine = """
             {
               "Os": {"Version": "10.0.22631", "Server": false},
@@ -74,26 +70,12 @@ namespace DSA.Tests.Session
             """;
 
         private readonly string _root = Directory.CreateTempSubdirectory("dsa-populate-").FullName;
-        private readonly ILogging _savedLogging = Global.Logging;
-        private readonly ITelemetry _savedTelemetry = Global.Telemetry;
-
-        public PopulateTests()
-        {
-            string registryFile = Path.Combine(_root, "registry.json");
-            File.WriteAllText(registryFile, "{\"" + SettingsKey.Replace(@"\", @"\\") + "\": {\"DsaDirectoryFallback\": {\"Kind\": \"String\", \"Value\": \"True\"}}}");
-            Environment.SetEnvironmentVariable("DSA_REGISTRY", registryFile);
-            Environment.SetEnvironmentVariable("SystemRoot", _root);
-            Global.Logging = new NoLogging();
-            Global.Telemetry = new TelemetryController(new DcaTelemetry(), "1.0.0.0");
-        }
+        private readonly DsaDataDirectory _dsaDirectory = new DsaDataDirectory();
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("DSA_REGISTRY", null);
             Environment.SetEnvironmentVariable("DSA_MACHINE", null);
-            Environment.SetEnvironmentVariable("SystemRoot", null);
-            Global.Logging = _savedLogging;
-            Global.Telemetry = _savedTelemetry;
+            _dsaDirectory.Dispose();
             Directory.Delete(_root, true);
         }
 
