@@ -112,4 +112,23 @@ static const char *section_member(const char *json, const char *section, const c
     return object != NULL && *object == '{' ? member(object, key) : NULL;
 }
 
+/* Copies the string value of the member named key of the description's section into text.
+   Returns 1 when found and it fits; escapes are not read (the values read here have none). */
+static inline int section_string(const char *json, const char *section, const char *key, char *text, size_t size)
+{
+    const char *value = section_member(json, section, key);
+    if (value == NULL || *value != '"')
+    {
+        return 0;
+    }
+    const char *close = strchr(value + 1, '"');
+    if (close == NULL || (size_t)(close - value - 1) >= size)
+    {
+        return 0;
+    }
+    memcpy(text, value + 1, close - value - 1);
+    text[close - value - 1] = '\0';
+    return 1;
+}
+
 #endif

@@ -6,6 +6,15 @@
 
 extern char **environ;
 
+/* The system's variables, which Windows gives the programs of every user: here those of this
+   process (the service's) that tell where the system's programs are and which machine this is:
+   the search path, the Windows folders, the machine description and registry file, the preloaded
+   library that makes programs see the simulated Windows (libmachineos.so), and where .NET is. */
+static const char *const SYSTEM_VARIABLES[] =
+{
+    "PATH", "ProgramFiles", "SystemRoot", "DSA_MACHINE", "DSA_REGISTRY", "LD_PRELOAD", "DOTNET_ROOT"
+};
+
 /* Adds "name=value" to the list, replacing an entry of that name. Returns FALSE, with the last
    error set, when out of memory. */
 static BOOL put(char ***list, size_t *count, const char *name, const char *value)
@@ -40,9 +49,9 @@ static BOOL put(char ***list, size_t *count, const char *name, const char *value
 }
 
 /* Makes the environment block (UTF-16 "name=value" strings, each ended by NUL, then a NUL) of the
-   token's user: with inherit, this process's environment first; then the system's search path
-   (confstr's) where none is set, and the user's HOME, USER, LOGNAME and SHELL from the account.
-   Without a token, only the system's part. DestroyEnvironmentBlock frees it. */
+   token's user: with inherit, this process's environment first; then the system's variables, and
+   confstr's search path where none is set; and the user's HOME, USER, LOGNAME and SHELL from the
+   account. Without a token, only the system's part. DestroyEnvironmentBlock frees it. */
 BOOL CreateEnvironmentBlock(void **environment, HANDLE token, BOOL inherit)
 {
     char **list = NULL;
@@ -57,6 +66,15 @@ BOOL CreateEnvironmentBlock(void **environment, HANDLE token, BOOL inherit)
             memcpy(name, *variable, sizeof name - 1);
             name[sizeof name - 1] = '\0';
             made = put(&list, &count, name, separator + 1);
+        }
+    }
+
+    for (size_t i = 0; made && i < sizeof SYSTEM_VARIABLES / sizeof *SYSTEM_VARIABLES; i++)
+    {
+        const char *value = getenv(SYSTEM_VARIABLES[i]);
+        if (value != NULL)
+        {
+            made = put(&list, &count, SYSTEM_VARIABLES[i], value);
         }
     }
 

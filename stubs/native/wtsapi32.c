@@ -1,9 +1,13 @@
 /* Stand-in for wtsapi32.dll off Windows (README, "Stand-ins"): the Remote Desktop Services
    functions the service uses to find the logged-on user's session and that user's token. The
-   sessions are those of utmp: session 0 ("Services", no user), as on Windows, then one active
-   session per logged-on user whose login process still runs; the session id is that process's
-   id. gcc builds it into wtsapi32.dll beside the program (Native.targets). */
+   sessions are session 0 ("Services", no user), as on Windows; then, where the machine
+   description that DSA_MACHINE names has "Session": {"User": "<account>"}, that account of this
+   machine logged on at the console (session 1), for a machine where nobody logs on (CI, a
+   container); then those of utmp: one active session per logged-on user whose login process
+   still runs, whose id is that process's id. gcc builds it into wtsapi32.dll beside the program
+   (Native.targets). */
 #include "win32.h"
+#include "machine.h"
 
 #include <pthread.h>
 #include <pwd.h>
@@ -13,6 +17,7 @@
 
 #define WTS_CURRENT_SERVER_HANDLE 0
 #define SERVICES_SESSION 0
+#define CONSOLE_SESSION 1
 
 typedef enum
 {
@@ -45,8 +50,8 @@ typedef struct
 /* utmp is read through one static position, so one reader at a time. */
 static pthread_mutex_t utmp_lock = PTHREAD_MUTEX_INITIALIZER;
 
-/* Reads the logged-on users' sessions into a new array (the caller frees it). Returns the count,
-   or -1 when out of memory. */
+/* Reads the logged-on users' sessions into a new array (the caller frees it): the machine
+   description's, then utmp's. Returns the count, or -1 when out of memory. */
 static long user_sessions(Session **sessions)
 {
     size_t count = 0;
@@ -56,6 +61,14 @@ static long user_sessions(Session **sessions)
     {
         return -1;
     }
+    char *json = read_machine();
+    if (json != NULL && section_string(json, "Session", "User", result[0].user, sizeof result[0].user))
+    {
+        result[0].id = CONSOLE_SESSION;
+        strcpy(result[0].station, "Console");
+        count++;
+    }
+    free(json);
     int outOfMemory = 0;
     pthread_mutex_lock(&utmp_lock);
     setutxent();

@@ -71,7 +71,7 @@ namespace System.ServiceProcess
             }
             try
             {
-                using (var process = Process.GetProcessById(ProcessId))
+                using (var process = Diagnostics.Process.GetProcessById(ProcessId))
                 {
                     return process.HasExited ? ServiceControllerStatus.Stopped : Status;
                 }

@@ -14,7 +14,7 @@ namespace Intel.DSA.CommonCore.Helpers
         /// </summary>
         public static string DcaExecutablePath()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "Intel", "SUR", "ICIP", DCA_EXECUTABLE_NAME);
+            return Path.Combine(CommonConstants.ProgramFilesDir, "Intel", "SUR", "ICIP", DCA_EXECUTABLE_NAME);
         }
 
         /// <summary>
