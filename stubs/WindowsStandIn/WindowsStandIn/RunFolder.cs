@@ -1,6 +1,6 @@
 // Stand-in (README, "Stand-ins"): the folder where the event log and service stand-ins keep what
-// Windows keeps for the whole machine.
-using Microsoft.Win32;
+// Windows keeps for the whole machine (the System.ServiceModel.NetNamedPipe stand-in builds this
+// file too, for its pipes).
 
 namespace WindowsStandIn
 {
@@ -11,11 +11,16 @@ namespace WindowsStandIn
     internal static class RunFolder
     {
         /// <summary>
+        /// The variable that names the registry file.
+        /// </summary>
+        internal const string RegistryFileVariable = "DSA_REGISTRY";
+
+        /// <summary>
         /// The full path of <paramref name="name"/> in the run folder; the folder is created.
         /// </summary>
         internal static string PathOf(string name)
         {
-            string registryFile = Environment.GetEnvironmentVariable(RegistryStore.FileVariable);
+            string registryFile = Environment.GetEnvironmentVariable(RegistryFileVariable);
             string folder = string.IsNullOrEmpty(registryFile)
                 ? Path.Combine(Path.GetTempPath(), "dsa")
                 : Path.GetDirectoryName(Path.GetFullPath(registryFile));

@@ -16,7 +16,7 @@ namespace Microsoft.Win32
     /// </summary>
     internal static class RegistryStore
     {
-        internal const string FileVariable = "DSA_REGISTRY";
+        internal const string FileVariable = WindowsStandIn.RunFolder.RegistryFileVariable;
         internal const string MachineVariable = "DSA_MACHINE";
         private const string MachineSection = "Registry";
 
