@@ -1,5 +1,7 @@
 // Stand-in for CoreWCF.Configuration.NetNamedPipeOptions and UseNetNamedPipe (README,
 // "Stand-ins"; CoreWCF is not served).
+using CoreWCF.Channels;
+using Microsoft.AspNetCore.Connections;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -27,13 +29,22 @@ namespace CoreWCF.Configuration
     public static class NetNamedPipeWebHostBuilderExtensions
     {
         /// <summary>
-        /// Gives the host the base addresses <paramref name="configureOptions"/> sets.
+        /// Gives the host the base addresses <paramref name="configureOptions"/> sets; off Windows,
+        /// also the named-pipe transport that works here, for Kestrel's named pipes and the
+        /// endpoints' (<see cref="NamedPipeSocketTransportFactory"/>).
         /// </summary>
         public static IWebHostBuilder UseNetNamedPipe(this IWebHostBuilder webHostBuilder, Action<NetNamedPipeOptions> configureOptions)
         {
             var options = new NetNamedPipeOptions();
             configureOptions(options);
-            return webHostBuilder.ConfigureServices(services => services.AddSingleton(options));
+            return webHostBuilder.ConfigureServices(services =>
+            {
+                services.AddSingleton(options);
+                if (!OperatingSystem.IsWindows())
+                {
+                    services.AddSingleton<IConnectionListenerFactory, NamedPipeSocketTransportFactory>();
+                }
+            });
         }
     }
 }

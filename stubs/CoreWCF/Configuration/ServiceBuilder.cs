@@ -1,5 +1,5 @@
 // Stand-in (README, "Stand-ins"; CoreWCF is not served): the record of the services and endpoints a
-// host declares. Hosting them over a named pipe belongs to the WCF issue.
+// host declares, which UseServiceModel hosts.
 using CoreWCF.Channels;
 using CoreWCF.Description;
 
