@@ -13,11 +13,14 @@ namespace System.Security.AccessControl
     /// ObjectInherit", "Propagation": "None", "Type": "Allow"}]</c>), in its extended attribute
     /// user.windows.dacl; those are its only rules, as on Windows, where a directory created with
     /// an access control list does not inherit its parent's rules. A directory created without
-    /// rules inherits, when read, its parent's rules that containers inherit.
+    /// rules inherits, when read, its parent's rules that containers inherit. Where its rules let
+    /// every user (Everyone, Authenticated Users, Users) create files in it, all users may write
+    /// to it here too.
     /// </summary>
     internal static class DirectoryAcl
     {
         private const string AttributeName = "user.windows.dacl";
+        private static readonly string[] EveryUserSids = { "S-1-1-0", "S-1-5-11", "S-1-5-32-545" };
         private const int ENODATA = 61;
 
         [DllImport("libc", SetLastError = true)]
@@ -64,6 +67,11 @@ namespace System.Security.AccessControl
             if (setxattr(path, AttributeName, value, (nuint)value.Length, 0) != 0)
             {
                 throw new IOException($"Cannot set the access rules of {path}: errno {Marshal.GetLastPInvokeError()}");
+            }
+            if (rules.Any(r => r.AccessControlType == AccessControlType.Allow && EveryUserSids.Contains(r.IdentityReference.Value)
+                && r.FileSystemRights.HasFlag(FileSystemRights.CreateFiles)))
+            {
+                File.SetUnixFileMode(path, File.GetUnixFileMode(path) | UnixFileMode.GroupWrite | UnixFileMode.OtherWrite);
             }
         }
 
