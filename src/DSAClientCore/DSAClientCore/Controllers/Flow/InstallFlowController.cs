@@ -266,7 +266,7 @@ namespace DSAClientCore.Controllers.Flow
             InstallProgressById = progress;
         }
 
-        private static InstallationStatus GetOutcome(int exitCode, bool forceReboot)
+        internal static InstallationStatus GetOutcome(int exitCode, bool forceReboot)
         {
             switch (exitCode)
             {
