@@ -24,37 +24,56 @@ namespace ExternalEndpoint
         {
             var factory = new ChannelFactory<IExternal>(new NetNamedPipeBinding(), new EndpointAddress(Address));
             IExternal external = factory.CreateChannel();
-            uint[] ids = args.Skip(1).Select(uint.Parse).ToArray();
             object answer;
-            switch (args.FirstOrDefault())
+            try
             {
-                case "detect":
-                    answer = external.GetProductsAndDownloads(args.ElementAtOrDefault(1) ?? "en", args.ElementAtOrDefault(2) ?? "us");
-                    break;
-                case "download":
-                    external.StartDownload(SessionId, ids);
-                    answer = external.DownloadProgress(SessionId);
-                    break;
-                case "downloadprogress":
-                    answer = external.DownloadProgress(SessionId);
-                    break;
-                case "install":
-                    external.StartInstall(SessionId, ids);
-                    answer = external.InstallProgress(SessionId);
-                    break;
-                case "installprogress":
-                    answer = external.InstallProgress(SessionId);
-                    break;
-                case "islatest":
-                    answer = external.IsLatest();
-                    break;
-                default:
-                    Console.Error.WriteLine("ExternalEndpoint detect [language country] | download id... | downloadprogress | install id... | installprogress | islatest");
-                    return 2;
+                answer = Call(external, args);
+            }
+            catch (FaultException fault)
+            {
+                Console.Error.WriteLine($"The service answered with a fault: {fault.Message}");
+                return 1;
+            }
+            if (answer == null)
+            {
+                Console.Error.WriteLine("ExternalEndpoint detect [language country] | download id... | downloadprogress | install id... | installprogress | islatest");
+                return 2;
             }
             Console.WriteLine(JsonSerializer.Serialize(answer, answer.GetType(), new JsonSerializerOptions { WriteIndented = true }));
             factory.Close();
             return 0;
+        }
+
+        /// <summary>
+        /// The endpoint's answer to the command <paramref name="args"/> names, or null for no
+        /// command.
+        /// </summary>
+        private static object Call(IExternal external, string[] args)
+        {
+            switch (args.FirstOrDefault())
+            {
+                case "detect":
+                    return external.GetProductsAndDownloads(args.ElementAtOrDefault(1) ?? "en", args.ElementAtOrDefault(2) ?? "us");
+                case "download":
+                    external.StartDownload(SessionId, Ids(args));
+                    return external.DownloadProgress(SessionId);
+                case "downloadprogress":
+                    return external.DownloadProgress(SessionId);
+                case "install":
+                    external.StartInstall(SessionId, Ids(args));
+                    return external.InstallProgress(SessionId);
+                case "installprogress":
+                    return external.InstallProgress(SessionId);
+                case "islatest":
+                    return external.IsLatest();
+                default:
+                    return null;
+            }
+        }
+
+        private static uint[] Ids(string[] args)
+        {
+            return args.Skip(1).Select(uint.Parse).ToArray();
         }
     }
 }
