@@ -41,15 +41,15 @@ public class UrlController
 
     /// <summary>
     /// Sets the thread culture so the resource lookup that follows returns the localized link. This
-    /// happens only for the AUTOMATIC setting; any other setting leaves the current thread culture
-    /// unchanged.
+    /// happens only for the SystemDefault setting; any other setting leaves the current thread
+    /// culture unchanged.
     /// </summary>
     private static void UpdateCulture()
     {
         ISettingsRead settingsReadController = new SettingsReadController();
         LanguageSetting languageSetting = settingsReadController.GetLanguageSetting();
         UserLanguage systemDefaultLanguage = settingsReadController.GetSystemDefaultLanguage();
-        if (LanguageSetting.AUTOMATIC == languageSetting)
+        if (LanguageSetting.SystemDefault == languageSetting)
         {
             UserLanguage userLanguageFromLanguageSetting = Localization.GetUserLanguageFromLanguageSetting(
                 languageSetting,

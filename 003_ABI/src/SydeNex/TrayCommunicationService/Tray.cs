@@ -6,6 +6,7 @@ using System.Windows;
 using DSACommunicationServiceProxy;
 using SydeNex.ViewModels;
 using Intel.DSA.Common.Rules.Enums;
+using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Enums;
@@ -27,7 +28,8 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
 {
     /// <summary>
     /// Called through the service contract. It shows the folder picker and reports exactly one
-    /// outcome back over the named pipe: Success, InvalidDirectoryChoice, Cancel or Error.
+    /// outcome back over the named pipe: FolderSelected, InvalidFolderSelected, Cancelled or
+    /// ErrorDialogOpen.
     /// </summary>
     public void OpenFolderDialog()
     {
@@ -76,14 +78,14 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
                         if (isValidDirectoryChoice)
                         {
                             proxy.OpenFolderDialogResult(
-                                SelectFolderResult.Success,
+                                SelectFolderResult.FolderSelected,
                                 folderSelection
                             );
                         }
                         else
                         {
                             proxy.OpenFolderDialogResult(
-                                SelectFolderResult.InvalidDirectoryChoice,
+                                SelectFolderResult.InvalidFolderSelected,
                                 null
                             );
                         }
@@ -92,7 +94,7 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
                     {
                         // cancel
                         proxy.OpenFolderDialogResult(
-                            SelectFolderResult.Cancel,
+                            SelectFolderResult.Cancelled,
                             null
                         );
                     }
@@ -101,7 +103,7 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
             catch (Exception e)
             {
                 // Any failure here, including one from the pipe calls above, is answered with
-                // Error on a new client. Errors while sending that answer are swallowed, since
+                // ErrorDialogOpen on a new client. Errors while sending that answer are swallowed, since
                 // nothing further can be reported.
                 Logging.TraceError(
                     "Failed to open folder dialog",
@@ -124,7 +126,7 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
                     )
                     {
                         proxy.OpenFolderDialogResult(
-                            SelectFolderResult.Error,
+                            SelectFolderResult.ErrorDialogOpen,
                             null
                         );
                     }
@@ -144,15 +146,15 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
     public int UpdateLanguage()
     {
         string cultureSetting = "en-US";
-        LanguageSetting languageSetting = LanguageSetting.ENGLISH;
-        UserLanguage systemDefaultLanguage = UserLanguage.English;
+        LanguageSetting languageSetting = LanguageSetting.En;
+        UserLanguage systemDefaultLanguage = UserLanguage.En;
         ISettingsRead settingsReadController;
         try
         {
             settingsReadController = new SettingsReadController();
             languageSetting = settingsReadController.GetLanguageSetting();
             systemDefaultLanguage = settingsReadController.GetSystemDefaultLanguage();
-            cultureSetting = Localization.GetCultureFromLanguageSetting(
+            cultureSetting = Global.Localization.GetCultureFromLanguageSetting(
                 languageSetting,
                 systemDefaultLanguage
             );
@@ -198,7 +200,7 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
 
         // This is computed outside the dispatcher from the same values, so a value is returned
         // even when applying the culture failed.
-        var userLanguage = (int)Localization.GetUserLanguageFromLanguageSetting(
+        var userLanguage = (int)Global.Localization.GetUserLanguageFromLanguageSetting(
             languageSetting,
             systemDefaultLanguage
         );
@@ -263,7 +265,8 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
 
     public void Stop()
     {
-        // Shutting down the WPF application closes the tray.
-        Application.Current.Shutdown();
+        // Shutting down the WPF application closes the tray. The call comes on the host's
+        // thread; the application belongs to the UI thread.
+        Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown());
     }
 }
