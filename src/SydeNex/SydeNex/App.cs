@@ -48,7 +48,7 @@ public class App : Application
     public string CultureSetting { get; set; }
 
     /// <summary>
-    /// Set once the language has been applied after the start.
+    /// Set when Tray.UpdateLanguage has changed the tray's language.
     /// </summary>
     public bool LanguageChanged { get; set; }
 
@@ -122,7 +122,7 @@ public class App : Application
             AutoDetectDetails details = dsa.GetLastScanDetails();
             SetTrayState(details.AvailableUpdates > 0 ? TrayState.UpdatesAvailable
                 : details.AvailableUpdates == 0 ? TrayState.UpToDate : TrayState.NoState);
-            foreach (Notification notification in details.Notifications ?? new Notification[0])
+            foreach (Notification notification in details.Notifications ?? Array.Empty<Notification>())
             {
                 ShowToast(notification);
             }
