@@ -103,8 +103,8 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
             catch (Exception e)
             {
                 // Any failure here, including one from the pipe calls above, is answered with
-                // ErrorDialogOpen on a new client. Errors while sending that answer are swallowed, since
-                // nothing further can be reported.
+                // ErrorDialogOpen on a new client. Errors while sending that answer are swallowed,
+                // since nothing further can be reported.
                 Logging.TraceError(
                     "Failed to open folder dialog",
                     e,
