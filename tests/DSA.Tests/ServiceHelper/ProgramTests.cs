@@ -23,7 +23,7 @@ namespace DSA.Tests.ServiceHelper
         }
 
         [Fact]
-        public void MainRelaysTheTraysCommandsAndFailsWhatItCannotDo()
+        public async Task MainRelaysTheTraysCommandsAndFailsWhatItCannotDo()
         {
             Assert.Equal(-1, DSAServiceHelper.Program.Main(new[] { "reboot" }));
             Assert.Equal(-1, DSAServiceHelper.Program.Main(new[] { "install", "graphics" }));
@@ -47,8 +47,8 @@ namespace DSA.Tests.ServiceHelper
             }
             finally
             {
-                host.StopAsync().GetAwaiter().GetResult();
-                host.DisposeAsync().GetAwaiter().GetResult();
+                await host.StopAsync();
+                await host.DisposeAsync();
             }
         }
 
