@@ -213,7 +213,7 @@ namespace DSAUpdateCommunicationService
                 try
                 {
                     // Get hash from server
-                    var currentServerHash = await DownloadController.GetDsaHashViaHead(downloadUri);
+                    var currentServerHash = await new DownloadController(Global.Logging, Global.NetworkLogging).GetDsaHashViaHead(downloadUri);
 
                     // Check if we have that file
                     foreach (var installerFileInfo in installers)
@@ -306,7 +306,7 @@ namespace DSAUpdateCommunicationService
         {
             try
             {
-                await DownloadController.DownloadToFile(downloadUri, downloadFilename);
+                await new DownloadController(Global.Logging, Global.NetworkLogging).DownloadToFile(downloadUri, downloadFilename);
                 CrossSolutionCommon.SafeLogInfo($"Downloaded installer from {downloadUri} to {downloadFilename}", GetType(), nameof(DownloadInstaller));
 
                 return true;

@@ -30,6 +30,14 @@ namespace System.Security.Principal
         /// </summary>
         public override string Value => _value;
 
+        /// <summary>
+        /// Whether this is the SID of <paramref name="type"/>.
+        /// </summary>
+        public bool IsWellKnown(WellKnownSidType type)
+        {
+            return _value == (type == WellKnownSidType.LocalSystemSid ? "S-1-5-18" : "S-1-5-32-544");
+        }
+
         /// <inheritdoc />
         public override bool Equals(object o)
         {
