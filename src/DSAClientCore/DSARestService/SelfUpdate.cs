@@ -2,7 +2,7 @@ using DSAClientCore;
 using DSAClientCore.Controllers.Configuration;
 using DSAClientCore.Models;
 using DSARestService.ClientModels;
-using DSAUpdateCommunicationServiceProxy;
+using DSAUpdateCommunicationService;
 using Intel.DSA.Common.Rules.Enums;
 using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Controllers.Computer;
@@ -11,6 +11,7 @@ using Intel.DSA.CommonCore.Enums;
 using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Models.Telemetry;
+using System.ServiceModel;
 
 namespace DSARestService
 {
@@ -43,22 +44,23 @@ namespace DSARestService
         }
 
         /// <summary>
-        /// Updates the assistant when a newer version is out: the update service (DSAUpdateService)
-        /// downloads and runs the installer, which replaces this service.
+        /// Hands the update to the update service (DSAUpdateService) over its endpoint, with the
+        /// telemetry details of <paramref name="requestInitiator"/> and this service: when a newer
+        /// version is out, the update service downloads and runs the installer, which replaces this
+        /// service. Answers the update service's result.
         /// </summary>
-        /// <exception cref="NotSupportedException">A newer version is out: the update service's
-        /// self-update operation has no client in this build (the 013 proxy of its contract
-        /// declares only RestartLogging, and the named-pipe client binding is not served).</exception>
         public async Task<SelfUpdateResult> Update(TelemetryRequestInitiator requestInitiator)
         {
-            IsLatestResult isLatest = await IsLatest();
-            if (isLatest.IsLatest)
-            {
-                Global.Logging.TraceInformation($"Self-update ({requestInitiator}) not needed: {Common.DsaVersion} is the latest", GetType());
-                return SelfUpdateResult.NoUpdateNeeded;
-            }
+            ISettingsRead settings = new SettingsReadController();
+            var telemetryDetails = new InstallationTelemetryDetails(settings.GetSourceEnvironment(), TelemetryInvokedProgramName.Dsa, requestInitiator);
+            telemetryDetails.CallingProcessIdFilters.Add(Environment.ProcessId);
 
-            throw new NotSupportedException($"Self-update ({requestInitiator}) to {isLatest.LatestVersion}: the update service's self-update operation has no client in this build");
+            using (var factory = new ChannelFactory<IUpdate>(new NetNamedPipeBinding(), new EndpointAddress(Common.UPDATE_SERVICE_ENDPOINT)))
+            {
+                SelfUpdateResult result = await factory.CreateChannel().SelfUpdateAsync(telemetryDetails);
+                Global.Logging.TraceInformation($"Self-update ({requestInitiator}): {result}", GetType());
+                return result;
+            }
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Text;
 using DSAClientCore.Controllers.Configuration;
 using DSAClientCore.Controllers.Network;
 using DSAUpdateCommunicationService;
+using DSARestService;
 using DSAUpdateService;
 using Intel.DSA.Common.Rules.Enums;
 using Intel.DSA.CommonCore.Enums;
@@ -41,14 +42,32 @@ namespace DSA.Tests.SelfUpdate
             Assert.Equal(SelfUpdateResult.FailedToGetServerVersion, result);
         }
 
+        /// <summary>
+        /// POST selfupdate/update hands the update over to the update service as its start hosts
+        /// it (Update at Common.UPDATE_SERVICE_ENDPOINT, the pipe in the folder of the test's
+        /// registry file, logging to UpdateService.log), which answers that the version the
+        /// configuration data names needs no update.
+        /// </summary>
         [Fact]
-        public async Task TheLatestVersionNeedsNoUpdate()
+        public async Task TheServiceHandsTheUpdateToTheUpdateService()
         {
-            CacheConfigurationData(Common.DsaVersion.ToString());
+            string logDirectory = Directory.CreateDirectory(_data.Settings.GetDsaServiceLogDirectory()).FullName;
+            var updateService = new UpdateServiceRun();
+            updateService.Start();
+            try
+            {
+                CacheConfigurationData(Common.DsaVersion.ToString());
 
-            SelfUpdateResult result = await new Update().SelfUpdateAsync(new InstallationTelemetryDetails());
+                ApiResponse response = await new Dispatcher().Dispatch(new BaseApiMethod { Version = "v1.0", Method = "selfupdate/update", HttpMethod = "POST" });
 
-            Assert.Equal(SelfUpdateResult.NoUpdateNeeded, result);
+                Assert.Equal(200, response.StatusCode);
+                Assert.Equal(SelfUpdateResult.NoUpdateNeeded, await (Task<SelfUpdateResult>)response.Data);
+            }
+            finally
+            {
+                updateService.Stop();
+            }
+            Assert.Contains("End SelfUpdateAsync: NoUpdateNeeded", File.ReadAllText(Path.Combine(logDirectory, "UpdateService.log")));
         }
 
         /// <summary>
@@ -65,6 +84,13 @@ namespace DSA.Tests.SelfUpdate
             }
             Uri dataUri = ConfigurationDataSourceController.GetConfigurationDataUri(SourceEnvironment.Production, UserLanguage.En);
             new DownloadCacheController().UpdateCache(dataUri, "A", package.ToArray(), DateTimeOffset.UtcNow);
+        }
+
+        private class UpdateServiceRun : DSAUpdateService.Service.Service
+        {
+            public void Start() => OnStart(Array.Empty<string>());
+
+            public void Stop() => OnStop();
         }
     }
 }

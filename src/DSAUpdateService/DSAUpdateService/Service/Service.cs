@@ -59,7 +59,7 @@ namespace DSAUpdateService.Service
                 _wcfHost.UseServiceModel(builder =>
                 {
                     builder.AddService<Update>();
-                    builder.AddServiceEndpoint<Update, IUpdate>(new NetNamedPipeBinding(), Common.UPDATE_SERVICE_ENDPOINT);
+                    builder.AddServiceEndpoint<Update, IUpdate>(new NetNamedPipeBinding(), "");
                 });
 
                 _wcfHost.Start();

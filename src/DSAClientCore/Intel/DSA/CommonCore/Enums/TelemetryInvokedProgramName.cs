@@ -2,9 +2,10 @@ namespace Intel.DSA.CommonCore.Enums
 {
     /// <summary>
     /// The program that invoked the DSA, passed on to the DSA that does the installation follow
-    /// ups (InstallationTelemetryDetails). No code names a member yet.
+    /// ups (InstallationTelemetryDetails).
     /// </summary>
     public enum TelemetryInvokedProgramName
     {
+        Dsa
     }
 }
