@@ -47,9 +47,10 @@ namespace DSARestService
         /// Hands the update to the update service (DSAUpdateService) over its endpoint, with the
         /// telemetry details of <paramref name="requestInitiator"/> and this service: when a newer
         /// version is out, the update service downloads and runs the installer, which replaces this
-        /// service. Answers the update service's result.
+        /// service. Answers the update service's result once it has it, as the Dispatcher, which
+        /// does not await it, sends what this returns.
         /// </summary>
-        public async Task<SelfUpdateResult> Update(TelemetryRequestInitiator requestInitiator)
+        public SelfUpdateResult? Update(TelemetryRequestInitiator requestInitiator)
         {
             ISettingsRead settings = new SettingsReadController();
             var telemetryDetails = new InstallationTelemetryDetails(settings.GetSourceEnvironment(), TelemetryInvokedProgramName.Dsa, requestInitiator);
@@ -57,7 +58,7 @@ namespace DSARestService
 
             using (var factory = new ChannelFactory<IUpdate>(new NetNamedPipeBinding(), new EndpointAddress(Common.UPDATE_SERVICE_ENDPOINT)))
             {
-                SelfUpdateResult result = await factory.CreateChannel().SelfUpdateAsync(telemetryDetails);
+                SelfUpdateResult result = factory.CreateChannel().SelfUpdateAsync(telemetryDetails).GetAwaiter().GetResult();
                 Global.Logging.TraceInformation($"Self-update ({requestInitiator}): {result}", GetType());
                 return result;
             }

@@ -61,7 +61,7 @@ namespace DSA.Tests.SelfUpdate
                 ApiResponse response = await new Dispatcher().Dispatch(new BaseApiMethod { Version = "v1.0", Method = "selfupdate/update", HttpMethod = "POST" });
 
                 Assert.Equal(200, response.StatusCode);
-                Assert.Equal(SelfUpdateResult.NoUpdateNeeded, await (Task<SelfUpdateResult>)response.Data);
+                Assert.Equal(SelfUpdateResult.NoUpdateNeeded, response.Data);
             }
             finally
             {
