@@ -1,3 +1,4 @@
+using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Enums;
 
 namespace Intel.DSA.CommonCore.Helpers
@@ -8,10 +9,18 @@ namespace Intel.DSA.CommonCore.Helpers
     public static class InstallationHelpers
     {
         /// <summary>
-        /// The host of the data environment: the production host, or the development one.
+        /// The host of the data environment: the value "&lt;environment&gt;CloudHostname" beside the
+        /// settings (ProductionCloudHostname, DevCloudHostname) when it is set, such as
+        /// "localhost:28443"; else the production host, or the development one.
         /// </summary>
         public static string GetCloudHostname(SourceEnvironment environment)
         {
+            string hostSetting = new SettingsSourceController().ReadStringSetting($"{environment}CloudHostname");
+            if (!string.IsNullOrEmpty(hostSetting))
+            {
+                return hostSetting;
+            }
+
             switch (environment)
             {
                 case SourceEnvironment.Production:
