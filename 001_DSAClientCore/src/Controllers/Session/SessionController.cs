@@ -1415,14 +1415,12 @@ namespace DSAClientCore.Controllers.Session
                         // we only read from the worker thread.
                         var request = _sessionRequests[i];
                         ProcessSessionRequest(request);
-                        // Allow us to exit quickly if the session request processor thread has been disposed between sessions requests.
-                        if (_requestProcessorCancellationToken.IsCancellationRequested)
-                        {
-                            return;
-                        }
                         if (request.ResultDetail.ProcessingResult != SessionRequestProcessingResult.Retry)
                         {
-                            // Dequeue the item
+                            // Dequeue the item, also when the processor is being disposed: the
+                            // request's action (which may create a new session, and so dispose
+                            // this processor) is already released, and a new processor must not
+                            // run it again.
                             lock (_queueLock)
                             {
                                 // Removal takes the lock because the wrappers add to this list
@@ -1432,6 +1430,11 @@ namespace DSAClientCore.Controllers.Session
                                 _logging.TraceInformation($"Dequeued request {request.Id} {request.Kind}", GetType(), nameof(SessionRequestProcessor));
                             }
                             break;
+                        }
+                        // Allow us to exit quickly if the session request processor thread has been disposed between sessions requests.
+                        if (_requestProcessorCancellationToken.IsCancellationRequested)
+                        {
+                            return;
                         }
                     }
                     bool retry;

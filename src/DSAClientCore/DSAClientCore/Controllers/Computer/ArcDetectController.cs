@@ -13,7 +13,9 @@ namespace DSAClientCore.Controllers.Computer
     public class ArcDetectController : IArcDetect
     {
         private const string ARC_DETECT_FILE_NAME = "DSAArcDetect64.exe";
-        private const string REBAR_CONFIGURATION_FILE_NAME = "Rebar.json";
+        // The name the program opens, relative to its working directory (off Windows, where a
+        // backslash is no separator, the file's whole name).
+        private const string REBAR_CONFIGURATION_FILE_NAME = ".\\Rebar.json";
 
         private readonly IConfigurationDataSource _configurationDataSource;
         private readonly ILogging _logging;
