@@ -135,7 +135,7 @@ namespace DSA.Tests.Rest
         /// <summary>
         /// The request as the listener makes it of /intel/&lt;version&gt;/&lt;route&gt;?&lt;query&gt;.
         /// </summary>
-        private static ApiResponse Dispatch(IDispatcher dispatcher, string verb, string route, string query = "", string body = null, string version = "v1.0")
+        internal static ApiResponse Dispatch(IDispatcher dispatcher, string verb, string route, string query = "", string body = null, string version = "v1.0")
         {
             var method = new BaseApiMethod { Version = version, Method = route, HttpMethod = verb };
             foreach (string pair in query.Split('&', StringSplitOptions.RemoveEmptyEntries))

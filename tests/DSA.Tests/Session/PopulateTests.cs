@@ -30,7 +30,7 @@ namespace DSA.Tests.Session
     [Collection("Registry")]
     public class PopulateTests : IDisposable
     {
-        private const string Machine = """
+        internal const string Machine = """
             {
               "Os": {"Version": "10.0.22631", "Server": false},
               "Devices": [
@@ -44,6 +44,7 @@ namespace DSA.Tests.Session
                  "Drivers": [{"Description": "Intel(R) Wi-Fi 6E AX210 160MHz", "InfFile": "oem40.inf", "Manufacturer": "Intel Corporation", "Version": "WIFI_DRIVER_VERSION", "ReleaseDate": "2024-01-10", "IsInstalled": true}]}
               ],
               "Wmi": {
+                "Win32_ComputerSystem": [{"Name": "CT-14-PC", "Manufacturer": "Contoso", "Model": "CT-14"}],
                 "Win32_BaseBoard": [{"Tag": "Base Board", "Manufacturer": "Contoso", "Product": "CT-14"}],
                 "Win32_OperatingSystem": [{"Name": "Microsoft Windows 11 Pro", "Caption": "Microsoft Windows 11 Pro", "Version": "10.0.22631"}]
               }
@@ -111,19 +112,38 @@ namespace DSA.Tests.Session
             Assert.Contains(@"PCI\VEN_8086&DEV_46A6&SUBSYS_30508086&REV_0C\3&11583659&0&10", graphicsUpdate.AssociatedIdentifiers);
         }
 
-        private static byte[] MakeConfigurationData()
+        /// <summary>
+        /// The test's configuration data package; <paramref name="entries"/> are added to it, or
+        /// replace its entries of their names.
+        /// </summary>
+        internal static byte[] MakeConfigurationData(Dictionary<string, byte[]> entries = null)
         {
+            var packageEntries = new Dictionary<string, byte[]>
+            {
+                ["operating-systems.json"] = Encoding.UTF8.GetBytes(OperatingSystems),
+                ["software-configurations.json"] = Encoding.UTF8.GetBytes(SoftwareConfigurations),
+                ["oem-support-contact-info.json"] = Encoding.UTF8.GetBytes("[]"),
+                ["rules.dll"] = MakeRulesAssembly(),
+                ["rules-translations.json"] = Encoding.UTF8.GetBytes("{}"),
+                ["system-gather.xml"] = Encoding.UTF8.GetBytes("<SystemReport><SystemGather /></SystemReport>"),
+                ["system-gather-translations.json"] = Encoding.UTF8.GetBytes("{}"),
+                ["install-history-error-code-links.json"] = Encoding.UTF8.GetBytes("{}")
+            };
+            foreach (KeyValuePair<string, byte[]> entry in entries ?? new Dictionary<string, byte[]>())
+            {
+                packageEntries[entry.Key] = entry.Value;
+            }
+
             var package = new MemoryStream();
             using (var zip = new ZipArchive(package, ZipArchiveMode.Create, true))
             {
-                Add(zip, "operating-systems.json", Encoding.UTF8.GetBytes(OperatingSystems));
-                Add(zip, "software-configurations.json", Encoding.UTF8.GetBytes(SoftwareConfigurations));
-                Add(zip, "oem-support-contact-info.json", Encoding.UTF8.GetBytes("[]"));
-                Add(zip, "rules.dll", MakeRulesAssembly());
-                Add(zip, "rules-translations.json", Encoding.UTF8.GetBytes("{}"));
-                Add(zip, "system-gather.xml", Encoding.UTF8.GetBytes("<SystemReport><SystemGather /></SystemReport>"));
-                Add(zip, "system-gather-translations.json", Encoding.UTF8.GetBytes("{}"));
-                Add(zip, "install-history-error-code-links.json", Encoding.UTF8.GetBytes("{}"));
+                foreach (KeyValuePair<string, byte[]> entry in packageEntries)
+                {
+                    using (Stream entryStream = zip.CreateEntry(entry.Key).Open())
+                    {
+                        entryStream.Write(entry.Value);
+                    }
+                }
             }
             return package.ToArray();
         }
@@ -136,14 +156,6 @@ namespace DSA.Tests.Session
             var assembly = new MemoryStream();
             rules.Save(assembly);
             return assembly.ToArray();
-        }
-
-        private static void Add(ZipArchive zip, string name, byte[] content)
-        {
-            using (Stream entry = zip.CreateEntry(name).Open())
-            {
-                entry.Write(content);
-            }
         }
     }
 }
