@@ -53,7 +53,8 @@ namespace DataServer
                     ? Results.File(path, "application/octet-stream", enableRangeProcessing: true)
                     : Results.NotFound();
             });
-            // The installer that updates the given version to the latest one.
+            // The installer that updates the given version to the latest one, with the hash the
+            // data set gives beside it (<version>.hash), else its own.
             app.MapMethods("/installer/{version}", getAndHead, (HttpContext context, string version) =>
             {
                 string path = Path.Combine(dataFolder, "installer", version);
@@ -62,7 +63,7 @@ namespace DataServer
                     return Results.NotFound();
                 }
                 byte[] installer = File.ReadAllBytes(path);
-                context.Response.Headers[HASH_HEADER] = Hash(installer);
+                context.Response.Headers[HASH_HEADER] = File.Exists(path + ".hash") ? File.ReadAllText(path + ".hash").Trim() : Hash(installer);
                 return Results.File(installer, "application/octet-stream");
             });
 

@@ -1,4 +1,7 @@
 using System.IO.Compression;
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using DSAClientCore.Controllers.Configuration;
 using DSAClientCore.Controllers.Network;
@@ -6,9 +9,18 @@ using DSAUpdateCommunicationService;
 using DSARestService;
 using DSAUpdateService;
 using Intel.DSA.Common.Rules.Enums;
+using Intel.DSA.CommonCore;
+using Intel.DSA.CommonCore.Controllers;
+using Intel.DSA.CommonCore.Controllers.Computer;
+using Intel.DSA.CommonCore.Controllers.Network;
+using Intel.DSA.CommonCore.Controllers.SelfUpdate;
 using Intel.DSA.CommonCore.Enums;
 using Intel.DSA.CommonCore.Helpers;
+using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Models.Telemetry;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
 using Xunit;
 
 namespace DSA.Tests.SelfUpdate
@@ -23,14 +35,21 @@ namespace DSA.Tests.SelfUpdate
     public class UpdateTests : IDisposable
     {
         private readonly DsaDataDirectory _data = new DsaDataDirectory();
+        private readonly ILogging _savedNetworkLogging = Global.NetworkLogging;
+        private readonly string? _savedTemp = Environment.GetEnvironmentVariable("TMPDIR");
 
         public UpdateTests()
         {
             Common.DsaVersion = SelfVersion.DsaUpdateServiceVersion;
+            Global.NetworkLogging = new NoLogging();
+            // The installers go to the temporary folder: the test's own.
+            Environment.SetEnvironmentVariable("TMPDIR", Directory.CreateDirectory(Path.Combine(_data.DataFolder, "Temp")).FullName);
         }
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("TMPDIR", _savedTemp);
+            Global.NetworkLogging = _savedNetworkLogging;
             _data.Dispose();
         }
 
@@ -40,6 +59,26 @@ namespace DSA.Tests.SelfUpdate
             SelfUpdateResult result = await new Update().SelfUpdateAsync(new InstallationTelemetryDetails());
 
             Assert.Equal(SelfUpdateResult.FailedToGetServerVersion, result);
+        }
+
+        /// <summary>
+        /// A newer version named, the installer for this version is downloaded from the data host
+        /// (a server of the test's own) and its hash checked; one of another version than the
+        /// named one is not run.
+        /// </summary>
+        [Fact]
+        public async Task AnInstallerOfAnotherVersionIsNotRun()
+        {
+            byte[] installer = File.ReadAllBytes(typeof(UpdateTests).Assembly.Location);
+            await using DataHost dataHost = await DataHost.Start(installer);
+            new SettingsSourceController().SaveStringSetting("ProductionCloudHostname", dataHost.Host);
+            CacheConfigurationData("9.0.0.0");
+
+            SelfUpdateResult result = await new Update().SelfUpdateAsync(new InstallationTelemetryDetails());
+
+            Assert.Equal(SelfUpdateResult.WrongInstallerVersion, result);
+            Assert.Equal($"/installer/{Common.DsaVersion}", dataHost.LastPath);
+            Assert.Equal(installer, File.ReadAllBytes(Assert.Single(SelfUpdateController.GetUpdateServiceInstallerFiles()).FullName));
         }
 
         /// <summary>
@@ -84,6 +123,75 @@ namespace DSA.Tests.SelfUpdate
             }
             Uri dataUri = ConfigurationDataSourceController.GetConfigurationDataUri(SourceEnvironment.Production, UserLanguage.En);
             new DownloadCacheController().UpdateCache(dataUri, "A", package.ToArray(), DateTimeOffset.UtcNow);
+        }
+
+        /// <summary>
+        /// The data host: an https server on this machine whose certificate the user's root
+        /// store trusts while it runs, answering every installer request with the installer and
+        /// its hash.
+        /// </summary>
+        private sealed class DataHost : IAsyncDisposable
+        {
+            private readonly WebApplication _server;
+            private readonly X509Certificate2 _certificate;
+
+            private DataHost(WebApplication server, X509Certificate2 certificate)
+            {
+                _server = server;
+                _certificate = certificate;
+            }
+
+            public string Host => $"localhost:{new Uri(_server.Urls.Single()).Port}";
+
+            public string? LastPath { get; private set; }
+
+            public static async Task<DataHost> Start(byte[] installer)
+            {
+                using var key = RSA.Create(2048);
+                var request = new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                var names = new SubjectAlternativeNameBuilder();
+                names.AddDnsName("localhost");
+                request.CertificateExtensions.Add(names.Build());
+                X509Certificate2 certificate = X509CertificateLoader.LoadPkcs12(request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1)).Export(X509ContentType.Pfx), null);
+                Trust(certificate, true);
+
+                WebApplicationBuilder builder = WebApplication.CreateBuilder();
+                builder.WebHost.ConfigureKestrel(kestrel => kestrel.Listen(IPAddress.Loopback, 0, listen => listen.UseHttps(certificate)));
+                WebApplication server = builder.Build();
+                var dataHost = new DataHost(server, certificate);
+                server.MapMethods("/installer/{version}", new[] { HttpMethods.Get, HttpMethods.Head }, (HttpContext context) =>
+                {
+                    dataHost.LastPath = context.Request.Path;
+                    context.Response.Headers["X-DSA-Hash"] = SecurityController.CalculateDsaHash(installer);
+                    return Results.Bytes(installer, "application/octet-stream");
+                });
+                await server.StartAsync();
+                return dataHost;
+            }
+
+            public async ValueTask DisposeAsync()
+            {
+                await _server.DisposeAsync();
+                Trust(_certificate, false);
+                _certificate.Dispose();
+            }
+
+            private static void Trust(X509Certificate2 certificate, bool trusted)
+            {
+                using (var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser))
+                {
+                    store.Open(OpenFlags.ReadWrite);
+                    using X509Certificate2 publicPart = X509CertificateLoader.LoadCertificate(certificate.RawData);
+                    if (trusted)
+                    {
+                        store.Add(publicPart);
+                    }
+                    else
+                    {
+                        store.Remove(publicPart);
+                    }
+                }
+            }
         }
 
         private class UpdateServiceRun : DSAUpdateService.Service.Service
