@@ -113,7 +113,7 @@ namespace DSA.Tests.SelfUpdate
         /// Keeps configuration data naming <paramref name="latestVersion"/> as the service keeps
         /// what it downloads.
         /// </summary>
-        internal static void CacheConfigurationData(string latestVersion)
+        private static void CacheConfigurationData(string latestVersion)
         {
             var package = new MemoryStream();
             using (var zip = new ZipArchive(package, ZipArchiveMode.Create, true))

@@ -1,5 +1,3 @@
-global using WcfHost = Microsoft.AspNetCore.Builder.WebApplication;
-
 using CoreWCF;
 using CoreWCF.Configuration;
 using DSAUpdateCommunicationService;
@@ -21,7 +19,7 @@ namespace DSAUpdateService.Service
     [System.Runtime.Versioning.SupportedOSPlatform("windows")]
     public class Service : ServiceBase
     {
-        private WcfHost _wcfHost;
+        private WebApplication _wcfHost;
 
         public static void Main()
         {
