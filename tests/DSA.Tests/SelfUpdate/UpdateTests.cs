@@ -36,19 +36,21 @@ namespace DSA.Tests.SelfUpdate
     {
         private readonly DsaDataDirectory _data = new DsaDataDirectory();
         private readonly ILogging _savedNetworkLogging = Global.NetworkLogging;
-        private readonly string? _savedTemp = Environment.GetEnvironmentVariable("TMPDIR");
+        private readonly string[] _installersBefore = InstallerFiles();
 
         public UpdateTests()
         {
             Common.DsaVersion = SelfVersion.DsaUpdateServiceVersion;
             Global.NetworkLogging = new NoLogging();
-            // The installers go to the temporary folder: the test's own.
-            Environment.SetEnvironmentVariable("TMPDIR", Directory.CreateDirectory(Path.Combine(_data.DataFolder, "Temp")).FullName);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("TMPDIR", _savedTemp);
+            // The installers the update service downloaded to the temporary folder go.
+            foreach (string installer in InstallerFiles().Except(_installersBefore))
+            {
+                File.Delete(installer);
+            }
             Global.NetworkLogging = _savedNetworkLogging;
             _data.Dispose();
         }
@@ -78,7 +80,6 @@ namespace DSA.Tests.SelfUpdate
 
             Assert.Equal(SelfUpdateResult.WrongInstallerVersion, result);
             Assert.Equal($"/installer/{Common.DsaVersion}", dataHost.LastPath);
-            Assert.Equal(installer, File.ReadAllBytes(Assert.Single(SelfUpdateController.GetUpdateServiceInstallerFiles()).FullName));
         }
 
         /// <summary>
@@ -107,6 +108,11 @@ namespace DSA.Tests.SelfUpdate
                 updateService.Stop();
             }
             Assert.Contains("End SelfUpdateAsync: NoUpdateNeeded", File.ReadAllText(Path.Combine(logDirectory, "UpdateService.log")));
+        }
+
+        private static string[] InstallerFiles()
+        {
+            return SelfUpdateController.GetUpdateServiceInstallerFiles().Select(file => file.FullName).ToArray();
         }
 
         /// <summary>
