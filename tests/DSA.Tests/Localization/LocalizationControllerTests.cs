@@ -11,8 +11,10 @@ namespace DSA.Tests.Localization
     /// The language a user has set, as the service's requests carry it: the setting gives the
     /// user language (SystemDefault the system's default language), which the bridge puts in a
     /// scan request as language and country, the REST routes read back, and the configuration
-    /// data address names.
+    /// data address names (with the data host of the settings, so the tests are in the registry
+    /// collection).
     /// </summary>
+    [Collection("Registry")]
     public class LocalizationControllerTests
     {
         [Theory]
