@@ -21,12 +21,51 @@ namespace DSA.Tests.Rest
 {
     /// <summary>
     /// The routes over the service's session (detect, report/save) as the Dispatcher answers them,
-    /// the session started as the service starts it (PersistentSession.OnStart) on the populate
-    /// tests' PC, with the populate tests' package in the download cache (so no request leaves
-    /// the test). The package's rules assembly is this assembly: its rule set gives one message.
+    /// on the session ScannedSession starts.
     /// </summary>
     [Collection("Registry")]
     public class ScanRoutesTests : IDisposable
+    {
+        private readonly ScannedSession _session = new ScannedSession();
+
+        public void Dispose()
+        {
+            _session.Dispose();
+        }
+
+        [Fact]
+        public void DetectOffersTheOlderDriversUpdateWithTheRulesMessage()
+        {
+            ApiResponse response = DispatcherTests.Dispatch(new Dispatcher(), "GET", "detect/getproductsanddownloads", "language=en&country=us");
+
+            var results = (ScanResults)response.Data;
+            Assert.Equal(200, response.StatusCode);
+            Assert.Equal(101, Assert.Single(results.AvailableUpdates).Id);
+            Message message = Assert.Single(results.Messages);
+            Assert.Equal(MessageIds.ArcResizableBarNotEnabled, message.Id);
+            Assert.Equal("Resizable BAR is not enabled", message.Title);
+        }
+
+        [Fact]
+        public void ReportSaveWritesTheResultsAsHtml()
+        {
+            ApiResponse response = DispatcherTests.Dispatch(new Dispatcher(), "POST", "report/save");
+
+            string report = File.ReadAllText((string)response.Data);
+            Assert.Equal(200, response.StatusCode);
+            Assert.Equal(Path.Combine(_session.Directory.DataFolder, "SystemReport.html"), response.Data);
+            Assert.Contains("<h3>Contoso CT-14</h3>", report);
+            Assert.Contains("<td>Intel Graphics Driver</td><td>31.0.101.4502</td>", report);
+        }
+    }
+
+    /// <summary>
+    /// The service's session started as the service starts it (PersistentSession.OnStart) on the
+    /// populate tests' PC, with the populate tests' package in the download cache (so no request
+    /// leaves the test), and stopped at the end. The package's rules assembly is this assembly:
+    /// its rule set gives one message. Its tests are in the "Registry" collection (DsaDataDirectory).
+    /// </summary>
+    public sealed class ScannedSession : IDisposable
     {
         private const string SystemGather = """
             <SystemReport><SystemGather>
@@ -36,10 +75,14 @@ namespace DSA.Tests.Rest
             </SystemGather></SystemReport>
             """;
 
-        private readonly DsaDataDirectory _dsaDirectory = new DsaDataDirectory();
+        /// <summary>
+        /// The settings and DSA directory of the session.
+        /// </summary>
+        public DsaDataDirectory Directory { get; } = new DsaDataDirectory();
+
         private readonly string _machineFile = Path.GetTempFileName();
 
-        public ScanRoutesTests()
+        public ScannedSession()
         {
             File.WriteAllText(_machineFile, PopulateTests.Machine.Replace("WIFI_DRIVER_VERSION", "23.30.0.6"));
             Environment.SetEnvironmentVariable("DSA_MACHINE", _machineFile);
@@ -64,32 +107,7 @@ namespace DSA.Tests.Rest
             PersistentSession.GetInstance().OnStop();
             Environment.SetEnvironmentVariable("DSA_MACHINE", null);
             File.Delete(_machineFile);
-            _dsaDirectory.Dispose();
-        }
-
-        [Fact]
-        public void DetectOffersTheOlderDriversUpdateWithTheRulesMessage()
-        {
-            ApiResponse response = DispatcherTests.Dispatch(new Dispatcher(), "GET", "detect/getproductsanddownloads", "language=en&country=us");
-
-            var results = (ScanResults)response.Data;
-            Assert.Equal(200, response.StatusCode);
-            Assert.Equal(101, Assert.Single(results.AvailableUpdates).Id);
-            Message message = Assert.Single(results.Messages);
-            Assert.Equal(MessageIds.ArcResizableBarNotEnabled, message.Id);
-            Assert.Equal("Resizable BAR is not enabled", message.Title);
-        }
-
-        [Fact]
-        public void ReportSaveWritesTheResultsAsHtml()
-        {
-            ApiResponse response = DispatcherTests.Dispatch(new Dispatcher(), "POST", "report/save");
-
-            string report = File.ReadAllText((string)response.Data);
-            Assert.Equal(200, response.StatusCode);
-            Assert.Equal(Path.Combine(_dsaDirectory.DataFolder, "SystemReport.html"), response.Data);
-            Assert.Contains("<h3>Contoso CT-14</h3>", report);
-            Assert.Contains("<td>Intel Graphics Driver</td><td>31.0.101.4502</td>", report);
+            Directory.Dispose();
         }
     }
 

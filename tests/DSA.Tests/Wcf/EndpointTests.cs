@@ -4,6 +4,7 @@ using DSAClientCore.Controllers;
 using DSAClientCore.Controllers.Computer;
 using DSACommunicationService;
 using DSACommunicationServiceProxy;
+using DSA.Tests.Rest;
 using DSAExternalService;
 using Intel.DSA.Common.Rules.Enums;
 using Microsoft.AspNetCore.Builder;
@@ -16,16 +17,16 @@ namespace DSA.Tests.Wcf
     /// The service's WCF endpoints, hosted as Service.StartWcfServices hosts them (the Dsa and
     /// External classes at net.pipe://localhost/dsa/dsa and …/external), called through the
     /// clients the tray and other programs use (DsaClient; a channel of the 013 IExternal
-    /// contract) over NetNamedPipeBinding. Settings and the DSA directory are the test's own
-    /// (DsaDataDirectory), and so are the pipes, in the folder of its registry file; the service's
-    /// session has not started here. The endpoints run from /, as the service does (README,
+    /// contract) over NetNamedPipeBinding, on the session ScannedSession starts (its settings and
+    /// DSA directory are the test's own, and so are the pipes, in the folder of its registry
+    /// file). The endpoints run from /, as the service does (README,
     /// "DSAService"): the working directory is the process's, so the test is in the registry
     /// collection, and restores it.
     /// </summary>
     [Collection("Registry")]
     public class EndpointTests : IDisposable
     {
-        private readonly DsaDataDirectory _dsaDirectory = new DsaDataDirectory();
+        private readonly ScannedSession _session = new ScannedSession();
         private readonly string _root = Directory.CreateTempSubdirectory("dsa-wcf-").FullName;
         private readonly string _workingDirectory = Environment.CurrentDirectory;
         private readonly WebApplication _host;
@@ -52,7 +53,7 @@ namespace DSA.Tests.Wcf
             _host.StopAsync().GetAwaiter().GetResult();
             _host.DisposeAsync().GetAwaiter().GetResult();
             Environment.CurrentDirectory = _workingDirectory;
-            _dsaDirectory.Dispose();
+            _session.Dispose();
             Directory.Delete(_root, true);
         }
 
@@ -60,13 +61,12 @@ namespace DSA.Tests.Wcf
         public void DsaEndpointAnswersTheTrayFromTheSettingsAndSavesItsChoices()
         {
             var settings = new SettingsController();
-            new AutoCheckScanController(settings).SetAutoDetectDetails(2, "101;202;");
             using var client = new DsaClient(new NetNamedPipeBinding(), new EndpointAddress("net.pipe://localhost/dsa/dsa"));
 
             AutoDetectDetails details = client.GetLastScanDetails();
-            Assert.Equal(2, details.AvailableUpdates);
-            Assert.Equal("101;202;", details.AllUpdateIds);
-            Assert.Empty(details.Notifications);
+            Assert.Equal(1, details.AvailableUpdates);
+            Assert.Equal("101", details.AllUpdateIds);
+            Assert.Contains("Intel Graphics Driver", Assert.Single(details.Notifications).Body);
 
             client.SetSystemDefaultLanguage("de-DE");
             Assert.Equal(UserLanguage.De, settings.GetSystemDefaultLanguage());
@@ -77,8 +77,10 @@ namespace DSA.Tests.Wcf
             client.OpenFolderDialogResult(SelectFolderResult.FolderSelected, _root);
             Assert.StartsWith(Path.Combine(_root, "DSA"), settings.GetDownloadsDirectory());
 
-            // Without a session the service fails, and the caller gets a fault.
-            Assert.Throws<FaultException>(() => client.GetInstallDetail(101));
+            // The offered update's file and options; none for an id the scan does not offer.
+            InstallDetail detail = client.GetInstallDetail(101);
+            Assert.Equal(("gfx_win_101.4502.exe", 1000L, "5D41402ABC4B2A76B9719D911017C592", "-s"), (detail.FileName, detail.FileSize, detail.FileHash, detail.InstallOptions));
+            Assert.Null(client.GetInstallDetail(999));
         }
 
         [Fact]
@@ -87,11 +89,10 @@ namespace DSA.Tests.Wcf
             var factory = new ChannelFactory<DSAExternalServiceProxy.IExternal>(new NetNamedPipeBinding(), new EndpointAddress("net.pipe://localhost/dsa/external"));
             DSAExternalServiceProxy.IExternal external = factory.CreateChannel();
 
-            // Detection reports the failure in its answer; the progress calls fail.
+            // The scan's results; no download has started.
             DSAExternalServiceProxy.DetectionResult detection = external.GetProductsAndDownloads("en", "us");
-            Assert.False(detection.Success);
-            Assert.Contains("The session has not been started", detection.Exception.Message);
-            Assert.Throws<FaultException>(() => external.DownloadProgress(0));
+            Assert.True(detection.Success);
+            Assert.Empty(external.DownloadProgress(0));
             factory.Close();
         }
     }
