@@ -1,4 +1,5 @@
 using DSABridge.Managed;
+using DSABridge.Managed.Models;
 using DSAClientCore.Models;
 using Intel.DSA.CommonCore.Enums;
 
@@ -7,7 +8,8 @@ namespace BridgeExample
     /// <summary>
     /// Asks the running service, through a bridge session, whether the update package (or group)
     /// given as the first argument is available, and whether a graphics driver update and an
-    /// IGCC update are.
+    /// IGCC update are; then downloads the package and installs it, checking each second how
+    /// far they are.
     /// </summary>
     public static class Program
     {
@@ -25,6 +27,26 @@ namespace BridgeExample
 
             result = session.IsIgccUpdateAvailable(out available, out update, LanguageSetting.SystemDefault);
             Console.WriteLine($"IsIgccUpdateAvailable: {result}, {available}, {Describe(update)}");
+
+            result = session.StartDownloadingUpdate(packageId);
+            Console.WriteLine($"StartDownloadingUpdate({packageId}): {result}");
+            bool complete = false;
+            while (result == Result.Success && !complete)
+            {
+                Thread.Sleep(1000);
+                result = session.CheckDownloadProgress(packageId, out complete, out uint percentComplete);
+                Console.WriteLine($"CheckDownloadProgress({packageId}): {result}, {percentComplete}%");
+            }
+
+            result = session.StartInstallingUpdate(packageId);
+            Console.WriteLine($"StartInstallingUpdate({packageId}): {result}");
+            complete = false;
+            while (result == Result.Success && !complete)
+            {
+                Thread.Sleep(1000);
+                result = session.CheckInstallProgress(packageId, out complete);
+                Console.WriteLine($"CheckInstallProgress({packageId}): {result}, complete: {complete}");
+            }
         }
 
         private static string Describe(AvailableUpdate update)

@@ -3,6 +3,7 @@ using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using Microsoft.AspNetCore.Http.Features;
 
 namespace DataServer
 {
@@ -11,7 +12,8 @@ namespace DataServer
     /// the program: the configuration data package of each language, the update packages' files
     /// and the self-update installers. Its options, on the command line (--name value) or as
     /// environment variables: Port, Certificate and CertificateKey (PEM files), Data (the data
-    /// set's folder, stubs/data of the working directory by default).
+    /// set's folder, stubs/data of the working directory by default), Rate (bytes a second at
+    /// which it sends a package's file, as over a slow connection; as fast as it can without).
     /// </summary>
     public static class Program
     {
@@ -33,6 +35,20 @@ namespace DataServer
             DateTimeOffset lastModified = DateTimeOffset.FromUnixTimeSeconds(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             Dictionary<string, byte[]> packages = MakePackages(Path.Combine(dataFolder, "packages"), $"localhost:{port}");
             app.Logger.LogInformation("Serving {Folder}: packages {Languages}", dataFolder, string.Join(", ", packages.Keys));
+
+            int rate = builder.Configuration.GetValue<int>("Rate");
+            if (rate > 0)
+            {
+                app.Use(async (context, next) =>
+                {
+                    if (context.Request.Path.StartsWithSegments("/files"))
+                    {
+                        Stream body = context.Features.Get<IHttpResponseBodyFeature>().Stream;
+                        context.Features.Set<IHttpResponseBodyFeature>(new StreamResponseBodyFeature(new SlowStream(body, rate)));
+                    }
+                    await next();
+                });
+            }
 
             string[] getAndHead = { HttpMethods.Get, HttpMethods.Head };
             // A client that holds a package asks for /data/<language>/<its payload id>: it gets
@@ -101,6 +117,36 @@ namespace DataServer
             {
                 entry.Write(content);
             }
+        }
+
+        /// <summary>
+        /// Writes what it is given to the response a tenth of the rate each tenth of a second.
+        /// </summary>
+        private sealed class SlowStream(Stream response, int rate) : Stream
+        {
+            public override bool CanRead => false;
+            public override bool CanSeek => false;
+            public override bool CanWrite => true;
+            public override long Length => throw new NotSupportedException();
+            public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+
+            public override async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
+            {
+                int piece = Math.Max(1, rate / 10);
+                for (int offset = 0; offset < buffer.Length; offset += piece)
+                {
+                    await response.WriteAsync(buffer.Slice(offset, Math.Min(piece, buffer.Length - offset)), cancellationToken);
+                    await response.FlushAsync(cancellationToken);
+                    await Task.Delay(100, cancellationToken);
+                }
+            }
+
+            public override void Write(byte[] buffer, int offset, int count) => WriteAsync(buffer.AsMemory(offset, count)).AsTask().GetAwaiter().GetResult();
+            public override Task FlushAsync(CancellationToken cancellationToken) => response.FlushAsync(cancellationToken);
+            public override void Flush() => response.Flush();
+            public override int Read(byte[] buffer, int offset, int count) => throw new NotSupportedException();
+            public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+            public override void SetLength(long value) => throw new NotSupportedException();
         }
 
         /// <summary>

@@ -1,23 +1,23 @@
-using System.Collections.ObjectModel;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using DSAClientCore.Controllers.Flow;
+using DSAClientCore.Controllers.Network;
 using DSAClientCore.Models;
+using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Controllers.Network;
 using Intel.DSA.CommonCore.Enums;
 using Intel.DSA.CommonCore.Rules.Enums;
 using Xunit;
 
-namespace DSA.Tests.Flow
+namespace DSA.Tests.Network
 {
     /// <summary>
-    /// The download of an update's package, as a user starts it (DownloadManager), from a server
-    /// on this machine that the test runs, into the downloads folder of the test's own DSA
-    /// directory.
+    /// The download of an update's package, as the service's download job runs it for a user
+    /// (DownloadJobController), from a server on this machine that the test runs, into the
+    /// downloads folder of the test's own DSA directory.
     /// </summary>
     [Collection("Registry")]
-    public class DownloadManagerTests : IDisposable
+    public class DownloadJobControllerTests : IDisposable
     {
         private readonly DsaDataDirectory _dsaDirectory = new DsaDataDirectory();
         private readonly HttpListener _server = new HttpListener();
@@ -30,7 +30,7 @@ namespace DSA.Tests.Flow
         }
 
         [Fact]
-        public void DownloadGoesToCompletionWithThePackagesBytes()
+        public async Task DownloadGoesToCompletionWithThePackagesBytes()
         {
             string downloads = Directory.CreateDirectory(_dsaDirectory.Settings.GetDownloadsDirectory()).FullName;
             string packageUrl = Serve("/files/gfx_win.exe");
@@ -49,15 +49,17 @@ namespace DSA.Tests.Flow
             };
             var update = new UpdateDownload(configuration, "32.0.101.6987", "32.0.101.6987", string.Empty, false, ComponentCategory.Graphics);
 
-            DownloadManager.GetInstance().StartDownloads(new ReadOnlyCollection<UpdateDownload>(new List<UpdateDownload> { update }), false);
-
-            DownloadState state = DownloadState.Unstarted;
-            for (int wait = 0; wait < 300 && (state == DownloadState.Unstarted || state == DownloadState.Downloading); wait++)
+            var job = new DownloadJobController(Global.Logging, Global.Telemetry, false)
             {
-                Thread.Sleep(100);
-                state = DownloadManager.GetInstance().GetDownloadProgress()[4242].Status;
-            }
-            Assert.Equal(DownloadState.COMPLETED, state);
+                Update = update,
+                Priority = DownloadPriorityLevel.UserInitiated
+            };
+            var stopped = new TaskCompletionSource<DownloadState>();
+            job.DownloadStopped += (sender, e) => stopped.TrySetResult(e.Status);
+
+            job.Start();
+
+            Assert.Equal(DownloadState.COMPLETED, await stopped.Task.WaitAsync(TimeSpan.FromSeconds(30)));
             Assert.Equal(_package, File.ReadAllBytes(Path.Combine(downloads, "gfx_win.exe")));
         }
 
