@@ -93,9 +93,7 @@ namespace Intel.DSA.Service
                                     if (IsBadInstall(bundleVersion))
                                     {
                                         string bundleCachePath = subkey.GetValue("BundleCachePath") as string;
-                                        // The directory of the cached file is stored, not the file
-                                        // path itself.
-                                        bundleCachedInstallerFilenames.Add(Path.GetDirectoryName(bundleCachePath));
+                                        bundleCachedInstallerFilenames.Add(bundleCachePath);
 
                                         var bundleProviderKey = subkey.GetValue("BundleProviderKey") as string;
                                         bundleProviderKeys.Add(new Guid(bundleProviderKey));
@@ -117,7 +115,7 @@ namespace Intel.DSA.Service
                                                 if (IsBadInstall(bundleVersion))
                                                 {
                                                     string bundleCachePath = subkey.GetValue("BundleCachePath") as string;
-                                                    bundleCachedInstallerFilenames.Add(Path.GetDirectoryName(bundleCachePath));
+                                                    bundleCachedInstallerFilenames.Add(bundleCachePath);
 
                                                     var bundleProviderKey = subkey.GetValue("BundleProviderKey") as string;
                                                     bundleProviderKeys.Add(new Guid(bundleProviderKey));
@@ -337,8 +335,8 @@ namespace Intel.DSA.Service
             {
                 try
                 {
-                    // Each entry is already the directory holding the cached bundle file, so its
-                    // parent is the folder that gets deleted recursively.
+                    // Each entry is the cached bundle file, so its parent, the bundle's own folder
+                    // in the package cache, is the folder that gets deleted recursively.
                     var bundleInstallDirectory = Directory.GetParent(bundleCachedInstallerFilename).FullName;
                     _logging.TraceInformation("Deleting bundle cache directory.", GetType(), nameof(DeleteBundlePackageCacheDirectories));
                     Directory.Delete(bundleInstallDirectory, true);
@@ -351,8 +349,8 @@ namespace Intel.DSA.Service
         {
             // First() relies on the list being non-empty. It is filled in step with
             // bundleProviderKeys, and InstallCleanup returns early when that list is empty. Each
-            // entry is already a directory, so fileInfo.Directory is its parent and packageCache
-            // is the grandparent of that entry.
+            // entry is a cached bundle file, so fileInfo.Directory is the bundle's folder and
+            // packageCache is the package cache that holds it.
             FileInfo fileInfo = new FileInfo(bundleCachedInstallerFilenames.First());
             string packageCache = Directory.GetParent(fileInfo.Directory.FullName).FullName;
             foreach (var packageInstallDirectory in packageInstallDirectories)
