@@ -1,6 +1,5 @@
 // Stand-in for the vendor's rules assembly (README, "The data server stand-in"): one rule set.
-using System.Collections.ObjectModel;
-using DSAClientCore.Models;
+using DSAClientCore.Controllers.Execution.RulesEngines;
 using Intel.DSA.Common.Rules.Enums;
 using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Rules.Enums;
@@ -14,9 +13,10 @@ namespace Rules
     /// output (the configuration file arc-detect-output.json that the scan adds) names, when it
     /// found an Arc card and asks for a message. Its title and description are the translations
     /// of the message id's name followed by "Title" and "Description" (e.g.
-    /// "ArcResizableBarNotEnabledTitle"). Every other decision is left to the scan.
+    /// "ArcResizableBarNotEnabledTitle"). Every other event is left to the scan (EmptyRulesEngine
+    /// handles none).
     /// </summary>
-    public class ArcGraphicsCheckRuleSet : IRuleSet
+    public class ArcGraphicsCheckRuleSet : EmptyRulesEngine, IRuleSet
     {
         private const string ARC_DETECT_OUTPUT_FILE_NAME = "arc-detect-output.json";
 
@@ -32,11 +32,11 @@ namespace Rules
 
         public Dictionary<string, string> Translations { get; set; }
 
-        public Dictionary<string, byte[]> ConfigurationFiles { get; set; }
+        public new Dictionary<string, byte[]> ConfigurationFiles { get; set; }
 
         public IRegistry Registry { get; set; }
 
-        public bool GetMessages(string manufacturerName, string manufacturerUri, out List<Message> messages)
+        bool IRuleEvents.GetMessages(string manufacturerName, string manufacturerUri, out List<Message> messages)
         {
             messages = new List<Message>();
             if (ConfigurationFiles.TryGetValue(ARC_DETECT_OUTPUT_FILE_NAME, out byte[] arcDetectOutput))
@@ -62,65 +62,5 @@ namespace Rules
         {
             return Translations.TryGetValue(key, out string text) ? text : key;
         }
-
-        public void Initialize()
-        {
-        }
-
-        public bool AfterDeviceScan(List<MutableDevice> devices) => false;
-
-        public bool AfterFindMatchingDriverConfiguration(Device matchedDevice, IReadOnlyCollection<Device> devices, SoftwareConfiguration matchedConfiguration, SoftwareConfigurationComponent matchedComponent, out bool skipDevice)
-        {
-            skipDevice = false;
-            return false;
-        }
-
-        public bool AfterGetMostRecentDriver(Device device, out Driver mostRecentDriver)
-        {
-            mostRecentDriver = null;
-            return false;
-        }
-
-        public bool NeedToGetOemCustomized(SoftwareConfigurationComponent matchedComponent, out bool getOemCustomized)
-        {
-            getOemCustomized = false;
-            return false;
-        }
-
-        public bool DeviceAnyApplicableSoftwareOverride(List<DeviceDriverConfigurationPair> matchedDriverConfigPairs, bool isIntelSystem, bool isGraphicsDch, out bool anyApplicableSoftware)
-        {
-            anyApplicableSoftware = false;
-            return false;
-        }
-
-        public bool AfterIsDriverUpdate(DeviceDriverConfigurationPair matchedDriverConfigPair, bool isIntelSystem, bool isGraphicsDch, out bool isUpdate)
-        {
-            isUpdate = false;
-            return false;
-        }
-
-        public bool AfterGetDriverUpdates(List<MutableUpdate> updates, List<DeviceDriverConfigurationPair> matchedDriverConfigPairs) => false;
-
-        public bool AfterGetDeviceComponents(List<MutableDeviceComponent> deviceComponents) => false;
-
-        public bool CustomUpdateDetermination(UserLanguage userLanguage, SystemInventory systemInventory, ReadOnlyCollection<Device> devices, ReadOnlyCollection<Device> storageDevices, ReadOnlyCollection<SoftwareConfiguration> customConfigurations, string operatingSystemId, out List<Application> customDetectionApplicationsForTelemetrySnapshot, out List<UpdateInstall> customDetectionUpdates, out List<SystemComponent> customDetectionProgramComponents, out bool anyApplicableSoftwareFromCustomDetection, out Dictionary<string, string> logFiles)
-        {
-            customDetectionApplicationsForTelemetrySnapshot = null;
-            customDetectionUpdates = null;
-            customDetectionProgramComponents = null;
-            anyApplicableSoftwareFromCustomDetection = false;
-            logFiles = null;
-            return false;
-        }
-
-        public bool GetNotifications(List<Message> messages, out List<Notification> notifications)
-        {
-            notifications = null;
-            return false;
-        }
-
-        public bool AfterUpdateCreation(MutableUpdate update, DeviceDriverConfigurationPair matchedDriverConfigPair, bool isIntelSystem, bool isGraphicsDch, OemSupportContactInfo oemSupportContactInfo) => false;
-
-        public bool AfterDeviceComponentCreation(MutableDeviceComponent deviceComponent, List<DeviceDriverConfigurationPair> matchedDriverConfigPairs, bool isIntelSystem, bool isGraphicsDch, OemSupportContactInfo oemSupportContactInfo) => false;
     }
 }
