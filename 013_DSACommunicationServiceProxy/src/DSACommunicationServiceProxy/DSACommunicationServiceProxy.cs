@@ -1,6 +1,8 @@
 namespace DSACommunicationServiceProxy {
     using System.Runtime.Serialization;
     using System;
+    using DSAClientCore.WcfModels;
+    using Intel.DSA.CommonCore.WcfModels;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

@@ -1,4 +1,7 @@
 namespace DSAExternalServiceProxy {
+    using DSAExternalService;
+    using DSARestService.ClientModels;
+    
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="DSAExternalServiceProxy.IExternal")]
     public interface IExternal {

@@ -1,5 +1,7 @@
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using DSAClientCore.WcfModels;
+using Intel.DSA.CommonCore.WcfModels;
 
 namespace DSACommunicationServiceProxy
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.ServiceModel;
 using System.Windows;
 using CoreWCF.Configuration;
+using DSAClientCore.WcfModels;
 using DSACommunicationServiceProxy;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Helpers;
@@ -19,7 +20,7 @@ using Windows.UI.Notifications;
 using static Intel.DSA.CommonCore.Global;
 using DesktopNotificationManagerCompat = SydeNex.Notifications.DesktopNotificationManagerCompat;
 using Forms = System.Windows.Forms;
-using Notification = DSACommunicationServiceProxy.Notification;
+using Notification = Intel.DSA.CommonCore.Rules.Models.Notification;
 using TrayResources = SydeNex.Resources.Resources;
 
 namespace SydeNex;
@@ -122,7 +123,7 @@ public class App : Application
             AutoDetectDetails details = dsa.GetLastScanDetails();
             SetTrayState(details.AvailableUpdates > 0 ? TrayState.UpdatesAvailable
                 : details.AvailableUpdates == 0 ? TrayState.UpToDate : TrayState.NoState);
-            foreach (Notification notification in details.Notifications ?? Array.Empty<Notification>())
+            foreach (Notification notification in details.Notifications ?? Enumerable.Empty<Notification>())
             {
                 ShowToast(notification);
             }

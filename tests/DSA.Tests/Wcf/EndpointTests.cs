@@ -2,11 +2,13 @@ using System.ServiceModel;
 using CoreWCF.Configuration;
 using DSAClientCore.Controllers;
 using DSAClientCore.Controllers.Computer;
+using DSAClientCore.WcfModels;
 using DSACommunicationService;
 using DSACommunicationServiceProxy;
 using DSA.Tests.Rest;
 using DSAExternalService;
 using Intel.DSA.Common.Rules.Enums;
+using Intel.DSA.CommonCore.WcfModels;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Hosting;
 using Xunit;
@@ -90,7 +92,7 @@ namespace DSA.Tests.Wcf
             DSAExternalServiceProxy.IExternal external = factory.CreateChannel();
 
             // The scan's results; no download has started.
-            DSAExternalServiceProxy.DetectionResult detection = external.GetProductsAndDownloads("en", "us");
+            DSAExternalService.DetectionResult detection = external.GetProductsAndDownloads("en", "us");
             Assert.True(detection.Success);
             Assert.Empty(external.DownloadProgress(0));
             factory.Close();
