@@ -1,8 +1,8 @@
-using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using DSA.Tests.Session;
 using DSAClientCore.Controllers.Configuration;
 using DSAClientCore.Controllers.Network;
 using DSAUpdateCommunicationService;
@@ -121,14 +121,12 @@ namespace DSA.Tests.SelfUpdate
         /// </summary>
         private static void CacheConfigurationData(string latestVersion)
         {
-            var package = new MemoryStream();
-            using (var zip = new ZipArchive(package, ZipArchiveMode.Create, true))
-            using (Stream entry = zip.CreateEntry("client-version.json").Open())
+            byte[] package = PopulateTests.MakeConfigurationData(new Dictionary<string, byte[]>
             {
-                entry.Write(Encoding.UTF8.GetBytes($"{{\"LatestClientVersion\": \"{latestVersion}\", \"LatestClientReleaseDate\": \"2024-05-01T00:00:00Z\"}}"));
-            }
+                ["client-version.json"] = Encoding.UTF8.GetBytes($"{{\"LatestClientVersion\": \"{latestVersion}\", \"LatestClientReleaseDate\": \"2024-05-01T00:00:00Z\"}}")
+            });
             Uri dataUri = ConfigurationDataSourceController.GetConfigurationDataUri(SourceEnvironment.Production, UserLanguage.En);
-            new DownloadCacheController().UpdateCache(dataUri, "A", package.ToArray(), DateTimeOffset.UtcNow);
+            new DownloadCacheController().UpdateCache(dataUri, "A", package, DateTimeOffset.UtcNow);
         }
 
         /// <summary>
