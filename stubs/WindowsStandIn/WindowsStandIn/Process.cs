@@ -2,8 +2,11 @@
 // of a process (32 bits) for any process that opens it; Linux keeps 8 bits, for the parent alone,
 // and .NET there gives no exit code of a process it did not start. Each program into which
 // libmachineos.so is preloaded records the code it exits with in the run folder's "Processes"
-// folder; this class reads it there, and is .NET's Process otherwise. The non-Windows build of
-// DSAClientCore uses it for Process (a global alias): only the members that project calls.
+// folder; this class reads it there, and is .NET's Process otherwise. Windows starts a program
+// shell-executed with the verb "runas" elevated, which .NET off Windows refuses (it knows "open"
+// alone): this class starts it without the verb, as the run folder, open to all users, stands in
+// for elevation. The non-Windows build of DSAClientCore uses it for Process (a global alias): only
+// the members that project calls.
 using System.Diagnostics;
 
 namespace WindowsStandIn
@@ -72,7 +75,7 @@ namespace WindowsStandIn
 
         public static Process Start(ProcessStartInfo startInfo)
         {
-            System.Diagnostics.Process process = System.Diagnostics.Process.Start(startInfo);
+            System.Diagnostics.Process process = System.Diagnostics.Process.Start(Elevated(startInfo));
             return process == null ? null : new Process(process);
         }
 
@@ -94,7 +97,21 @@ namespace WindowsStandIn
 
         public bool Start()
         {
+            Elevated(_process.StartInfo);
             return _process.Start();
+        }
+
+        /// <summary>
+        /// The start info without the verb "runas" of a shell-executed start, which Windows would
+        /// start elevated.
+        /// </summary>
+        private static ProcessStartInfo Elevated(ProcessStartInfo startInfo)
+        {
+            if (startInfo.UseShellExecute && string.Equals(startInfo.Verb, "runas", StringComparison.OrdinalIgnoreCase))
+            {
+                startInfo.Verb = null;
+            }
+            return startInfo;
         }
 
         public void WaitForExit()
