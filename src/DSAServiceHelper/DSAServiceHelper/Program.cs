@@ -18,7 +18,6 @@ namespace DSAServiceHelper
     /// </summary>
     public static class Program
     {
-        private const string DSA_SERVICE_ENDPOINT = "net.pipe://localhost/dsa/dsa";
         private const int FAILED = -1;
 
         /// <summary>
@@ -75,7 +74,7 @@ namespace DSAServiceHelper
         private static int Install(int updateId)
         {
             Intel.DSA.CommonCore.WcfModels.InstallDetail installDetail = null;
-            Call<IInstall>(DSA_SERVICE_ENDPOINT, service => installDetail = service.GetInstallDetail(updateId));
+            Call<IInstall>(Common.DSA_SERVICE_ENDPOINT, service => installDetail = service.GetInstallDetail(updateId));
             return new Intel.DSA.CommonCore.Controllers.Computer.Install(Global.Logging, Global.Telemetry).Start(updateId, installDetail);
         }
 
@@ -93,7 +92,7 @@ namespace DSAServiceHelper
             catch (Exception e)
             {
                 Global.Logging.TraceError("The tray did not open the folder dialog", e, typeof(Program));
-                using (var service = new DsaClient(new NetNamedPipeBinding(), new EndpointAddress(DSA_SERVICE_ENDPOINT)))
+                using (var service = new DsaClient(new NetNamedPipeBinding(), new EndpointAddress(Common.DSA_SERVICE_ENDPOINT)))
                 {
                     service.OpenFolderDialogResult(SelectFolderResult.ErrorServiceHelper, null);
                 }

@@ -32,8 +32,6 @@ namespace SydeNex;
 /// </summary>
 public class App : Application
 {
-    private const string DSA_ENDPOINT = "net.pipe://localhost/dsa/dsa";
-
     /// <summary>
     /// The application user model id the toasts are shown under.
     /// </summary>
@@ -191,7 +189,7 @@ public class App : Application
         {
             using (var dsa = new DsaClient(
                 new System.ServiceModel.NetNamedPipeBinding(),
-                new EndpointAddress(DSA_ENDPOINT)))
+                new EndpointAddress(Common.DSA_SERVICE_ENDPOINT)))
             {
                 call(dsa);
             }

@@ -41,6 +41,7 @@ namespace Intel.DSA.CommonCore.Helpers
 
         public const string TRAY_SERVICE_ENDPOINT = "net.pipe://localhost/sydenex/tray";
         public const string UPDATE_SERVICE_ENDPOINT = "net.pipe://localhost/dsaupdate/update";
+        public const string DSA_SERVICE_ENDPOINT = "net.pipe://localhost/dsa/dsa";
 
         public const string INTEL_FOLDER_NAME = "Intel";
         public const string DSA_FOLDER_NAME = "DSA";
