@@ -777,14 +777,19 @@ namespace DSAClientCore.Controllers.Computer
             // Suppress logging service logging during node normalization
             _wmiSearch.SuppressLogging = true;
 
-            // Iteratively and recursively expand the nodes that can have more than one instance
-            ExpandNodes(null, SystemGather.RootNode);
+            try
+            {
+                // Iteratively and recursively expand the nodes that can have more than one instance
+                ExpandNodes(null, SystemGather.RootNode);
+            }
+            finally
+            {
+                // Normalize the node's values if they wasn't specified by inheritance or specified
+                PropagateNodeProperties(SystemGather.RootNode);
 
-            // Normalize the node's values if they wasn't specified by inheritance or specified
-            PropagateNodeProperties(SystemGather.RootNode);
-
-            // Restore WmiControllerService logging service logging after node normalization
-            _wmiSearch.SuppressLogging = false;
+                // Restore WmiControllerService logging service logging after node normalization
+                _wmiSearch.SuppressLogging = false;
+            }
 
             _logging.TraceInformation($"System Gather tree normalized", GetType(), "Normalize");
         }
