@@ -256,9 +256,9 @@ namespace DSAClientCore.Controllers.Session
                     else
                     {
                         softwareConfigurationController.FilterConfigurations(softwareConfigurations);
-                        // Non-Intel systems get no BIOS configuration. Their registry
-                        // configurations are not set here, so they are left as they are.
+                        // Non-Intel systems get no BIOS or registry configurations.
                         _sessionController.SetBiosConfiguration(null);
+                        _sessionController.SetRegistryConfigurations(null);
                     }
 
                     _sessionController.SetDriverConfigurations(softwareConfigurationController.GetDriverConfigurations());
