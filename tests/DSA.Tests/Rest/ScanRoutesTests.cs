@@ -46,6 +46,26 @@ namespace DSA.Tests.Rest
             Assert.Equal("Resizable BAR is not enabled", message.Title);
         }
 
+        /// <summary>
+        /// Requests that queue up while the session works on another are answered all the same.
+        /// </summary>
+        [Fact]
+        public async Task DetectsMadeTogetherAreAllAnswered()
+        {
+            using var go = new ManualResetEventSlim();
+            Task<ApiResponse>[] detects = Enumerable.Range(0, 16)
+                .Select(_ => Task.Factory.StartNew(() =>
+                {
+                    go.Wait();
+                    return DispatcherTests.Dispatch(new Dispatcher(), "GET", "detect/getproductsanddownloads", "language=en&country=us");
+                }, TaskCreationOptions.LongRunning))
+                .ToArray();
+            go.Set();
+
+            ApiResponse[] responses = await Task.WhenAll(detects).WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.All(responses, response => Assert.Equal(200, response.StatusCode));
+        }
+
         [Fact]
         public void ReportSaveWritesTheResultsAsHtml()
         {

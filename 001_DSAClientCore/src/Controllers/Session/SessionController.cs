@@ -1438,11 +1438,19 @@ namespace DSAClientCore.Controllers.Session
                         }
                     }
                     bool retry;
+                    bool pending;
                     lock (_queueLock)
                     {
                         // ResultDetail is null for a request that has never been processed, so the
                         // null-conditional leaves such requests out of the retry check.
                         retry = _sessionRequests.Any(r => r.ResultDetail?.ProcessingResult == SessionRequestProcessingResult.Retry);
+                        // Requests that have not been processed yet are handled on the next pass
+                        // without waiting.
+                        pending = _sessionRequests.Any(r => r.ResultDetail == null);
+                    }
+                    if (pending)
+                    {
+                        continue;
                     }
                     if (retry)
                     {
