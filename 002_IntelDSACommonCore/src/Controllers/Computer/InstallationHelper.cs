@@ -393,7 +393,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                     StartInfo =
                     {
                         FileName = filePath,
-                        UseShellExecute = false,
+                        UseShellExecute = true,
                         CreateNoWindow = true,
                         WindowStyle = ProcessWindowStyle.Hidden,
                         Verb = "runas",
