@@ -46,9 +46,9 @@ namespace DSA.Tests.Configuration
 
         [Theory]
         [InlineData("VEN_8086&DEV_46A6", false, null)]
-        [InlineData("VEN_8086&DEV_46A?", true, "VEN_8086&DEV_46A6&SUBSYS_30508086&REV_0C")]
+        [InlineData("VEN_8086&DEV_46A?", true, "VEN_8086&DEV_46A6")]
         [InlineData("ven_8086&dev_46a*", true, "VEN_8086&DEV_46A6&SUBSYS_30508086&REV_0C")]
-        [InlineData("VEN_8086&DEV_46A6&SUBSYS_????8086", true, "VEN_8086&DEV_46A6&SUBSYS_30508086&REV_0C")]
+        [InlineData("VEN_8086&DEV_46A6&SUBSYS_????8086", true, "VEN_8086&DEV_46A6&SUBSYS_30508086")]
         [InlineData("VEN_8086&DEV_46A6&SUBSYS_????1028", true, null)]
         [InlineData("VEN_8086&DEV_46B?", true, null)]
         [InlineData("VEN_10DE&DEV_*", true, null)]
