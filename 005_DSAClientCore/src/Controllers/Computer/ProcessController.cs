@@ -134,8 +134,8 @@ namespace DSAClientCore.Controllers.Computer
 
         /// <summary>
         /// Returns the exit code, -2 when the tree was killed after a timeout, or -1 on failure.
-        /// When the process is already gone, it returns the PID of its first WMI child instead,
-        /// which callers cannot tell apart from an exit code.
+        /// When the process is already gone, it waits on its first WMI child instead and returns
+        /// that child's result.
         /// </summary>
         private int WaitForProcessInternal(int processId, bool enforceTimeout, int? updateId = null)
         {
@@ -182,11 +182,11 @@ namespace DSAClientCore.Controllers.Computer
                         var processes = searcher.Get();
                         if (processes != null)
                         {
-                            // Only the first child is returned, even when the parent left several.
+                            // Only the first child is waited on, even when the parent left several.
                             var childProcess = processes.OfType<ManagementObject>().FirstOrDefault();
                             if (childProcess != null)
                             {
-                                result = Convert.ToInt32(childProcess["ProcessID"]);
+                                result = WaitForProcessInternal(Convert.ToInt32(childProcess["ProcessID"]), enforceTimeout, updateId);
                             }
                             else
                             {
