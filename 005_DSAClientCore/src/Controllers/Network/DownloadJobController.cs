@@ -164,8 +164,8 @@ namespace DSAClientCore.Controllers.Network
             }
 
             // The error paths above clear the flag before they return or rethrow. Setting it here
-            // again keeps the job marked as busy until the finally block in DownloadRequestAsync
-            // clears it.
+            // again keeps the job marked as busy until DownloadAsync clears it when the last
+            // attempt ends.
             lock (_inProgressLock)
             {
                 _inProgress = true;
@@ -269,6 +269,10 @@ namespace DSAClientCore.Controllers.Network
                 try
                 {
                     await DownloadRequestAsync(downloadInfo, bytesAlreadyDownloaded, downloadDirectory);
+                    lock (_inProgressLock)
+                    {
+                        _inProgress = false;
+                    }
                 }
                 catch (DownloadRequestException ex) when (ex.InnerException is HttpRequestException)
                 {
@@ -293,6 +297,10 @@ namespace DSAClientCore.Controllers.Network
             }
             catch (DownloadRequestException ex)
             {
+                lock (_inProgressLock)
+                {
+                    _inProgress = false;
+                }
                 // Maps the wrapped cause to the state that is reported in DownloadStopped. Any
                 // exception type that is not listed here becomes FAILED.
                 switch (ex.InnerException)
@@ -332,8 +340,8 @@ namespace DSAClientCore.Controllers.Network
         internal static string GetInProgressFilename(string downloadFileName) => "." + downloadFileName;
 
         /// <summary>
-        /// Every exception thrown in here is wrapped in a DownloadRequestException. The finally
-        /// block always clears the in-progress flag, on success, failure or cancellation.
+        /// Every exception thrown in here is wrapped in a DownloadRequestException. The in-progress
+        /// flag is cleared by DownloadAsync once no further attempt follows.
         /// </summary>
         private async Task DownloadRequestAsync(DownloadInfo downloadInfo, long bytesAlreadyDownloaded, string downloadDirectory)
         {
@@ -499,10 +507,6 @@ namespace DSAClientCore.Controllers.Network
             }
             finally
             {
-                lock (_inProgressLock)
-                {
-                    _inProgress = false;
-                }
                 _logging.TraceInformation($"Download request exited ({Update?.Id}) ", GetType(), "DownloadRequestAsync");
             }
         }
