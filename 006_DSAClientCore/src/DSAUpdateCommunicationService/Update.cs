@@ -106,14 +106,39 @@ namespace DSAUpdateCommunicationService
                 return SelfUpdateResult.FailedToGetServerVersion;
             }
 
-            var isUpToDate = SelfUpdateController.IsUpToDate(latestDsaVersion, Common.DsaVersion, settings);
+            bool isUpToDate;
+            try
+            {
+                isUpToDate = SelfUpdateController.IsUpToDate(latestDsaVersion, Common.DsaVersion, settings);
+            }
+            catch
+            {
+                lock (_selfUpdateLock)
+                {
+                    _isUpdating = false;
+                }
+                throw;
+            }
 
             // Check if current DSA up-to-date
             if (!isUpToDate)
             {
             	CrossSolutionCommon.SafeLogInfo($"IDSA is out-of-date. Current version: {Common.DsaVersion}, Latest version: {latestDsaVersion}", GetType(), nameof(SelfUpdateAsync));
 
-                var (downloadResult, downloadFilepath) = await DownloadInstallerIfNeeded(installerEnv, latestDsaVersion);
+                SelfUpdateResult downloadResult;
+                string downloadFilepath;
+                try
+                {
+                    (downloadResult, downloadFilepath) = await DownloadInstallerIfNeeded(installerEnv, latestDsaVersion);
+                }
+                catch
+                {
+                    lock (_selfUpdateLock)
+                    {
+                        _isUpdating = false;
+                    }
+                    throw;
+                }
                 if (downloadResult != SelfUpdateResult.Success)
                 {
                     lock (_selfUpdateLock)
@@ -179,7 +204,20 @@ namespace DSAUpdateCommunicationService
 				CrossSolutionCommon.SafeLogError("Failed to acquire telemetry details", ex, GetType(), nameof(SelfUpdateViaPoll));
     		}
 
-            var (downloadResult, downloadFilepath) = await DownloadInstallerIfNeeded(installerEnv, latestDsaVersion);
+            SelfUpdateResult downloadResult;
+            string downloadFilepath;
+            try
+            {
+                (downloadResult, downloadFilepath) = await DownloadInstallerIfNeeded(installerEnv, latestDsaVersion);
+            }
+            catch
+            {
+                lock (_selfUpdateLock)
+                {
+                    _isUpdating = false;
+                }
+                throw;
+            }
             if (downloadResult != SelfUpdateResult.Success)
             {
                 lock (_selfUpdateLock)
