@@ -548,7 +548,7 @@ namespace Intel.DSA.CommonCore.Helpers
         {
             try
             {
-                string? value = Global.Registry.GetStringValue(RegistryHive.LocalMachine, @"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\debug\X64", "Version");
+                string? value = Global.Registry.GetStringValue(RegistryHive.LocalMachine, @"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\X64", "Version");
 
                 if (string.IsNullOrEmpty(value))
                 {

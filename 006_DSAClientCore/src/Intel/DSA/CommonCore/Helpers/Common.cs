@@ -568,7 +568,7 @@ namespace Intel.DSA.CommonCore.Helpers
             try
             {
                 string version = Global.Registry.GetStringValue(RegistryHive.LocalMachine,
-                    @"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\debug\X64", "Version");
+                    @"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\X64", "Version");
                 // An empty string is treated the same as a missing value.
                 if (string.IsNullOrEmpty(version))
                 {
