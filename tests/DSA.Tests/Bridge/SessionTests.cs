@@ -44,7 +44,8 @@ namespace DSA.Tests.Bridge
         [Fact]
         public void SessionTalksToTheServiceOnlyWhileItRuns()
         {
-            Assert.Equal(Result.ServiceNotFound, new DSABridge.Managed.Session().StartDownloadingUpdate(101));
+            var madeBeforeTheService = new DSABridge.Managed.Session();
+            Assert.Equal(Result.ServiceNotFound, madeBeforeTheService.StartDownloadingUpdate(101));
 
             var service = new RestService();
             var run = new Thread(() => ServiceBase.Run(service));
@@ -60,6 +61,7 @@ namespace DSA.Tests.Bridge
                 // Found through ping; the service refuses the download, as it has no session.
                 Assert.Equal(service.Listener.HttpPort, new RestClient().ServicePort);
                 Assert.Equal(Result.Error, session.StartDownloadingUpdate(101));
+                Assert.Equal(Result.Error, madeBeforeTheService.StartDownloadingUpdate(101));
             }
             finally
             {

@@ -22,15 +22,15 @@ namespace DSABridge.Managed
         private readonly Scan _scanCache;
 
         private Service Service { get; } = null;
-        private RestClient RestClient { get; } = null;
-        private Graphics Graphics { get; } = null;
-        private Download Download { get; } = null;
-        private Install Install { get; } = null;
-        private SelfUpdate SelfUpdate { get; } = null;
+        private RestClient RestClient { get; set; } = null;
+        private Graphics Graphics { get; set; } = null;
+        private Download Download { get; set; } = null;
+        private Install Install { get; set; } = null;
+        private SelfUpdate SelfUpdate { get; set; } = null;
 
         /// <summary>
         /// The helpers are created only when the service is running at construction, so they stay
-        /// null if it was down then.
+        /// null if it was down then, until a later call finds the service running.
         /// </summary>
         public Session()
         {
@@ -64,8 +64,8 @@ namespace DSABridge.Managed
                 return Result.ServiceNotRunning;
             }
 
-            // If the service was down at construction, RestClient is null, and this throws even
-            // after the service later starts.
+            // If the service was down at construction, the helpers are created here once it runs.
+            this.EnsureHelpers();
             if (!this.RestClient.ServicePort.HasValue)
             {
                 return Result.NoServicePort;
@@ -117,6 +117,7 @@ namespace DSABridge.Managed
 		        return Result.ServiceNotRunning;
 	        }
 
+	        this.EnsureHelpers();
 	        if (this.RestClient.ServicePort == null)
 	        {
 				return Result.NoServicePort;
@@ -158,6 +159,7 @@ namespace DSABridge.Managed
                 return Result.ServiceNotRunning;
             }
 
+            this.EnsureHelpers();
             if (this.RestClient.ServicePort == null)
             {
                 return Result.NoServicePort;
@@ -197,6 +199,7 @@ namespace DSABridge.Managed
                 return Result.ServiceNotRunning;
             }
 
+            this.EnsureHelpers();
             if (!this.RestClient.ServicePort.HasValue)
             {
                 return Result.NoServicePort;
@@ -219,6 +222,7 @@ namespace DSABridge.Managed
                 return Result.ServiceNotRunning;
             }
 
+            this.EnsureHelpers();
             if (!this.RestClient.ServicePort.HasValue)
             {
                 return Result.NoServicePort;
@@ -249,6 +253,7 @@ namespace DSABridge.Managed
 		        return Result.ServiceNotRunning;
 	        }
 
+	        this.EnsureHelpers();
 	        if (!this.RestClient.ServicePort.HasValue)
 	        {
 				return Result.NoServicePort;
@@ -295,6 +300,18 @@ namespace DSABridge.Managed
             }
 
             return result;
+        }
+
+        private void EnsureHelpers()
+        {
+            if (this.RestClient == null)
+            {
+                this.RestClient = new RestClient();
+                this.Graphics = new Graphics();
+                this.Download = new Download();
+                this.Install = new Install();
+                this.SelfUpdate = new SelfUpdate();
+            }
         }
 
         /// <summary>
