@@ -45,9 +45,9 @@ namespace DSAArcDetect64.Output
 
         protected bool LoadConfigFromFile()
         {
-            // Path is relative to the working directory, so launching from another folder fails to
-            // open it.
-            using (FileStream openStream = File.OpenRead(".\\" + REBAR_CONFIG_FILENAME))
+            // The working directory's file comes first; without one, the executable folder's.
+            string path = ".\\" + REBAR_CONFIG_FILENAME;
+            using (FileStream openStream = File.OpenRead(File.Exists(path) ? path : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, REBAR_CONFIG_FILENAME)))
             {
                 this.Config = Config.LoadFromJsonStream(openStream);
             }
