@@ -18,9 +18,9 @@ namespace DSAArcDetect64
 
         public ResizableBarDetection()
         {
-            // Reads Rebar.json relative to the current working directory, not the executable
-            // folder; a missing file throws here.
-            using (FileStream openStream = File.OpenRead(".\\Rebar.json"))
+            // Reads Rebar.json from the working directory, where the service writes the data's copy,
+            // else from the executable folder; a missing file throws here.
+            using (FileStream openStream = File.OpenRead(File.Exists(".\\Rebar.json") ? ".\\Rebar.json" : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rebar.json")))
             {
                 this.Config = Config.LoadFromJsonStream(openStream);
             }
