@@ -311,7 +311,7 @@ namespace Intel.DSA.CommonCore.Rules.Controllers.Configuration {
             if (hardwareIdRegex == null) {
                 throw new System.ArgumentNullException(nameof(hardwareIdRegex));
             }
-            // The pattern is unanchored, so it can match anywhere inside a hardware ID. A null
+            // The pattern is anchored, so it must match the whole hardware ID. A null
             // element in hardwareIds makes IsMatch throw.
             Regex regex = new Regex(CreateRegexFromComponentHardwareId(hardwareIdRegex), RegexOptions.IgnoreCase);
             return hardwareIds.Any(hardwareId => regex.IsMatch(hardwareId));
@@ -344,10 +344,9 @@ namespace Intel.DSA.CommonCore.Rules.Controllers.Configuration {
             if (componentHardwareId == null) {
                 throw new System.ArgumentNullException(nameof(componentHardwareId));
             }
-            // The order of replacements matters: "*" becomes ".*" before "?" becomes ".". Nothing
-            // else is escaped, so "PCI\VEN_8086*" becomes "PCI\VEN_8086.*", and the backslash is
-            // then read as a regex escape.
-            return componentHardwareId.Replace("*", ".*").Replace("?", ".");
+            // The ID is escaped first, then escaped "*" becomes ".*" and escaped "?" becomes ".",
+            // so "PCI\VEN_8086*" becomes "^PCI\\VEN_8086.*$" and the backslash matches literally.
+            return "^" + Regex.Escape(componentHardwareId).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
         }
         #endregion
     }
