@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -13,7 +14,6 @@ using Intel.DSA.CommonCore.Enums;
 using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Interfaces;
 using Intel.DSA.CommonCore.Models.Telemetry;
-using StopWatch = System.Diagnostics.Stopwatch;
 
 namespace DSAClientCore.Controllers.Network
 {
@@ -30,7 +30,7 @@ namespace DSAClientCore.Controllers.Network
         public event DownloadStoppedEvent? DownloadStopped;
 
         private readonly object _inProgressLock = new();
-        private StopWatch? _downloadTimer;
+        private Stopwatch? _downloadTimer;
         private readonly ILogging _logging;
         private readonly ITelemetry _telemetry;
         private readonly IFileSystemSafety _fileSystemSafety;
@@ -379,7 +379,7 @@ namespace DSAClientCore.Controllers.Network
                     downloadRequest.Headers.Add("User-Agent", "DSA/" + Common.DsaVersionString + "+AD");
                 }
 
-                _downloadTimer = new StopWatch();
+                _downloadTimer = new Stopwatch();
                 _downloadTimer.Start();
 
                 var inProgressFilename = GetInProgressFilename(downloadInfo.FileName);
