@@ -104,10 +104,10 @@ namespace DSABridge.Managed
         {
              foreach (int port in Config.HttpBindingPorts)
              {
-                 RestClientRequestBuilder pingUri = new RestClientRequestBuilder(port);
+                 RestClientRequestBuilder requestBuilder = new RestClientRequestBuilder(port);
                  try
                  {
-                     string response = await GetUriAsString(pingUri.GetPingRequest());
+                     string response = await GetUriAsString(requestBuilder.GetPingRequest());
                      PingResponse pingResponse = PingResponse.FromJson(response);
                      if (pingResponse?.id == 200)
                      {

@@ -71,14 +71,14 @@ public class DesktopNotificationManagerCompat
             throw new InvalidOperationException("The NotificationActivator type must have ComVisible(true) attribute.");
         }
 
-        var guid = (GuidAttribute)type.GetCustomAttribute(typeof(GuidAttribute), false);
-        if (guid == null)
+        var guidAttribute = (GuidAttribute)type.GetCustomAttribute(typeof(GuidAttribute), false);
+        if (guidAttribute == null)
         {
             throw new InvalidOperationException("The NotificationActivator type must have a GUID attribute.");
         }
 
         var factory = new NotificationActivatorClassFactory(type);
-        var classId = new Guid(guid.Value);
+        var classId = new Guid(guidAttribute.Value);
 
         // 4u is CLSCTX_LOCAL_SERVER and 1u is REGCLS_MULTIPLEUSE, so one factory serves every
         // activation while it is registered. A negative HRESULT means failure, and the cookie is

@@ -642,22 +642,22 @@ namespace Intel.DSA.Service
             {
                 Global.Logging.TraceInformation("Found active user session to start tray in and there's been at least one scan completed", GetType());
                 string trayPath = GetTrayPath();
-                string args1 = null;
+                string trayArguments = null;
                 try
                 {
                     // "openbrowser" is passed only when the session asks for the browser to open
                     // at startup; otherwise args are null.
                     if (PersistentSession.GetInstance().StartBrowserOnStartup())
                     {
-                        args1 = "openbrowser";
+                        trayArguments = "openbrowser";
                     }
 
-                    ProcessExtensions.StartProcessAsLoggedInUser(trayPath, args1);
-                    Global.Logging.TraceInformation($"Started tray ({trayPath} {args1})", GetType());
+                    ProcessExtensions.StartProcessAsLoggedInUser(trayPath, trayArguments);
+                    Global.Logging.TraceInformation($"Started tray ({trayPath} {trayArguments})", GetType());
                 }
                 catch (Exception e)
                 {
-                    Global.Logging.TraceError($"Failed to start tray ({trayPath} {args1})", e, GetType());
+                    Global.Logging.TraceError($"Failed to start tray ({trayPath} {trayArguments})", e, GetType());
                 }
             }
         }

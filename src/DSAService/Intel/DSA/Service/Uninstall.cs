@@ -182,41 +182,41 @@ namespace Intel.DSA.Service
                         try
                         {
                             bool delete = false;
-                            using (RegistryKey dkey = rkey.OpenSubKey(subkey, true))
+                            using (RegistryKey dependencyKey = rkey.OpenSubKey(subkey, true))
                             {
                                 // A key that cannot be opened for writing is skipped. The continue
                                 // leaves the using block, so the key is disposed.
-                                if (dkey == null)
+                                if (dependencyKey == null)
                                     continue;
 
-                                string[] dSubkeyNames = dkey.GetSubKeyNames();
-                                foreach (string dSubKey in dSubkeyNames)
+                                string[] dependencySubkeyNames = dependencyKey.GetSubKeyNames();
+                                foreach (string dependencySubkey in dependencySubkeyNames)
                                 {
-                                    if (dSubKey != "Dependents")
+                                    if (dependencySubkey != "Dependents")
                                         continue;
 
-                                    using (RegistryKey kkey = dkey.OpenSubKey(dSubKey))
+                                    using (RegistryKey dependentsKey = dependencyKey.OpenSubKey(dependencySubkey))
                                     {
-                                        if (kkey == null)
+                                        if (dependentsKey == null)
                                             continue;
 
-                                        string[] kSubkeyNames = kkey.GetSubKeyNames();
-                                        foreach (string kSubKey in kSubkeyNames)
+                                        string[] dependentNames = dependentsKey.GetSubKeyNames();
+                                        foreach (string dependent in dependentNames)
                                         {
-                                            Guid kSubkeyGuid;
+                                            Guid dependentGuid;
                                             try
                                             {
-                                                kSubkeyGuid = new Guid(kSubKey);
+                                                dependentGuid = new Guid(dependent);
                                             }
                                             catch
                                             {
                                                 continue;
                                             }
 
-                                            if (bundleProviderKeys.Contains(kSubkeyGuid))
+                                            if (bundleProviderKeys.Contains(dependentGuid))
                                             {
-                                                var displayName = dkey.GetValue("DisplayName") as string;
-                                                var version = dkey.GetValue("Version") as string;
+                                                var displayName = dependencyKey.GetValue("DisplayName") as string;
+                                                var version = dependencyKey.GetValue("Version") as string;
                                                 // The "&&" is part of the literal, not a logical
                                                 // operator, so the match is exact on that text.
                                                 if (displayName == "Intel Driver && Support Assistant" && IsBadInstall(version))
