@@ -135,7 +135,7 @@ namespace DSACommunicationService
         private void HandleFolderSelected(string selectedFolder)
         {
             //Null, empty, and too long
-            if (string.IsNullOrWhiteSpace(selectedFolder) || selectedFolder.Length > 256)
+            if (string.IsNullOrWhiteSpace(selectedFolder) || selectedFolder.Length > CrossSolutionCommon.DIRECTORY_SIZE_LIMIT)
             {
                 // Whitespace-only paths are rejected along with null and empty ones. The 256 limit
                 // is checked on the raw string, before full-path expansion.

@@ -10,6 +10,7 @@ using Intel.DSA.CommonCore;
 using Intel.DSA.CommonCore.Controllers;
 using Intel.DSA.CommonCore.Controllers.Computer;
 using Intel.DSA.CommonCore.Enums;
+using Intel.DSA.CommonCore.Helpers;
 using Intel.DSA.CommonCore.Interfaces;
 using WPFLocalizeExtension.Engine;
 using static Intel.DSA.CommonCore.Global;
@@ -72,7 +73,7 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
                         // Paths over 256 characters are rejected, as is any path equal to a
                         // special folder. For example, the Desktop folder itself is refused, but a
                         // folder inside it is accepted.
-                        var isValidDirectoryChoice = folderSelection.Length <= 256 &&
+                        var isValidDirectoryChoice = folderSelection.Length <= CrossSolutionCommon.DIRECTORY_SIZE_LIMIT &&
                             IsValidDirectoryChoice(folderSelection);
 
                         if (isValidDirectoryChoice)

@@ -151,7 +151,7 @@ namespace DSAClientCore.Controllers.Computer
         {
             // The path must be 1 to 256 characters and writable. Otherwise ArgumentException is
             // thrown and the stored value stays as it was.
-            if (String.IsNullOrEmpty(value) || (value.Length > 256))
+            if (String.IsNullOrEmpty(value) || (value.Length > CrossSolutionCommon.DIRECTORY_SIZE_LIMIT))
             {
                 CrossSolutionCommon.SafeLogError("Directory name does not meet size constraints", GetType(), nameof(SetDownloadsDirectoryBase));
                 throw new ArgumentException("Directory name does not meet size constraints", nameof(value));
