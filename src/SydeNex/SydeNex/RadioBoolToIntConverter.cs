@@ -23,8 +23,7 @@ public class RadioBoolToIntConverter : IValueConverter
         // A value that is not an int becomes null and never matches, so the button shows
         // unchecked. For example, parameter "2" checks the button when the bound value is 2.
         var intValue = value as int?;
-        var result = parameter != null && intValue == int.Parse(parameter.ToString());
-        return result;
+        return parameter != null && intValue == int.Parse(parameter.ToString());
     }
 
     public object ConvertBack(

@@ -25,7 +25,7 @@ namespace DSAArcDetect64.Models
         public bool IsArcDevicePresent(out List<string> matchedDeviceIds)
         {
             // Uses the string-id overload, which only counts devices reported as present.
-            this.AvailableDevices.IsAnyDevicePresent(this.Config.ArcDevices, out matchedDeviceIds, out var foundDevices);
+            this.AvailableDevices.IsAnyDevicePresent(this.Config.ArcDevices, out matchedDeviceIds, out _);
             return matchedDeviceIds.Count > 0;
         }
     }

@@ -39,7 +39,7 @@ namespace DSAArcDetect64.Models
             // priority when several series match.
             foreach (var chipset in this.Config.IntelChipsets)
             {
-                if (AvailableDevices.IsAnyDevicePresent(chipset.Devices, out matchedChipsetDevices, out var foundDevices))
+                if (AvailableDevices.IsAnyDevicePresent(chipset.Devices, out matchedChipsetDevices, out _))
                 {
                     chipsetSeries = chipset.Name;
                     // One desktop-flagged matched device is enough to make the platform desktop.
@@ -47,8 +47,7 @@ namespace DSAArcDetect64.Models
                     break;
                 }
             }
-            var result = (matchedChipsetDevices?.Count > 0);
-            return result;
+            return matchedChipsetDevices?.Count > 0;
         }
 
         public bool Is12thGenChipset(out List<ChipsetDeviceConfig> matchedChipsetDevices)
@@ -57,9 +56,8 @@ namespace DSAArcDetect64.Models
             // Throws on duplicate "600" entries; a missing entry leaves supported null and throws
             // on .Devices.
             var supported = this.Config.IntelChipsets.SingleOrDefault(o => o.Name == CHIPSET_12TH_GEN);
-            this.AvailableDevices.IsAnyDevicePresent(supported.Devices, out matchedChipsetDevices, out var foundDevices);
-            var result = (matchedChipsetDevices?.Count > 0);
-            return result;
+            this.AvailableDevices.IsAnyDevicePresent(supported.Devices, out matchedChipsetDevices, out _);
+            return matchedChipsetDevices?.Count > 0;
         }
     }
 }

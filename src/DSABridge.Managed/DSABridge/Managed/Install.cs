@@ -23,7 +23,7 @@ namespace DSABridge.Managed
             try
             {
                 Uri uri = restClient.RequestBuilder.GetInstallRequest(updateId, installMode, out string requestBody);
-                string responseBody = restClient.PostResponseFromService(uri, requestBody);
+                restClient.PostResponseFromService(uri, requestBody);
 
                 return Result.Success;
             }

@@ -13,7 +13,7 @@ namespace DSABridge.Managed
 			try
 			{
 				Uri uri = restClient.RequestBuilder.GetSelfUpdateRequest();
-				string responseBody = restClient.PostResponseFromService(uri, string.Empty);
+				restClient.PostResponseFromService(uri, string.Empty);
 
 				return Result.Success;
 			}

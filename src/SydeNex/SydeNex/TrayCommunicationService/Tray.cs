@@ -201,11 +201,10 @@ public class Tray : ITray, ITrayControl, ISettingsSupport
 
         // This is computed outside the dispatcher from the same values, so a value is returned
         // even when applying the culture failed.
-        var userLanguage = (int)Global.Localization.GetUserLanguageFromLanguageSetting(
+        return (int)Global.Localization.GetUserLanguageFromLanguageSetting(
             languageSetting,
             systemDefaultLanguage
         );
-        return userLanguage;
     }
 
     public void RestartLogging()

@@ -132,8 +132,7 @@ namespace Intel.DSA.Service
                             // NoLogging is passed because file logging is not initialized yet at
                             // this point.
                             var installationTelemetry = new InstallationTelemetryController(new NoLogging());
-                            string installationId = installationTelemetry.GetOrGenerateInstallationId();
-                            Common.InstallationId = installationId;
+                            Common.InstallationId = installationTelemetry.GetOrGenerateInstallationId();
                         }
                         catch (Exception e)
                         {
@@ -673,8 +672,7 @@ namespace Intel.DSA.Service
                     // Find SydeNex in debug directory
                     // Assemblies ending with DSAService\bin
                     string assemblyFile = System.Reflection.Assembly.GetExecutingAssembly().Location;
-                    Uri u = new Uri(assemblyFile);
-                    string assemblyDir = System.IO.Path.GetDirectoryName(u.LocalPath);
+                    string assemblyDir = System.IO.Path.GetDirectoryName(new Uri(assemblyFile).LocalPath);
                     string toFind = System.IO.Path.Combine("applications.support.os-agnostic.dsa.dsa-client", "DSAService", "bin");
                     // Case-insensitive, because Windows paths are not case sensitive.
                     int index = assemblyDir.IndexOf(toFind, StringComparison.OrdinalIgnoreCase);
@@ -708,8 +706,7 @@ namespace Intel.DSA.Service
                 }
             }
 
-            string programFiles = CommonConstants.ProgramFilesDir;
-            return System.IO.Path.Combine(programFiles, @"Intel\Driver and Support Assistant\x86", "SydeNex.exe");
+            return System.IO.Path.Combine(CommonConstants.ProgramFilesDir, @"Intel\Driver and Support Assistant\x86", "SydeNex.exe");
         }
 
         private void StopTray()
