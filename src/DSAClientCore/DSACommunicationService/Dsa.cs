@@ -157,7 +157,7 @@ namespace DSACommunicationService
 
             // Both paths are expanded the same way so the no-change test below compares like with
             // like.
-            string fullPathToOriginalDBDirectory = System.IO.Path.GetFullPath(originalDownloadFolder);
+            string fullPathToOriginalDownloadsDirectory = System.IO.Path.GetFullPath(originalDownloadFolder);
             string fullPathToSelectedDirectory = System.IO.Path.GetFullPath(selectedFolder);
 
             //Do not allow network paths
@@ -196,18 +196,18 @@ namespace DSACommunicationService
             }
 
             // No change so skip modifications
-            if (fullPathToSelectedDirectory.Equals(fullPathToOriginalDBDirectory, StringComparison.OrdinalIgnoreCase))
+            if (fullPathToSelectedDirectory.Equals(fullPathToOriginalDownloadsDirectory, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
 
-            IFileSystemSafety fileSystem = new Intel.DSA.CommonCore.Controllers.Computer.FileSystemSafetyController(new Intel.DSA.CommonCore.Controllers.Computer.FileSystemController());
+            IFileSystemSafety fileSystemSafety = new Intel.DSA.CommonCore.Controllers.Computer.FileSystemSafetyController(new Intel.DSA.CommonCore.Controllers.Computer.FileSystemController());
             // Stays false when creation throws, so an exception takes the same rejection path as a
             // false return.
             bool createSucceeded = false;
             try
             {
-                createSucceeded = fileSystem.CreateOrVerifyDsaDownloadsDirectory(fullPathToSelectedDirectory);
+                createSucceeded = fileSystemSafety.CreateOrVerifyDsaDownloadsDirectory(fullPathToSelectedDirectory);
             } catch(Exception exception)
             {
                 Logging.TraceError("Create Downloads directory failed", exception, GetType(), nameof(HandleFolderSelected));
@@ -290,12 +290,12 @@ namespace DSACommunicationService
         private void MoveFilesToNewFolder(string oldDirectory, string newDirectory)
         {
             try{
-                IFileSystemSafety fileSystem = new Intel.DSA.CommonCore.Controllers.Computer.FileSystemSafetyController(new Intel.DSA.CommonCore.Controllers.Computer.FileSystemController());
+                IFileSystemSafety fileSystemSafety = new Intel.DSA.CommonCore.Controllers.Computer.FileSystemSafetyController(new Intel.DSA.CommonCore.Controllers.Computer.FileSystemController());
                 // The whole move is abandoned unless the old directory reports SafeDirectory.
-                Intel.DSA.CommonCore.Enums.PathSafetyEnum canMove = fileSystem.IsDirectorySafe(oldDirectory, false);
-                if (canMove != Intel.DSA.CommonCore.Enums.PathSafetyEnum.SafeDirectory)
+                Intel.DSA.CommonCore.Enums.PathSafetyEnum directorySafety = fileSystemSafety.IsDirectorySafe(oldDirectory, false);
+                if (directorySafety != Intel.DSA.CommonCore.Enums.PathSafetyEnum.SafeDirectory)
                 {
-                    Logging.TraceInformation($"Aborting file move, directory is not safe {canMove}", GetType(), nameof(MoveFilesToNewFolder));
+                    Logging.TraceInformation($"Aborting file move, directory is not safe {directorySafety}", GetType(), nameof(MoveFilesToNewFolder));
                     return;
                 }
                 // Top level only; subfolders are not moved.
@@ -307,9 +307,9 @@ namespace DSACommunicationService
                         using(System.IO.FileStream stream = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read | System.IO.FileShare.Delete))
                         {
                             // Check that we are allowed to move the file
-                            Intel.DSA.CommonCore.Enums.PathSafetyEnum canMoveFile = fileSystem.IsFileSafe(file, false);
+                            Intel.DSA.CommonCore.Enums.PathSafetyEnum fileSafety = fileSystemSafety.IsFileSafe(file, false);
                             // Only files this check marks as DSA files are moved.
-                            if (canMoveFile != Intel.DSA.CommonCore.Enums.PathSafetyEnum.PATHISVALID_FILEISDSA)
+                            if (fileSafety != Intel.DSA.CommonCore.Enums.PathSafetyEnum.PATHISVALID_FILEISDSA)
                             {
                                 continue;
                             }
@@ -324,13 +324,13 @@ namespace DSACommunicationService
                             }
 
                             //Ensure the new path is safe to use
-                            if (fileSystem.IsFileSafe(newTargetFilePath, false) != Intel.DSA.CommonCore.Enums.PathSafetyEnum.PATHISVALID_FILEISDSA)
+                            if (fileSystemSafety.IsFileSafe(newTargetFilePath, false) != Intel.DSA.CommonCore.Enums.PathSafetyEnum.PATHISVALID_FILEISDSA)
                             {
                                 continue;
                             }
 
                             //Move the file
-                            if (!fileSystem.SafeFileMove(file, newDirectory, System.IO.Path.GetFileName(newTargetFilePath)))
+                            if (!fileSystemSafety.SafeFileMove(file, newDirectory, System.IO.Path.GetFileName(newTargetFilePath)))
                             {
                                 continue;
                             }

@@ -30,7 +30,7 @@ namespace DSAExternalService
         {
             // One Device per category device that has at least one update id; devices with no
             // update id are left out entirely.
-            var scanResults = new List<Device>();
+            var devices = new List<Device>();
 
             foreach (var kvp in results.DevicesAndDrivers.Categories)
             {
@@ -97,10 +97,10 @@ namespace DSAExternalService
                         device.UpdatedDriver.Is4Id = true;
                     }
 
-                    scanResults.Add(device);
+                    devices.Add(device);
                 }
             }
-            return scanResults;
+            return devices;
         }
 
         /// <summary>

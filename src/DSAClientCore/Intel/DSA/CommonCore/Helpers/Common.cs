@@ -322,35 +322,35 @@ namespace Intel.DSA.CommonCore.Helpers
             errorMessage = null;
             try
             {
-                using (ServiceController serviceUpdate = new ServiceController(serviceName))
+                using (ServiceController service = new ServiceController(serviceName))
                 {
                     // A Paused service can be stopped directly. Pending states are first waited on
                     // until they settle before Stop is called.
-                    switch (serviceUpdate.Status)
+                    switch (service.Status)
                     {
                         case ServiceControllerStatus.Stopped:
                             // do nothing.
                             break;
                         case ServiceControllerStatus.Running:
                         case ServiceControllerStatus.Paused:
-                            serviceUpdate.Stop();
-                            serviceUpdate.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
+                            service.Stop();
+                            service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
                             break;
                         case ServiceControllerStatus.StartPending:
                         case ServiceControllerStatus.ContinuePending:
-                            serviceUpdate.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
-                            serviceUpdate.Stop();
-                            serviceUpdate.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
+                            service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
+                            service.Stop();
+                            service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
                             break;
                         case ServiceControllerStatus.PausePending:
-                            serviceUpdate.WaitForStatus(ServiceControllerStatus.Paused, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
-                            serviceUpdate.Stop();
-                            serviceUpdate.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
+                            service.WaitForStatus(ServiceControllerStatus.Paused, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
+                            service.Stop();
+                            service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
                             break;
                         case ServiceControllerStatus.StopPending:
                             // Waiting here relies on the stop already in progress and does not
                             // issue another Stop.
-                            serviceUpdate.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
+                            service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(SERVICE_STOP_STATE_CHANGE_WAIT_TIME));
                             break;
                     }
                 }

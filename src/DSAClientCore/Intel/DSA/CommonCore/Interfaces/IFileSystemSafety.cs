@@ -11,7 +11,7 @@ namespace Intel.DSA.CommonCore.Interfaces
         PathSafetyEnum IsFileSafe(string path, bool silentMode = false);
         PathSafetyEnum IsDirectorySafe(string path, bool silentMode = false);
         bool CreateOrVerifyDsaDirectoriesAndFiles(string dsaDirectory, bool silentMode = false);
-        bool CreateOrVerifyDsaDownloadsDirectory(string downloadsDirectory);
+        bool CreateOrVerifyDsaDownloadsDirectory(string downloadsDirectoryBase);
         bool CreateOrVerifyDsaDirectoriesAndFiles(ISettingsRead readOnlySettings, bool silentMode = false);
         bool CreateOrVerifyFallbackDsaDirectoriesAndFiles();
         bool CreateLocalSystemDirectory(string rootDirectory, string directory);

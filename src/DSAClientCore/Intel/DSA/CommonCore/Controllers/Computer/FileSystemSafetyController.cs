@@ -156,12 +156,12 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
 
                 // The shared data folder is rejected if it is a link, because every folder below
                 // it would then be redirected.
-                PathSafetyEnum reparsePointType = IsDirectorySafe(commonApplicationData, silentMode);
-                if (reparsePointType != PathSafetyEnum.SafeDirectory)
+                PathSafetyEnum directorySafety = IsDirectorySafe(commonApplicationData, silentMode);
+                if (directorySafety != PathSafetyEnum.SafeDirectory)
                 {
                     if (!silentMode)
                     {
-                        Global.Telemetry.RecordException(new CreateOrVerifyUnsafeDirectoryException($"CommonApplicationData: {reparsePointType}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
+                        Global.Telemetry.RecordException(new CreateOrVerifyUnsafeDirectoryException($"CommonApplicationData: {directorySafety}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
                     }
                     return false;
                 }
@@ -191,12 +191,12 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
 
                 // This re-checks the folder after a possible creation, because it may have been
                 // created concurrently or already exist as a link.
-                reparsePointType = IsDirectorySafe(intelDirectory, silentMode);
-                if (reparsePointType != PathSafetyEnum.SafeDirectory)
+                directorySafety = IsDirectorySafe(intelDirectory, silentMode);
+                if (directorySafety != PathSafetyEnum.SafeDirectory)
                 {
                     if (!silentMode)
                     {
-                        Global.Telemetry.RecordException(new CreateOrVerifyConfirmSafeDirectoryException($"{rootNameForDirectory}: {reparsePointType}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
+                        Global.Telemetry.RecordException(new CreateOrVerifyConfirmSafeDirectoryException($"{rootNameForDirectory}: {directorySafety}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
                     }
                     return false;
                 }
@@ -217,12 +217,12 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                     return false;
                 }
 
-                PathSafetyEnum reparsePointType = IsDirectorySafe(windowsTempDirectory, silentMode);
-                if (reparsePointType != PathSafetyEnum.SafeDirectory)
+                PathSafetyEnum directorySafety = IsDirectorySafe(windowsTempDirectory, silentMode);
+                if (directorySafety != PathSafetyEnum.SafeDirectory)
                 {
                     if (!silentMode)
                     {
-                        Global.Telemetry.RecordException(new CreateOrVerifyUnsafeDirectoryException($"Temp: {reparsePointType}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
+                        Global.Telemetry.RecordException(new CreateOrVerifyUnsafeDirectoryException($"Temp: {directorySafety}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
                     }
                     return false;
                 }
@@ -248,12 +248,12 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                     }
                 }
 
-                reparsePointType = IsDirectorySafe(intelDirectory, silentMode);
-                if (reparsePointType != PathSafetyEnum.SafeDirectory)
+                directorySafety = IsDirectorySafe(intelDirectory, silentMode);
+                if (directorySafety != PathSafetyEnum.SafeDirectory)
                 {
                     if (!silentMode)
                     {
-                        Global.Telemetry.RecordException(new CreateOrVerifyConfirmSafeDirectoryException($"Temp: {reparsePointType}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
+                        Global.Telemetry.RecordException(new CreateOrVerifyConfirmSafeDirectoryException($"Temp: {directorySafety}"), GetType(), false, nameof(CreateOrVerifyDsaDirectoriesAndFiles));
                     }
                     return false;
                 }
@@ -349,9 +349,9 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
         /// Creates or verifies only the DSA root and its Downloads child at a caller-given
         /// location, using the same rules as the main tree.
         /// </summary>
-        public bool CreateOrVerifyDsaDownloadsDirectory(string downloadsDirectory)
+        public bool CreateOrVerifyDsaDownloadsDirectory(string downloadsDirectoryBase)
         {
-            bool valid = this.CreateOrVerifyDirectory(downloadsDirectory,
+            bool valid = this.CreateOrVerifyDirectory(downloadsDirectoryBase,
                                                       "DSA",
                                                       false,
                                                       false,
@@ -362,7 +362,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                 return false;
             }
 
-            valid = this.CreateOrVerifyDirectory(Path.Combine(downloadsDirectory, "Downloads"),
+            valid = this.CreateOrVerifyDirectory(Path.Combine(downloadsDirectoryBase, "Downloads"),
                                                  "Downloads",
                                                  false,
                                                  false,

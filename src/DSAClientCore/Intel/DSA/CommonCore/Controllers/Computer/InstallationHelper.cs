@@ -47,7 +47,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
         {
             // The parameters are logged as given, or "(none)" when null or empty.
             _logging.TraceInformation("Starting exe in shell with parameters: " + (!string.IsNullOrEmpty(commandParameters) ? commandParameters : "(none)"), GetType(), nameof(StartExecutableInShell));
-            int exitCode = -1;
+            int processId = -1;
             try
             {
                 // With shell execute the launched file is started through the shell; the returned
@@ -65,20 +65,20 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                 };
 
                 myProcess.Start();
-                exitCode = myProcess.Id;
+                processId = myProcess.Id;
             }
             catch (Exception ex)
             {
                 _logging.TraceError(ex, GetType(), nameof(StartExecutableInShell));
             }
 
-            return exitCode;
+            return processId;
         }
 
         public int StartMsi(string filePath, string workingDir, string commandParameters)
         {
             _logging.TraceInformation("Starting msi in shell with parameters: " + (!string.IsNullOrEmpty(commandParameters) ? commandParameters : "(none)"), GetType(), nameof(StartMsi));
-            int exitCode = -1;
+            int processId = -1;
             try
             {
                 // msiexec is started through the shell with the runas verb to ask for elevation.
@@ -97,14 +97,14 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                 };
 
                 myProcess.Start();
-                exitCode = myProcess.Id;
+                processId = myProcess.Id;
             }
             catch (Exception ex)
             {
                 _logging.TraceError(ex, GetType(), nameof(StartMsi));
             }
 
-            return exitCode;
+            return processId;
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), "InfDefaultInstall.exe");
 
             // The inf path is quoted so a path with spaces is passed as one argument.
-            int exitCode = StartExecutable(path,Path.GetDirectoryName(filePath),"\"" + filePath + "\"");
+            int processId = StartExecutable(path,Path.GetDirectoryName(filePath),"\"" + filePath + "\"");
 
             try
             {
@@ -141,7 +141,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                 _logging.TraceError(ex, GetType(), nameof(InstallInf));
             }
 
-            return exitCode;
+            return processId;
         }
 
         public string ExtractArchive(string filePath)
@@ -385,7 +385,7 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
         private int StartExecutable(string filePath, string workingDir, string commandParameters)
         {
             _logging.TraceInformation("Starting exe with parameters: " + commandParameters, GetType(), nameof(StartExecutable));
-            int exitCode = -1;
+            int processId = -1;
             try
             {
                 Process myProcess = new Process()
@@ -403,14 +403,14 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                 };
 
                 myProcess.Start();
-                exitCode = myProcess.Id;
+                processId = myProcess.Id;
             }
             catch (Exception ex)
             {
                 _logging.TraceError(ex, GetType(), nameof(StartExecutable));
             }
 
-            return exitCode;
+            return processId;
         }
     }
 }

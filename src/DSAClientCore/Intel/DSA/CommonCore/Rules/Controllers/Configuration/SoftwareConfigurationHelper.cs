@@ -238,17 +238,17 @@ namespace Intel.DSA.CommonCore.Rules.Controllers.Configuration {
                     } else {
                         FileExtensionType bestType = best.FileExtension;
                         FileExtensionType fType = f.FileExtension;
-                        bool isSameType = false;
+                        bool replacesBest = false;
 
                         // Once best is a zip, any later file replaces it. A reg only replaces a
                         // reg, so for [reg, zip] the reg stays and for [zip, reg] the reg wins.
                         if (bestType == FileExtensionType.Zip) {
-                            isSameType = true;
+                            replacesBest = true;
                         } else if (bestType == FileExtensionType.Reg && fType == FileExtensionType.Reg) {
-                            isSameType = true;
+                            replacesBest = true;
                         }
 
-                        if (isSameType) {
+                        if (replacesBest) {
                             best = f;
                         }
                     }
@@ -260,20 +260,20 @@ namespace Intel.DSA.CommonCore.Rules.Controllers.Configuration {
                     } else {
                         FileExtensionType bestType = best.FileExtension;
                         FileExtensionType fType = f.FileExtension;
-                        bool isSameType = false;
+                        bool replacesBest = false;
 
                         // Once best is an msi, any later file replaces it. A zip yields to a later
                         // zip or exe, and an exe yields only to a later exe. For [exe, zip] the
                         // exe stays; for [zip, exe] the exe wins.
                         if (bestType == FileExtensionType.Msi) {
-                            isSameType = true;
+                            replacesBest = true;
                         } else if (bestType == FileExtensionType.Zip && (fType == FileExtensionType.Zip || fType == FileExtensionType.Exe)) {
-                            isSameType = true;
+                            replacesBest = true;
                         } else if (bestType == FileExtensionType.Exe && fType == FileExtensionType.Exe) {
-                            isSameType = true;
+                            replacesBest = true;
                         }
 
-                        if (isSameType) {
+                        if (replacesBest) {
                             best = f;
                         }
                     }
