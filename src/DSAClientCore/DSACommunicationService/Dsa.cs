@@ -308,8 +308,8 @@ namespace DSACommunicationService
                         {
                             // Check that we are allowed to move the file
                             Intel.DSA.CommonCore.Enums.PathSafetyEnum fileSafety = fileSystemSafety.IsFileSafe(file, false);
-                            // Only files this check marks as DSA files are moved.
-                            if (fileSafety != Intel.DSA.CommonCore.Enums.PathSafetyEnum.PATHISVALID_FILEISDSA)
+                            // Only files that pass the file safety check are moved.
+                            if (fileSafety != Intel.DSA.CommonCore.Enums.PathSafetyEnum.SafeFile)
                             {
                                 continue;
                             }
@@ -324,7 +324,7 @@ namespace DSACommunicationService
                             }
 
                             //Ensure the new path is safe to use
-                            if (fileSystemSafety.IsFileSafe(newTargetFilePath, false) != Intel.DSA.CommonCore.Enums.PathSafetyEnum.PATHISVALID_FILEISDSA)
+                            if (fileSystemSafety.IsFileSafe(newTargetFilePath, false) != Intel.DSA.CommonCore.Enums.PathSafetyEnum.SafeFile)
                             {
                                 continue;
                             }

@@ -510,13 +510,13 @@ namespace DSARestService
                         else
                         {
                             _logging!.TraceError("SurConsent returned error", GetType(), "OpenIcipResult");
-                            await webSocketController.SendIcipDialogResult(WebSocketErrorCode.WebsocketSendFailed, "SurConsent returned error");
+                            await webSocketController.SendIcipDialogResult(WebSocketErrorCode.OpenIcipDialog_ErrorGettingResult, "SurConsent returned error");
                         }
                     }
                     else
                     {
                         _logging!.TraceError("Unelevated ServiceHelper returned error", GetType(), "OpenIcipResult");
-                        await webSocketController.SendIcipDialogResult(WebSocketErrorCode.WebsocketSendFailed, "Unelevated ServiceHelper returned error");
+                        await webSocketController.SendIcipDialogResult(WebSocketErrorCode.OpenIcipDialog_ErrorGettingResult, "Unelevated ServiceHelper returned error");
                     }
                 }
                 catch (Exception e)
@@ -524,7 +524,7 @@ namespace DSARestService
                     _logging!.TraceError(e, GetType(), "OpenIcipResult");
                     // Every failure path sends a result message, so the client never waits without
                     // an answer.
-                    await webSocketController.SendIcipDialogResult(WebSocketErrorCode.WebsocketSendFailed, "Exception");
+                    await webSocketController.SendIcipDialogResult(WebSocketErrorCode.OpenIcipDialog_ErrorGettingResult, "Exception");
                 }
             });
         }

@@ -191,7 +191,6 @@ namespace DSAClientCore.Models
         NewFolderNotSavedToRegistry = OpenFolderDialog_ErrorSavingSetting,
         UserCancelledFolderDialog = OpenFolderDialog_UserCancelled,
         FailedToExecuteByTray = OpenFolderDialog_ErrorOpeningDialog,
-        WebsocketSendFailed = OpenIcipDialog_ErrorGettingResult,
     }
 
     public enum InvalidSessionReason

@@ -19,7 +19,6 @@ namespace Intel.DSA.CommonCore.Enums
         // file (a file that does not exist yet is safe when its directory is).
         Safe = SafeDirectory,
         SAFE = SafeFile,
-        SafeOrDoesNotExist = SafeFile,
-        PATHISVALID_FILEISDSA = SafeFile
+        SafeOrDoesNotExist = SafeFile
     }
 }
