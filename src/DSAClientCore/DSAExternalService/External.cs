@@ -83,9 +83,9 @@ namespace DSAExternalService
                         device.UpdatedDriver.DownloadUrl = availableUpdate.DownloadUrl;
                         device.UpdatedDriver.DcRecordUrl = availableUpdate.DcRecordUrl;
                         device.UpdatedDriver.UnmodifiedVersion = availableUpdate.Version;
-                        // Any non-zero pre-expand message type, not just DisableUpdate, makes the
+                        // Any pre-expand message type but None, not just DisableUpdate, makes the
                         // client show PreInstallMessage.
-                        device.UpdatedDriver.ShowMessagePreInstall = ((uint)availableUpdate.ShowMessagePreExpand != 0);
+                        device.UpdatedDriver.ShowMessagePreInstall = availableUpdate.ShowMessagePreExpand != Intel.DSA.CommonCore.Rules.Enums.PreExpandMessageType.None;
                         device.UpdatedDriver.PreInstallMessage = availableUpdate.PreExpandMessageContent;
                         device.UpdatedDriver.RequirePreInstallOptIn = availableUpdate.ShowMessagePreExpand == Intel.DSA.CommonCore.Rules.Enums.PreExpandMessageType.DisableUpdate;
                     }

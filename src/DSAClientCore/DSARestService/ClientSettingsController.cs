@@ -230,18 +230,14 @@ namespace DSARestService
                             if (Enum.IsDefined(typeof(LanguageSetting), languageSettingEnumToSet) && !wrongTypeCaught)
                             {
                                 _settings.SetLanguageSetting(languageSettingEnumToSet);
-                                // The cast to int checks for the system-default member by its
-                                // numeric value, so this test depends on that member keeping the
-                                // value -1.
-                                bool useSystemDefaultLanguage = (int)languageSettingEnumToSet == -1;
+                                bool useSystemDefaultLanguage = languageSettingEnumToSet == LanguageSetting.SystemDefault;
                                 // Blocks until the helper process exits. With true, the return
                                 // value is that process's exit code, which the branch below reads
                                 // as a UI language id, with -1 meaning no usable id.
                                 int uiLanguageId = _updateTrayLanguage!(useSystemDefaultLanguage); //wait for process to finish
-                                // Starts at the enum's zero value. When the system default is
-                                // chosen and the helper returns -1, the thread culture is set from
-                                // this fallback.
-                                UserLanguage userLanguage = (UserLanguage)0;
+                                // Starts at English. When the system default is chosen and the
+                                // helper returns -1, the thread culture is set from this fallback.
+                                UserLanguage userLanguage = UserLanguage.En;
                                 if (useSystemDefaultLanguage)
                                 {
                                     if (uiLanguageId != -1)

@@ -474,7 +474,7 @@ namespace DSARestService
                                 // A result of 0 means success. Any other code is still sent with
                                 // status 200 but with Success false and the code itself, so
                                 // callers must inspect Success rather than the HTTP status.
-                                if (result == 0)
+                                if (result == (int)Intel.DSA.CommonCore.Enums.HideUpdatesErrorCodes.NoError)
                                 {
                                     response.Populate(200, data: new Dictionary<string, object> { { "Success", true }, { "HiddenUntil", hiddenUntil }, { "ErrorCode", result } });
                                 }
@@ -642,7 +642,7 @@ namespace DSARestService
                                 // and no hidden-until value is returned. A nonzero result is still
                                 // a 200 with Success false.
                                 int result = HiddenMessages.SetMessageHiddenStatus(requestBody.MessageId.ToString(), requestBody.Hidden.ToString(), requestBody.Duration.ToString());
-                                if (result == 0)
+                                if (result == (int)Intel.DSA.CommonCore.Enums.HideMessagesErrorCodes.NoError)
                                 {
                                     response.Populate(200, data: new Dictionary<string, object> { { "Success", true }, { "ErrorCode", result } });
                                 }

@@ -518,7 +518,7 @@ namespace Intel.DSA.CommonCore.Helpers
         public static string AddDsaToPathIfNeeded(string normalizedSelectedFolder)
         {
             // Paths longer than 256 characters are rejected before any combining is done.
-            if (normalizedSelectedFolder.Length > 256)
+            if (normalizedSelectedFolder.Length > CrossSolutionCommon.DIRECTORY_SIZE_LIMIT)
             {
                 throw new ArgumentOutOfRangeException(nameof(normalizedSelectedFolder));
             }
