@@ -66,18 +66,17 @@ namespace DSAClientCore.Controllers
                 string[] localUpdateIds = _settings.GetAvailableUpdateIds().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var updateId in updateIds)
                 {
-                    // found stays true only when updateId matches none of the stored IDs. For
-                    // example, stored "5;7" with incoming "5;9" finds 9 new and replaces both
+                    // For example, stored "5;7" with incoming "5;9" finds 9 new and replaces both
                     // values.
-                    bool found = true;
+                    bool isNewId = true;
                     foreach (var localUpdateId in localUpdateIds)
                     {
                         if(updateId == localUpdateId)
                         {
-                            found = false;
+                            isNewId = false;
                         }
                     }
-                    if(found)
+                    if(isNewId)
                     {
                         _settings.SetAvailableUpdateIds(updateIdString);
                         _settings.SetNumberUpdatesAvailable(updatesAvailable);

@@ -413,18 +413,18 @@ namespace DSAClientCore.Controllers
                                 throw new PayloadUpdateInvalidException("File " + fileName + " is a diff, but the original file cannot be found in the existing payload.");
                             }
 
-                            byte[] diffByteArray;
+                            byte[] patchedFileBytes;
                             using (var payloadReader = new StreamReader(cachedPayloadZipController.GetFile(metaPayloadFileName)))
                             {
                                 using (var patchReader = new StreamReader(updateZipController.GetFile(fileName)))
                                 {
-                                    diffByteArray = ApplyDiff(Encoding.UTF8.GetBytes(payloadReader.ReadToEnd()),
+                                    patchedFileBytes = ApplyDiff(Encoding.UTF8.GetBytes(payloadReader.ReadToEnd()),
                                         Encoding.UTF8.GetBytes(patchReader.ReadToEnd()));
                                 }
                             }
 
                             ZipArchiveEntry currentEntry = finalArchive.GetEntry(metaPayloadFileName);
-                            UpdateEntry(currentEntry, diffByteArray);
+                            UpdateEntry(currentEntry, patchedFileBytes);
                         }
                         else
                         {

@@ -33,22 +33,22 @@ namespace DSAClientCore.Controllers
 
             const string kCMD = "install";
             string cmdLine = $"{kCMD} {updateId}";
-            var dsaServicePid = StartServiceHelper(cmdLine);
+            var serviceHelperPid = StartServiceHelper(cmdLine);
 
-            TraceMethodEnd($"DSAServiceHelper process id: {dsaServicePid}");
+            TraceMethodEnd($"DSAServiceHelper process id: {serviceHelperPid}");
 
-            return dsaServicePid;
+            return serviceHelperPid;
         }
 
         public int OpenIcip()
         {
             TraceMethodStart();
 
-            var dsaServicePid = StartServiceHelper("openicip");
+            var serviceHelperPid = StartServiceHelper("openicip");
 
-            TraceMethodEnd($"DSAServiceHelper process id: {dsaServicePid}");
+            TraceMethodEnd($"DSAServiceHelper process id: {serviceHelperPid}");
 
-            return dsaServicePid;
+            return serviceHelperPid;
         }
 
         public int OpenFolder(string folderPath)
@@ -56,15 +56,15 @@ namespace DSAClientCore.Controllers
             // The path is wrapped in quotes so a folder with spaces reaches the helper as one
             // argument.
             string cmdLine = $"openfolder \"{folderPath}\"";
-            int dsaServicePid;
+            int serviceHelperPid;
 
             TraceMethodStart();
 
-            dsaServicePid = StartServiceHelper(cmdLine);
+            serviceHelperPid = StartServiceHelper(cmdLine);
 
-            TraceMethodEnd($"DSAServiceHelper process id: {dsaServicePid}");
+            TraceMethodEnd($"DSAServiceHelper process id: {serviceHelperPid}");
 
-            return dsaServicePid;
+            return serviceHelperPid;
         }
 
         /// <summary>
@@ -84,9 +84,9 @@ namespace DSAClientCore.Controllers
 
         public int UpdateTrayLanguage()
         {
-            var dsaServicePid = StartServiceHelper("updatetraylanguage");
+            var serviceHelperPid = StartServiceHelper("updatetraylanguage");
 
-            return dsaServicePid;
+            return serviceHelperPid;
         }
 
         public void RestartTrayLogging()

@@ -416,13 +416,13 @@ namespace DSAClientCore.Controllers.Computer {
         }
 
         private static string GetDeviceIdPart(string deviceId, int partIndex) {
-            string[] parts1 = GetDeviceIdParts(deviceId);
-            if (parts1 == null) {
+            string[] idSegments = GetDeviceIdParts(deviceId);
+            if (idSegments == null) {
                 return null;
             }
-            string[] parts2 = parts1[1].Split('&');
-            if (parts2.Length > partIndex) {
-                return parts2[partIndex];
+            string[] secondSegmentPieces = idSegments[1].Split('&');
+            if (secondSegmentPieces.Length > partIndex) {
+                return secondSegmentPieces[partIndex];
             }
             return null;
         }

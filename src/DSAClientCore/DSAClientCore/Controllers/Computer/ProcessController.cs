@@ -109,12 +109,12 @@ namespace DSAClientCore.Controllers.Computer
             try
             {
                 Kernel32Controller kernel32Controller = new Kernel32Controller();
-                Process[] processIds = Process.GetProcesses();
+                Process[] processes = Process.GetProcesses();
 
                 // The match is a case-insensitive substring match on the full path, so "C:\Temp\A"
                 // also matches processes under "C:\Temp\AB".
                 processDirectory = processDirectory.ToLowerInvariant();
-                foreach (Process process in processIds)
+                foreach (Process process in processes)
                 {
                     string filenamePath = kernel32Controller.GetProcessFilename(process);
 
@@ -230,14 +230,14 @@ namespace DSAClientCore.Controllers.Computer
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher($"Select * From Win32_Process Where ParentProcessID={parentProcessId}"))
                 {
                     var processes = searcher.Get();
-                    foreach (var children in processes)
+                    foreach (var child in processes)
                     {
                         try
                         {
                             // A child may exit between the WMI query and this lookup, so
                             // GetProcessById can throw. That child is logged and skipped, and the
                             // other children are still collected.
-                            Process process = Process.GetProcessById(Convert.ToInt32(children["ProcessID"]));
+                            Process process = Process.GetProcessById(Convert.ToInt32(child["ProcessID"]));
                             process.EnableRaisingEvents = true;
                             processList.Add(process);
                         }

@@ -169,8 +169,8 @@ namespace DSAClientCore.Controllers.Computer
                 case SystemGatherQueryType.WmiPropertyDriverProperty:
                     if (node.WmiInstance != null)
                     {
-                        string wmiInstance = ExecuteWmiPropertyQuery(node.WmiNamespace, node.WmiClass, node.WmiInstance, query.WmiProperty);
-                        value = _wmiSearch.GetDriverProperty(wmiInstance, query.WmiDriverProperty);
+                        string deviceId = ExecuteWmiPropertyQuery(node.WmiNamespace, node.WmiClass, node.WmiInstance, query.WmiProperty);
+                        value = _wmiSearch.GetDriverProperty(deviceId, query.WmiDriverProperty);
                     }
                     break;
 
@@ -479,12 +479,12 @@ namespace DSAClientCore.Controllers.Computer
                         break;
 
                     case SystemGatherQueryValueConversionType.ChipsetString: //13
-                        var smBusSegment = value.IndexOf("SMBus", StringComparison.OrdinalIgnoreCase);
+                        var smBusIndex = value.IndexOf("SMBus", StringComparison.OrdinalIgnoreCase);
                         // The check is "> 0", not ">= 0", because the cut drops the character just
                         // before "SMBus". A value that starts with "SMBus" is left whole.
-                        if (smBusSegment > 0)
+                        if (smBusIndex > 0)
                         {
-                            value = value.Substring(0, smBusSegment - 1);
+                            value = value.Substring(0, smBusIndex - 1);
                             value = value.Trim();
                         }
                         break;
@@ -1019,7 +1019,7 @@ namespace DSAClientCore.Controllers.Computer
                 childrenCopy.Add(childNode);
 
             var exceptions = new List<Exception>();
-            var expandedChildrenCount = 0;
+            var failedChildrenCount = 0;
             // Every child is attempted even after an earlier one throws, so one failing branch
             // does not stop its siblings. The exceptions are gathered and rethrown together at the
             // end.
@@ -1032,12 +1032,12 @@ namespace DSAClientCore.Controllers.Computer
                 catch (AggregateException ex)
                 {
                     exceptions.AddRange(ex.InnerExceptions);
-                    expandedChildrenCount++;
+                    failedChildrenCount++;
                 }
                 catch (Exception ex)
                 {
                     exceptions.Add(ex);
-                    expandedChildrenCount++;
+                    failedChildrenCount++;
                 }
             }
 
@@ -1046,11 +1046,10 @@ namespace DSAClientCore.Controllers.Computer
                 var ex = new AggregateException(exceptions);
                 if (parentNode == null)
                 {
-                    // expandedChildrenCount counts the children that threw, not the ones that
-                    // expanded. CanContinue is therefore true only while at least one child of the
-                    // root finished without an exception. Only the root call (parentNode null)
-                    // tags the aggregate, so deeper levels pass theirs up untagged.
-                    ex.Data.Add("CanContinue", expandedChildrenCount != node.Children.Count);
+                    // CanContinue is true only while at least one child of the root finished
+                    // without an exception. Only the root call (parentNode null) tags the
+                    // aggregate, so deeper levels pass theirs up untagged.
+                    ex.Data.Add("CanContinue", failedChildrenCount != node.Children.Count);
                 }
                 throw ex;
             }
@@ -1352,16 +1351,16 @@ namespace DSAClientCore.Controllers.Computer
         {
             try
             {
-                using (RegistryKey ndpKey = Global.Registry.GetRegistryKeyNo32BitOn64Bit(RegistryHive.LocalMachine,
+                using (RegistryKey startMenuInternetKey = Global.Registry.GetRegistryKeyNo32BitOn64Bit(RegistryHive.LocalMachine,
                     "SOFTWARE\\Clients\\StartMenuInternet\\"))
                 {
-                    var browserKeys = ndpKey?.GetSubKeyNames();
+                    var browserKeys = startMenuInternetKey?.GetSubKeyNames();
                     if (browserKeys != null)
                     {
                         var browsers = new List<string>();
                         foreach (string browserKeyName in browserKeys)
                         {
-                            RegistryKey browserKey = ndpKey.OpenSubKey(browserKeyName);
+                            RegistryKey browserKey = startMenuInternetKey.OpenSubKey(browserKeyName);
                             // The key's default value holds the display name of the browser.
                             // Subkeys without it are skipped.
                             var browser = (browserKey?.GetValue("") as string)?.Trim();

@@ -112,9 +112,9 @@ namespace DSAClientCore.Controllers.Configuration
         public static Uri GetConfigurationDataUri(SourceEnvironment env, UserLanguage lang)
         {
             var host = InstallationHelpers.GetCloudHostname(env);
-            var l = BaseLocalizationController.GetLanguageString(lang);
+            var languageSegment = BaseLocalizationController.GetLanguageString(lang);
 
-            return new Uri($"https://{host}/data/{l}");
+            return new Uri($"https://{host}/data/{languageSegment}");
         }
 
         public static Uri GetLatestVersionUri(SourceEnvironment env)

@@ -115,18 +115,18 @@ namespace DSAClientCore.Controllers.Network
             catch (IOException ex)
             {
                 var errorCode = ex.HResult;
-                var hresultFacility = errorCode & 0xFFFF;
+                var hresultCode = errorCode & 0xFFFF;
                 // Only the low 16 bits of the HResult are compared. The two values listed here are
                 // reported as insufficient disk space, and every other IO error is reported as
                 // IO_ERROR.
-                if (hresultFacility == 0x27 || hresultFacility == 0x70)
+                if (hresultCode == 0x27 || hresultCode == 0x70)
                 {
                     _logging.TraceError("Failed to download " + downloadInfo.DownloadUrl + ". Insufficient disk space.", GetType(), "Start");
                     ProcessDownloadError(DownloadState.INSUFFICIENT_DISK_SPACE, downloadInfo, 0, ex);
                 }
                 else
                 {
-                    _logging.TraceError($"Failed to download {downloadInfo.DownloadUrl}: Error code 0x{hresultFacility:X4}", GetType(), "Start");
+                    _logging.TraceError($"Failed to download {downloadInfo.DownloadUrl}: Error code 0x{hresultCode:X4}", GetType(), "Start");
                     ProcessDownloadError(DownloadState.IO_ERROR, downloadInfo, 0, ex);
                 }
 
@@ -569,11 +569,11 @@ namespace DSAClientCore.Controllers.Network
         /// </summary>
         private void SetStopEvent(DownloadState stoppedState, int updateId, long bytesDownloaded)
         {
-            long elapsedMilliseconds = 0;
+            long elapsedTicks = 0;
             if (_downloadTimer != null)
             {
                 _downloadTimer.Stop();
-                elapsedMilliseconds = _downloadTimer.ElapsedTicks;
+                elapsedTicks = _downloadTimer.ElapsedTicks;
                 _downloadTimer.Reset();
             }
 

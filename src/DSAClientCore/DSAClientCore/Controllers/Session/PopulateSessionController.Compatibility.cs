@@ -1380,10 +1380,10 @@ namespace DSAClientCore.Controllers.Session
                     }
 
                     Driver mostRecentDriver = driverController.GetMostRecentNonMicrosoftDriver(device, _logging, Global.Telemetry);
-                    var skipEarly = _rulesEngine.AfterGetMostRecentDriver(device, out Driver mostRecentDriverRE);
+                    var ruleSuppliedDriver = _rulesEngine.AfterGetMostRecentDriver(device, out Driver mostRecentDriverRE);
                     // When the rule handles AfterGetMostRecentDriver, its driver replaces the
                     // scanned one, even if the scanned one was found.
-                    if (skipEarly)
+                    if (ruleSuppliedDriver)
                     {
                         mostRecentDriver = mostRecentDriverRE;
                         // mostRecentDriverRE is dereferenced here without a null check. A rule
@@ -1656,8 +1656,8 @@ namespace DSAClientCore.Controllers.Session
 
             // A rule that handles AfterIsDriverUpdate has the last word and replaces the computed
             // result in both directions.
-            bool skipAfterMatch = _rulesEngine.AfterIsDriverUpdate(potentialUpdate, isIntelSystem, isDch, out bool isConsideredUpdate);
-            if (skipAfterMatch)
+            bool ruleDecided = _rulesEngine.AfterIsDriverUpdate(potentialUpdate, isIntelSystem, isDch, out bool isConsideredUpdate);
+            if (ruleDecided)
             {
                 isUpdate = isConsideredUpdate;
             }
@@ -1672,17 +1672,17 @@ namespace DSAClientCore.Controllers.Session
             // result.
             if (potentialUpdate.MostRecentNonMicrosoftDriver.Version != null)
             {
-                int[] driverConfigurationVersionMasked = MaskController.ApplyComparisonMask(potentialUpdate.MostRecentNonMicrosoftDriver.Version, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
+                int[] installedDriverVersionMasked = MaskController.ApplyComparisonMask(potentialUpdate.MostRecentNonMicrosoftDriver.Version, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
                 string driverConfigurationVersion = SoftwareConfigurationHelper.GetVersion(potentialUpdate.Configuration, potentialUpdate.MatchedComponent);
-                int[] driverConfigurationVersionNoMask = MaskController.ApplyComparisonMask(driverConfigurationVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
+                int[] configurationVersionMasked = MaskController.ApplyComparisonMask(driverConfigurationVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
 
-                _logging.TraceInformation($"Comparing driver configuration Version {driverConfigurationVersionNoMask.ToVersionString()} to driver Version {driverConfigurationVersionMasked.ToVersionString()}", GetType());
+                _logging.TraceInformation($"Comparing driver configuration Version {configurationVersionMasked.ToVersionString()} to driver Version {installedDriverVersionMasked.ToVersionString()}", GetType());
                 // CompareVersions(installed, configured) < 0 means the installed driver is older,
                 // so this is an update. Equal or newer installed versions return false. Both sides
                 // use the same comparison mask, so masked-out parts cannot trigger an update. For
                 // example, installed 31.0.101.4000 against configured 31.0.101.4500 gives an
                 // update.
-                if (Intel.DSA.CommonCore.Helpers.Common.CompareVersions(driverConfigurationVersionMasked, driverConfigurationVersionNoMask, _logging) < 0)
+                if (Intel.DSA.CommonCore.Helpers.Common.CompareVersions(installedDriverVersionMasked, configurationVersionMasked, _logging) < 0)
                 {
                     _logging.TraceInformation($"{driverConfigurationVersion} > {potentialUpdate.MostRecentNonMicrosoftDriver.Version}", GetType());
                     return true;
@@ -1752,20 +1752,20 @@ namespace DSAClientCore.Controllers.Session
                 return null;
             }
 
-            int[] potentialUpdateVersionMasked = MaskController.ApplyComparisonMask(potentialUpdate.InstalledVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
-            int[] potentialUpdateVersionNoMask = MaskController.ApplyComparisonMask(displayVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
+            int[] installedVersionMasked = MaskController.ApplyComparisonMask(potentialUpdate.InstalledVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
+            int[] availableVersionMasked = MaskController.ApplyComparisonMask(displayVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
 
-            if (Intel.DSA.CommonCore.Helpers.Common.CompareVersions(potentialUpdateVersionMasked, potentialUpdateVersionNoMask, _logging) < 0)
+            if (Intel.DSA.CommonCore.Helpers.Common.CompareVersions(installedVersionMasked, availableVersionMasked, _logging) < 0)
             {
                 _logging.TraceInformation($"Marking {potentialUpdate.Configuration.Id} as update. {displayVersion} > {potentialUpdate.InstalledVersion}", GetType());
 
-                bool driverUpdateIsDownloaded = DownloadManager.GetInstance().IsUpdateAlreadyDownloaded(potentialUpdate.Configuration.Id, potentialUpdate.Configuration.PickedFile, downloadDirectory, _fromIntegrationBridge);
+                bool isDownloaded = DownloadManager.GetInstance().IsUpdateAlreadyDownloaded(potentialUpdate.Configuration.Id, potentialUpdate.Configuration.PickedFile, downloadDirectory, _fromIntegrationBridge);
                 string localDisplayReleaseDate = Global.Localization.LocalizeReleaseDate(potentialUpdate.Configuration.DisplayReleaseDate, _sessionController.GetUserLanguage());
                 var mutableUpdate = new MutableUpdate(potentialUpdate.Configuration,
                     displayVersionMasked,
                     displayVersion,
                     localDisplayReleaseDate,
-                    driverUpdateIsDownloaded,
+                    isDownloaded,
                     potentialUpdate.MatchedComponent.Category,
                     InstallKind.Application)
                 {
@@ -1831,10 +1831,10 @@ namespace DSAClientCore.Controllers.Session
             }
             else
             {
-                int[] potentialUpdateVersionMasked = MaskController.ApplyComparisonMask(potentialUpdate.InstalledVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
-                int[] potentialUpdateVersionNoMask = MaskController.ApplyComparisonMask(displayVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
+                int[] installedVersionMasked = MaskController.ApplyComparisonMask(potentialUpdate.InstalledVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
+                int[] availableVersionMasked = MaskController.ApplyComparisonMask(displayVersion, potentialUpdate.MatchedComponent.VersionComparisonMask, _logging);
 
-                if (Intel.DSA.CommonCore.Helpers.Common.CompareVersions(potentialUpdateVersionMasked, potentialUpdateVersionNoMask, _logging) < 0)
+                if (Intel.DSA.CommonCore.Helpers.Common.CompareVersions(installedVersionMasked, availableVersionMasked, _logging) < 0)
                 {
                     isUpdate = true;
                     _logging.TraceInformation($"Marking {potentialUpdate.Configuration.Id} as update. {displayVersion} > {potentialUpdate.InstalledVersion}", GetType());
@@ -1844,9 +1844,9 @@ namespace DSAClientCore.Controllers.Session
             if (isUpdate)
             {
                 potentialUpdate.IsAnUpdate = true;
-                bool driverUpdateIsDownloaded = DownloadManager.GetInstance().IsUpdateAlreadyDownloaded(potentialUpdate.Configuration.Id, potentialUpdate.Configuration.PickedFile, downloadDirectory, _fromIntegrationBridge);
+                bool isDownloaded = DownloadManager.GetInstance().IsUpdateAlreadyDownloaded(potentialUpdate.Configuration.Id, potentialUpdate.Configuration.PickedFile, downloadDirectory, _fromIntegrationBridge);
                 string localDisplayReleaseDate = Global.Localization.LocalizeReleaseDate(potentialUpdate.Configuration.DisplayReleaseDate, _sessionController.GetUserLanguage());
-                var mutableUpdate = MutableUpdate.CreateBiosUpdate(potentialUpdate.Configuration, displayVersionMasked, displayVersion, localDisplayReleaseDate, driverUpdateIsDownloaded, potentialUpdate.MatchedComponent.Category);
+                var mutableUpdate = MutableUpdate.CreateBiosUpdate(potentialUpdate.Configuration, displayVersionMasked, displayVersion, localDisplayReleaseDate, isDownloaded, potentialUpdate.MatchedComponent.Category);
                 mutableUpdate.TelemetryInstalledVersion = potentialUpdate.InstalledVersion;
                 // The fixed identifier "BIOS" ties the update to the computer component rather
                 // than a device.
@@ -1899,7 +1899,7 @@ namespace DSAClientCore.Controllers.Session
                 UpdateInstall update;
                 try
                 {
-                    update = IsRegistryConfigUpdate(registryConfiguration, registryFile, _sessionController.GetUserLanguage(), registryUpdatesController, registry);
+                    update = CreateRegistryUpdateIfNotApplied(registryConfiguration, registryFile, _sessionController.GetUserLanguage(), registryUpdatesController, registry);
                 }
                 catch (Exception e)
                 {
@@ -1921,7 +1921,7 @@ namespace DSAClientCore.Controllers.Session
             return updates;
         }
 
-        internal UpdateInstall IsRegistryConfigUpdate(SoftwareConfiguration registryConfig, string drgFileContents, UserLanguage userLanguage, IRegistryUpdates registryUpdates, Intel.DSA.CommonCore.Interfaces.IRegistry registry)
+        internal UpdateInstall CreateRegistryUpdateIfNotApplied(SoftwareConfiguration registryConfig, string drgFileContents, UserLanguage userLanguage, IRegistryUpdates registryUpdates, Intel.DSA.CommonCore.Interfaces.IRegistry registry)
         {
             List<Intel.DSA.CommonCore.Rules.Models.RegistryChange> registryUpdateChanges = registryUpdates.GetChanges(drgFileContents);
             // If all changes in the file are already present in the registry, there is nothing to
@@ -2349,14 +2349,14 @@ namespace DSAClientCore.Controllers.Session
                 {
                     try
                     {
-                        var updateDetails = new Intel.DSA.CommonCore.Models.Telemetry.TelemetryApplicationDetails
+                        var applicationDetails = new Intel.DSA.CommonCore.Models.Telemetry.TelemetryApplicationDetails
                         {
                             Description = application.Description,
                             GUID = application.Guid == Guid.Empty ? null : application.Guid.ToString("B"),
                             InstallDate = application.InstallDate,
                             Version = application.Version
                         };
-                        devicesAndDrivers.Applications.Add(updateDetails);
+                        devicesAndDrivers.Applications.Add(applicationDetails);
                     }
                     catch
                     {

@@ -1924,13 +1924,13 @@ namespace DSAClientCore.Controllers.Session
             var startTime = DateTime.UtcNow;
 
             // Read this before deciding to queue a request since we may already be in the state and don't need to run the request.
-            ReadySessionStateDetail? stateDetailsToIgnore;
+            ReadySessionStateDetail? readyStateDetail;
             ScanningSessionStateDetail? scanStateDetailsToIgnore;
-            SessionState state = GetState(out stateDetailsToIgnore, out scanStateDetailsToIgnore);
+            SessionState state = GetState(out readyStateDetail, out scanStateDetailsToIgnore);
             // The state is checked before queuing, so most calls do not queue a request at all.
             // The processor checks the state again when it handles the request, because it may
             // have changed in between.
-            if ((state == SessionState.Ready) && (stateDetailsToIgnore == ReadySessionStateDetail.None) && ReadyToRun(startTime))
+            if ((state == SessionState.Ready) && (readyStateDetail == ReadySessionStateDetail.None) && ReadyToRun(startTime))
             {
                 await SessionRequestWrapper(SessionRequestKind.BackgroundDataUpdate, _backgroundDataUpdateInternal);
             }
@@ -1938,15 +1938,14 @@ namespace DSAClientCore.Controllers.Session
 
         internal async Task BackgroundDataUpdateInternal(SessionRequestProcessingResultDetail requestResultDetail)
         {
-            // Alias
-            ISettings s = new SettingsController();
+            ISettings settings = new SettingsController();
 
             if (requestResultDetail.ProcessingResult == SessionRequestProcessingResult.DoNotRun || requestResultDetail.ProcessingResult == SessionRequestProcessingResult.Error)
             {
                 // The session was not Ready, or processing failed. Just ignore it
                 return;
             }
-            await Update(s);
+            await Update(settings);
         }
 
         internal void DeleteOldDownloads()
@@ -3967,11 +3966,11 @@ namespace DSAClientCore.Controllers.Session
         {
             return _session?.BackgroundUpdateLastCheck ?? DateTime.MinValue;
         }
-        internal void SetBackgroundUpdateLastCheck(DateTime lastNotifiedDate)
+        internal void SetBackgroundUpdateLastCheck(DateTime lastCheckDate)
         {
             if (_session != null)
             {
-                _session.BackgroundUpdateLastCheck = lastNotifiedDate;
+                _session.BackgroundUpdateLastCheck = lastCheckDate;
             }
         }
 
@@ -4133,12 +4132,12 @@ namespace DSAClientCore.Controllers.Session
         /// <summary>
         /// The parameter is stored as is. True means the data is fresh.
         /// </summary>
-        internal void SetIsConfigurationDataFresh(bool isStale)
+        internal void SetIsConfigurationDataFresh(bool isFresh)
         {
             if (_session == null) {
                 throw new NullReferenceException();
             }
-            _session.IsConfigurationDataFresh = isStale;
+            _session.IsConfigurationDataFresh = isFresh;
         }
 
 
