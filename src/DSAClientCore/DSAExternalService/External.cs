@@ -159,22 +159,20 @@ namespace DSAExternalService
             {
                 // HTTP failures go back to the client without being recorded to telemetry; all
                 // other exceptions are recorded first.
-                var response = new DetectionResult
+                return new DetectionResult
                 {
                     Success = false,
                     Exception = new ExceptionDetail(ex)
                 };
-                return response;
             }
             catch (Exception ex)
             {
                 Telemetry.RecordException(ex, GetType());
-                var response = new DetectionResult
+                return new DetectionResult
                 {
                     Success = false,
                     Exception = new ExceptionDetail(ex)
                 };
-                return response;
             }
         }
 
@@ -406,8 +404,7 @@ namespace DSAExternalService
         {
             // No try/catch here, so any failure from IsLatest reaches the WCF client as a fault.
             var selfUpdate = new DSARestService.SelfUpdate();
-            var result = selfUpdate.IsLatest().Result;
-            return result;
+            return selfUpdate.IsLatest().Result;
         }
     }
 }
