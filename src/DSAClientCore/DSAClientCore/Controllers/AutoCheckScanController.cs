@@ -250,7 +250,7 @@ namespace DSAClientCore.Controllers
                 // and both add "fromnotif".
                 string toastUrl = Common.IsProdBuild() ? Intel.DSA.CommonCore.Resources.Resources.DsaUrl : Intel.DSA.CommonCore.Resources.Resources.DsaBetaUrl;
 
-                var availableUpdatesNotification = new Notification
+                return new Notification
                 {
                     Title = notificationTitle,
                     Body = sb.ToString(),
@@ -259,8 +259,6 @@ namespace DSAClientCore.Controllers
                     SecondaryButtonText = EventNotifications.UpdatesAvailableSecondaryButtonText,
                     SecondaryButtonLink = toastUrl + "?fromnotif"
                 };
-
-                return availableUpdatesNotification;
             }
 
             return null;

@@ -72,27 +72,22 @@ namespace DSAClientCore.Controllers
         /// </summary>
         public void StopTray()
         {
-            string cmdLine = "stoptray";
-            StartServiceHelper(cmdLine);
+            StartServiceHelper("stoptray");
         }
 
         public void OpenFolderDialog()
         {
-            string cmdLine = "openfolderdialog";
-            StartServiceHelper(cmdLine);
+            StartServiceHelper("openfolderdialog");
         }
 
         public int UpdateTrayLanguage()
         {
-            var serviceHelperPid = StartServiceHelper("updatetraylanguage");
-
-            return serviceHelperPid;
+            return StartServiceHelper("updatetraylanguage");
         }
 
         public void RestartTrayLogging()
         {
-            string cmdLine = "restarttraylogging";
-            StartServiceHelper(cmdLine);
+            StartServiceHelper("restarttraylogging");
         }
 
         private ServiceHelperController()

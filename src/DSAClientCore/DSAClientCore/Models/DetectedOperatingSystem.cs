@@ -132,8 +132,7 @@ namespace DSAClientCore.Models
         {
             // Equality is keyed on this text: Version, Build, bitness and server flag. For
             // example, "10.0.22631 (True) [False]".
-            string str = $"{Version}.{Build} ({Is64Bit}) [{IsServer}]";
-            return str.GetHashCode();
+            return $"{Version}.{Build} ({Is64Bit}) [{IsServer}]".GetHashCode();
         }
 
         public static bool operator ==(DetectedOperatingSystem left, DetectedOperatingSystem right)

@@ -1461,8 +1461,7 @@ namespace DSAClientCore.Controllers.Computer
                 var value = srcProp.GetValue(src, null);
                 if (value is bool)
                 {
-                    bool boolVal = (bool)value;
-                    return boolVal;
+                    return (bool)value;
                 }
 
                 return null;

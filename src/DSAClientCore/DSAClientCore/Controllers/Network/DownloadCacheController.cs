@@ -352,8 +352,7 @@ public class DownloadCacheController
     {
         try
         {
-            DownloadCache? cachedDownloadResult = GetDownloadFromCache(uri);
-            return cachedDownloadResult;
+            return GetDownloadFromCache(uri);
         }
         catch (Exception ex)
         {

@@ -903,8 +903,7 @@ namespace DSAClientCore.Controllers.Session
 
             // The merged order is drivers, programs, shared driver/program Ids, custom detection,
             // BIOS, then registry. Callers see the updates in this order.
-            ReadOnlyCollection<UpdateInstall> readonlyUpdates = new(mergedUpdates);
-            return readonlyUpdates;
+            return new(mergedUpdates);
         }
 
         private List<MutableDeviceComponent> GetMutableDeviceComponents(List<DeviceDriverConfigurationPair> matchedDriverConfigPairs, SystemInventoryController systemInventoryController, bool isIntelSystem, bool isDch, OemSupportContactInfo oemSupportContactInfo)
@@ -1479,8 +1478,7 @@ namespace DSAClientCore.Controllers.Session
                     }
                     else
                     {
-                        bool firstPairNewer = IsFirstPairNewer(currentPair, newer);
-                        if (firstPairNewer)
+                        if (IsFirstPairNewer(currentPair, newer))
                         {
                             pairsToRemove.Add(newer);
                             newer = currentPair;
@@ -2217,7 +2215,7 @@ namespace DSAClientCore.Controllers.Session
         /// </summary>
         private OemSupportContactInfo CreateOemSupportContactInfo() => _sessionController.GetManufacturer() != null ?
             new OemSupportContactInfo() { Name = _sessionController.GetManufacturer(), SupportUri = _sessionController.GetManufacturerSupportUri(), SoftwareUri = _sessionController.GetManufacturerSoftwareUri() } :
-            (OemSupportContactInfo)null;
+            null;
 
         private void RecordScanSnapshot(List<Device> allDevices, IReadOnlyCollection<Application> applications, SystemInventory systemInventory, bool isIntelSystem, UserLanguage userLanguage, bool isGraphicsDch)
         {

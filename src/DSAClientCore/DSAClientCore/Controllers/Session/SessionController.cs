@@ -2376,11 +2376,10 @@ namespace DSAClientCore.Controllers.Session
             {
                 throw new SessionRequestProcessingException();
             }
-            var allDownloadsStatus = new AllDownloadsStatus
+            return new AllDownloadsStatus
             {
                 Downloads = new List<DownloadStatus>(DownloadManager.GetInstance().GetDownloadProgress().Values)
             };
-            return allDownloadsStatus;
         }
 
         private ReadOnlyCollection<DownloadStatus> GetDownloadProgressForUi()
@@ -2617,8 +2616,7 @@ namespace DSAClientCore.Controllers.Session
                 throw new SessionRequestProcessingException();
             }
             var installs = new List<InstallStatus>(GetInstallFlowController().InstallProgressById.Values);
-            var progress = new Dictionary<string, object> { { "Installs", installs } };
-            return progress;
+            return new Dictionary<string, object> { { "Installs", installs } };
         }
 
         private ReadOnlyCollection<InstallStatus> GetInstallProgressForUi()
@@ -4176,12 +4174,9 @@ namespace DSAClientCore.Controllers.Session
             {
                 // Another process may hold the session file so that saving fails repeatedly. In that case, don't
                 // log the same failure at the rate Save is called; fail silently within an hour of the last failed save.
-                var t = _lastFailedSave;
-                var now = DateTime.UtcNow;
-
                 // A failure at 09:30 UTC keeps saves silent until 10:30 UTC. _lastFailedSave
                 // starts at MinValue, so until a failure is recorded, every save logs.
-                return t > now.AddHours(-1.0);
+                return _lastFailedSave > DateTime.UtcNow.AddHours(-1.0);
             }
             catch
             {
