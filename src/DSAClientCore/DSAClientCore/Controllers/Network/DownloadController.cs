@@ -18,7 +18,6 @@ using Intel.DSA.CommonCore.Models.Exceptions;
 using Intel.DSA.CommonCore.Models.Network;
 using DSAClientCore.Interfaces;
 using DSAClientCore.Models;
-using FileSystem = Intel.DSA.CommonCore.Controllers.Computer.FileSystemController;
 using Intel.DSA.Common.Models;
 using Intel.DSA.CommonCore;
 
@@ -40,7 +39,7 @@ namespace DSAClientCore.Controllers.Network
         private readonly ILogging _networkLogging;
         private readonly DownloadCacheController _downloadCache;
         private List<HttpClientWrapper> _httpClients = new List<HttpClientWrapper>();
-        private readonly IFileSystemSafety _fileSystemSafety = new FileSystemSafetyController(new FileSystem());
+        private readonly IFileSystemSafety _fileSystemSafety = new FileSystemSafetyController(new FileSystemController());
 
         public UserAgent DsaUserAgent
         {

@@ -253,7 +253,7 @@ namespace DSAClientCore.Controllers.Network
             try
             {
                 // Initial timeout of 100s, +100s for each retry
-                int timeout = 100000;
+                int timeout = DownloadController.RESPONSE_TIMEOUT;
                 // User-started downloads get up to 4 attempts in total, while automatic ones get a
                 // single attempt with no retry.
                 int maxDownloadAttempts = Priority == DownloadPriorityLevel.UserInitiated ? MAX_DOWNLOAD_ATTEMPTS_USER_INITIATED : MAX_DOWNLOAD_ATTEMPTS_AUTOMATIC;
@@ -262,7 +262,7 @@ namespace DSAClientCore.Controllers.Network
                     // The wait grows by 2 seconds per retry: retries 1, 2 and 3 wait 1, 3 and 5
                     // seconds.
                     int waitTime = 1000 + ((retryCount - 1) * 2000);
-                    timeout += retryCount * 100000;
+                    timeout += retryCount * DownloadController.RESPONSE_TIMEOUT;
                     _logging.TraceInformation($"Waiting {waitTime / 1000} seconds before retrying download of {downloadInfo.DownloadUrl} with {timeout}ms timeout", GetType());
                     await Task.Delay(waitTime);
                 }
@@ -358,7 +358,7 @@ namespace DSAClientCore.Controllers.Network
                     Proxy = dynamicProxy,
                     UseProxy = true,
                 };
-                var httpClient = new HttpClient(httpClientHandler) { Timeout = TimeSpan.FromMilliseconds(100000) };
+                var httpClient = new HttpClient(httpClientHandler) { Timeout = TimeSpan.FromMilliseconds(DownloadController.RESPONSE_TIMEOUT) };
                 var downloadRequest = new HttpRequestMessage(HttpMethod.Get, downloadInfo.DownloadUrl);
 
                 if (bytesAlreadyDownloaded > 0)
