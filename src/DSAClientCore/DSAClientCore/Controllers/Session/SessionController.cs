@@ -1691,8 +1691,9 @@ namespace DSAClientCore.Controllers.Session
                 _sessionRequests.Add(request);
                 _logging.TraceInformation($"Queued request {request.Id} {request.Kind}", GetType(), nameof(SessionRequestWrapper));
             }
-            // This wakes the processor. AutoResetEvent stores one signal, so a Set that arrives
-            // while the processor is busy is not lost.
+            // This wakes the processor. AutoResetEvent stores one signal, so Sets that arrive
+            // while the processor is busy wake it once; it takes every waiting request before it
+            // waits again.
             _processRequestEvent.Set();
             return task;
         }
