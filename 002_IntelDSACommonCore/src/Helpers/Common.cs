@@ -544,7 +544,7 @@ namespace Intel.DSA.CommonCore.Helpers
             }
         }
 
-        public static string? GetMscvVersion()
+        public static string? GetMsvcVersion()
         {
             try
             {

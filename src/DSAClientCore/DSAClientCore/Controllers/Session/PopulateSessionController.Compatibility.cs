@@ -420,7 +420,7 @@ namespace DSAClientCore.Controllers.Session
                 {
                     // A FileLoadException is tagged with the runtime library version so load
                     // failures can be grouped by it.
-                    Global.Telemetry.RecordException(ex, typeOfExceptionSource, _fromIntegrationBridge, Intel.DSA.CommonCore.Helpers.Common.GetMscvVersion() + ":" + exceptionLocation);
+                    Global.Telemetry.RecordException(ex, typeOfExceptionSource, _fromIntegrationBridge, Intel.DSA.CommonCore.Helpers.Common.GetMsvcVersion() + ":" + exceptionLocation);
                 }
                 else
                 {

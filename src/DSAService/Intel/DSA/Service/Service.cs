@@ -273,7 +273,7 @@ namespace Intel.DSA.Service
                         Global.Logging.TraceInformation("Installation ID: " + Common.InstallationId, GetType());
                         try
                         {
-                            Global.Logging.TraceInformation("MSVC++ Version: " + Common.GetMscvVersion(), GetType());
+                            Global.Logging.TraceInformation("MSVC++ Version: " + Common.GetMsvcVersion(), GetType());
                         }
                         catch
                         {

@@ -563,7 +563,7 @@ namespace Intel.DSA.CommonCore.Helpers
             }
         }
 
-        public static string GetMscvVersion()
+        public static string GetMsvcVersion()
         {
             try
             {
@@ -579,7 +579,7 @@ namespace Intel.DSA.CommonCore.Helpers
             }
             catch (Exception e)
             {
-                Global.Logging.TraceError(e, typeof(Common), nameof(GetMscvVersion));
+                Global.Logging.TraceError(e, typeof(Common), nameof(GetMsvcVersion));
                 return null;
             }
         }
