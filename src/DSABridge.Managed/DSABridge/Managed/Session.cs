@@ -40,11 +40,7 @@ namespace DSABridge.Managed
             this.Service.GetServiceStatus(out bool isInstalled, out bool isRunning);
             if (isInstalled && isRunning)
             {
-                 this.RestClient = new RestClient();
-                 this.Graphics = new Graphics();
-                 this.Download = new Download();
-                 this.Install = new Install();
-                 this.SelfUpdate = new SelfUpdate();
+                this.EnsureHelpers();
             }
         }
 
