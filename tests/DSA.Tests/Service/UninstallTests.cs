@@ -17,8 +17,8 @@ namespace DSA.Tests.Service
         private const string Product = "{7A2C4E61-5B3D-4F8A-9C1E-2D6B8F0A4C35}";
         private const string UninstallKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
         private const string DependenciesKey = @"HKEY_CLASSES_ROOT\Installer\Dependencies\";
-        // The product's key name in Windows Installer's Products keys, as the cleanup makes it.
-        private const string ProductKeyName = "16e4c2a7-d3b5-a8f4-e1c9-53c4a0f8b6d2";
+        // The product's key name in Windows Installer's Products keys: its packed GUID.
+        private const string ProductKeyName = "16E4C2A7D3B5A8F4C9E1D2B6F8A0C453";
 
         private readonly DsaDataDirectory _dsaDirectory = new DsaDataDirectory();
         private readonly string _packageCache = Directory.CreateTempSubdirectory("dsa-package-cache-").FullName;

@@ -387,22 +387,20 @@ namespace Intel.DSA.Service
         }
 
         /// <summary>
-        /// Splits the "D" form at its dashes, reverses each group's characters, and rejoins the
-        /// groups with dashes. For example, 12345678-9abc-def0-1234-56789abcdef0 becomes
-        /// 87654321-cba9-0fed-4321-0fedcba98765. The output is lowercase and keeps its dashes, and
-        /// callers compare it against subkey names as an exact string.
+        /// Gives the packed form Windows Installer names its Products keys by: the uppercase "D"
+        /// form split at its dashes, the first three groups' characters reversed, the last two
+        /// groups' characters swapped in pairs, joined without dashes. For example,
+        /// 12345678-9abc-def0-1234-56789abcdef0 becomes 87654321CBA90FED21436587A9CBEDF0. Callers
+        /// compare it against subkey names as an exact string.
         /// </summary>
         private static string CreateModifiedProductGuid(Guid productGuid)
         {
-            var guidParts = productGuid.ToString("D").Split('-');
-            // 36 characters plus one trailing dash, which is removed below.
-            var resultBuilder = new StringBuilder(37);
-            foreach(var guidPart in guidParts)
+            var guidParts = productGuid.ToString("D").ToUpperInvariant().Split('-');
+            var resultBuilder = new StringBuilder(32);
+            for (int i = 0; i < guidParts.Length; i++)
             {
-                resultBuilder.Append($"{new string(guidPart.Reverse().ToArray())}-");
+                resultBuilder.Append(i < 3 ? new string(guidParts[i].Reverse().ToArray()) : string.Concat(guidParts[i].Chunk(2).Select(pair => $"{pair[1]}{pair[0]}")));
             }
-            // Drops the dash appended after the last group.
-            resultBuilder.Remove(resultBuilder.Length - 1, 1);
             return resultBuilder.ToString();
         }
     }
