@@ -7,8 +7,11 @@ namespace DSA.Tests.Settings
 {
     /// <summary>
     /// The path-safety decisions that guard the DSA directories and downloads, made by
-    /// FileSystemSafetyController over the real file system, in a temporary directory.
+    /// FileSystemSafetyController over the real file system, in a temporary directory. The DSA
+    /// tree is created from /, as the service does (README, "DSAService"): the working directory
+    /// is the process's, so the tests are in the registry collection.
     /// </summary>
+    [Collection("Registry")]
     public class FileSystemSafetyControllerTests : IDisposable
     {
         private readonly string _root = Directory.CreateTempSubdirectory("dsa-safety-").FullName;
@@ -25,6 +28,24 @@ namespace DSA.Tests.Settings
             Assert.Equal(PathSafetyEnum.SafeDirectory, _safety.IsDirectorySafe(Path.Combine(_root, "Downloads")));
             Assert.Equal(PathSafetyEnum.SafeFile, _safety.IsFileSafe(Path.Combine(_root, "update.exe")));
             Assert.Equal(PathSafetyEnum.SafeFile, _safety.IsFileSafe(Path.Combine(_root, "Downloads", "update.exe")));
+        }
+
+        [Fact]
+        public void TheTreeIsCreatedAndVerifiedUnderAParentWithRulesToInherit()
+        {
+            string workingDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = "/";
+            try
+            {
+                // Rules that subfolders inherit, as ProgramData has on Windows.
+                Assert.True(_safety.CreateAllAccessDirectory(_root, "ProgramData"));
+
+                Assert.True(_safety.CreateOrVerifyDsaDirectoriesAndFiles(Path.Combine(_root, "ProgramData", "DSA"), true));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = workingDirectory;
+            }
         }
 
         [Fact]

@@ -24,8 +24,9 @@ namespace System.IO
         }
 
         /// <summary>
-        /// Creates the directory with exactly the rules of <paramref name="directorySecurity"/>;
-        /// nothing is done when it already exists.
+        /// Creates the directory with the rules of <paramref name="directorySecurity"/> and, unless
+        /// they are protected, those it inherits from its parent; nothing is done when it already
+        /// exists.
         /// </summary>
         public static void Create(this DirectoryInfo directoryInfo, DirectorySecurity directorySecurity)
         {
@@ -36,7 +37,8 @@ namespace System.IO
                 return;
             }
             Directory.CreateDirectory(directoryInfo.FullName);
-            DirectoryAcl.Write(directoryInfo.FullName, directorySecurity.Rules);
+            DirectoryAcl.Write(directoryInfo.FullName, directorySecurity.AreAccessRulesProtected ? directorySecurity.Rules
+                : directorySecurity.Rules.Concat(DirectoryAcl.Inherited(directoryInfo.FullName)).ToList());
         }
     }
 }

@@ -10,12 +10,13 @@ namespace System.Security.AccessControl
     /// <summary>
     /// The access rules of directories. A directory created with rules keeps them, as JSON
     /// (<c>[{"Sid": "S-1-5-18", "Rights": "FullControl", "Inheritance": "ContainerInherit,
-    /// ObjectInherit", "Propagation": "None", "Type": "Allow"}]</c>), in its extended attribute
-    /// user.windows.dacl; those are its only rules, as on Windows, where a directory created with
-    /// an access control list does not inherit its parent's rules. A directory created without
-    /// rules inherits, when read, its parent's rules that containers inherit. Where its rules let
-    /// every user (Everyone, Authenticated Users, Users) create files in it, all users may write
-    /// to it here too.
+    /// ObjectInherit", "Propagation": "None", "Type": "Allow", "Inherited": false}]</c>), in its
+    /// extended attribute user.windows.dacl. As on Windows, a directory created with an access
+    /// control list that is not protected also gets, as inherited rules kept with its own, its
+    /// parent's rules that containers inherit; one created with a protected list gets only its own.
+    /// A directory created without rules inherits, when read, its parent's rules that containers
+    /// inherit. Where its rules let every user (Everyone, Authenticated Users, Users) create files
+    /// in it, all users may write to it here too.
     /// </summary>
     internal static class DirectoryAcl
     {
@@ -39,6 +40,14 @@ namespace System.Security.AccessControl
             {
                 return own;
             }
+            return Inherited(path);
+        }
+
+        /// <summary>
+        /// The rules a directory at the path inherits from its parent.
+        /// </summary>
+        internal static List<FileSystemAccessRule> Inherited(string path)
+        {
             string parent = Path.GetDirectoryName(Path.TrimEndingDirectorySeparator(path));
             if (parent == null)
             {
@@ -62,7 +71,8 @@ namespace System.Security.AccessControl
                 Rights = r.FileSystemRights.ToString(),
                 Inheritance = r.InheritanceFlags.ToString(),
                 Propagation = r.PropagationFlags.ToString(),
-                Type = r.AccessControlType.ToString()
+                Type = r.AccessControlType.ToString(),
+                Inherited = r.IsInherited
             }).ToList());
             if (setxattr(path, AttributeName, value, (nuint)value.Length, 0) != 0)
             {
@@ -90,7 +100,7 @@ namespace System.Security.AccessControl
                 throw new IOException($"Cannot read the access rules of {path}: errno {Marshal.GetLastPInvokeError()}");
             }
             return JsonSerializer.Deserialize<List<StoredRule>>(Encoding.UTF8.GetString(value, 0, (int)size))
-                .Select(r => new FileSystemAccessRule(new SecurityIdentifier(r.Sid), Enum.Parse<FileSystemRights>(r.Rights), false,
+                .Select(r => new FileSystemAccessRule(new SecurityIdentifier(r.Sid), Enum.Parse<FileSystemRights>(r.Rights), r.Inherited,
                     Enum.Parse<InheritanceFlags>(r.Inheritance), Enum.Parse<PropagationFlags>(r.Propagation), Enum.Parse<AccessControlType>(r.Type)))
                 .ToList();
         }
@@ -102,6 +112,7 @@ namespace System.Security.AccessControl
             public string Inheritance { get; set; }
             public string Propagation { get; set; }
             public string Type { get; set; }
+            public bool Inherited { get; set; }
         }
     }
 }

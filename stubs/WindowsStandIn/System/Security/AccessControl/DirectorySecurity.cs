@@ -27,6 +27,30 @@ namespace System.Security.AccessControl
         internal IReadOnlyList<FileSystemAccessRule> Rules => _rules;
 
         /// <summary>
+        /// Whether the parent's inheritable rules are kept out of this list.
+        /// </summary>
+        public bool AreAccessRulesProtected { get; private set; }
+
+        /// <summary>
+        /// Keeps the parent's inheritable rules out of (or lets them into) this list; protecting it
+        /// turns the inherited rules it holds into explicit ones or drops them.
+        /// </summary>
+        public void SetAccessRuleProtection(bool isProtected, bool preserveInheritance)
+        {
+            AreAccessRulesProtected = isProtected;
+            if (isProtected)
+            {
+                List<FileSystemAccessRule> inherited = _rules.Where(r => r.IsInherited).ToList();
+                _rules.RemoveAll(r => r.IsInherited);
+                if (preserveInheritance)
+                {
+                    inherited.ForEach(r => AddAccessRule(new FileSystemAccessRule(r.IdentityReference, r.FileSystemRights,
+                        r.InheritanceFlags, r.PropagationFlags, r.AccessControlType)));
+                }
+            }
+        }
+
+        /// <summary>
         /// Adds an explicit rule. As on Windows, a rule with the same identity, type and flags as
         /// one already there is merged into it.
         /// </summary>

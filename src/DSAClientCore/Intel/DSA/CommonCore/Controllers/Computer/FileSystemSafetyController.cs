@@ -1118,7 +1118,9 @@ namespace Intel.DSA.CommonCore.Controllers.Computer
                 else
                 {
                     // With explicit rules the directory is created with that security descriptor
-                    // in one step, so it never exists with inherited permissions.
+                    // in one step, so it never exists with inherited permissions. The rules are
+                    // protected, so the parent's inheritable rules are not merged into them.
+                    securityRules.SetAccessRuleProtection(true, false);
                     DirectoryInfo di = new DirectoryInfo(fullDirectoryPath);
                     di.Create(securityRules);
                 }
