@@ -152,7 +152,9 @@ namespace DSA.Tests.SelfUpdate
             public static async Task<DataHost> Start(byte[] installer)
             {
                 using var key = RSA.Create(2048);
-                var request = new CertificateRequest("CN=localhost", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                // Not named CN=localhost: a machine's own certificate of that name (a snake-oil
+                // one) would be taken for its issuer, and the chain would not be trusted.
+                var request = new CertificateRequest("CN=DSA test data host", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
                 var names = new SubjectAlternativeNameBuilder();
                 names.AddDnsName("localhost");
                 request.CertificateExtensions.Add(names.Build());
